@@ -1,0 +1,5 @@
+using UnityEngine;
+
+/// Delegates
+public delegate void EZKeyboardCommitDelegate( IKeyFocusable control );
+public delegate void EZValueChangedDelegate( IUIObject obj );

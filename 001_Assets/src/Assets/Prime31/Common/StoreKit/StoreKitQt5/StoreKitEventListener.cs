@@ -1,0 +1,9 @@
+using UnityEngine;
+using Prime31;
+
+
+
+public class StoreKitEventListener : MonoBehaviour
+{
+
+}

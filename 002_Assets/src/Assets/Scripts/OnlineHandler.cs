@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class OnlineHandler : MonoBehaviour
+{
+
+	public virtual void Main ()
+	{
+	}
+}

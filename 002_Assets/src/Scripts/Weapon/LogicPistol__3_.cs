@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]public class LogicPistol : MonoBehaviour {
+ 	public virtual void Main() 
+	{
+	}
+}
