@@ -1,0 +1,193 @@
+// Stand-in for the Unity engine's assets (Resources, TextAsset, Texture, Material, Shader, AudioClip, AnimationClip,
+// AssetBundle, AsyncOperation, the editor's asset loading): files in the Resources folder, blank placeholders for art.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        static readonly string[] textKinds = { ".txt", ".bytes", ".json", ".xml", ".csv", ".html", ".htm", ".yaml" };
+        static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+        public static Object Load(string path) { return Load(path, null); }
+
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+        /// <summary>A file of the Resources folder by its path, whatever its extension: text and bytes as a TextAsset,
+        /// any other as a blank placeholder of the asked type; absent, a placeholder when a type is asked, else null.</summary>
+        public static Object Load(string path, Type type)
+        {
+            string key = path + "|" + type;
+            if (loaded.TryGetValue(key, out Object cached) && Object.IsAlive(cached)) return cached;
+            string folder = Path.Combine(Application.dataPath, "Resources", Path.GetDirectoryName(path) ?? "");
+            string file = Directory.Exists(folder)
+                ? Directory.GetFiles(folder, Path.GetFileName(path) + ".*").Where(f => !f.EndsWith(".meta")).OrderBy(f => f).FirstOrDefault()
+                : null;
+            Object asset;
+            if (file != null && textKinds.Contains(Path.GetExtension(file).ToLowerInvariant()) && (type == null || type.IsAssignableFrom(typeof(TextAsset))))
+                asset = new TextAsset(File.ReadAllBytes(file));
+            else if (file != null || type != null)
+                asset = Placeholder(type ?? typeof(GameObject));
+            else
+                return null;
+            asset.name = Path.GetFileName(path);
+            return loaded[key] = asset;
+        }
+
+        internal static Object Placeholder(Type type)
+        {
+            if (type == typeof(GameObject) || type == typeof(Object)) return GameObject.Asset("Placeholder");
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                GameObject go = GameObject.Asset("Placeholder");
+                return type == typeof(Transform) ? go.transform : go.AddComponent(type);
+            }
+            return (Object)Activator.CreateInstance(type, true);
+        }
+
+        public static void UnloadAsset(Object assetToUnload) { }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            var op = new AsyncOperation();
+            op.Finish();
+            return op;
+        }
+    }
+
+    public class TextAsset : Object
+    {
+        readonly byte[] data;
+
+        public TextAsset() : this(new byte[0]) { }
+
+        internal TextAsset(byte[] data) { this.data = data; }
+
+        public string text { get { return Encoding.UTF8.GetString(data); } }
+
+        public byte[] bytes { get { return data; } }
+    }
+
+    public class Texture : Object
+    {
+        public int width, height;
+    }
+
+    public class Texture2D : Texture
+    {
+        public Texture2D() { }
+
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    }
+
+    public class Shader : Object
+    {
+        static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
+
+        public static Shader Find(string name)
+        {
+            if (!shaders.TryGetValue(name, out Shader s)) shaders[name] = s = new Shader { name = name };
+            return s;
+        }
+    }
+
+    public class Material : Object
+    {
+        readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+
+        public Shader shader;
+
+        public Material(Shader shader) { this.shader = shader; name = ""; }
+
+        public Material(Material source)
+        {
+            shader = source.shader;
+            name = source.name;
+            properties = new Dictionary<string, object>(source.properties);
+        }
+
+        internal Material() : this(Shader.Find("Diffuse")) { }
+
+        T Get<T>(string property) { return properties.TryGetValue(property, out object v) && v is T t ? t : default(T); }
+
+        public bool HasProperty(string property) { return properties.ContainsKey(property); }
+
+        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+
+        public Color GetColor(string property) { return properties.ContainsKey(property) ? Get<Color>(property) : Color.white; }
+        public void SetColor(string property, Color value) { properties[property] = value; }
+        public float GetFloat(string property) { return Get<float>(property); }
+        public void SetFloat(string property, float value) { properties[property] = value; }
+        public Texture GetTexture(string property) { return Get<Texture>(property); }
+        public void SetTexture(string property, Texture value) { properties[property] = value; }
+        public Vector2 GetTextureOffset(string property) { return Get<Vector2>(property + "_Offset"); }
+        public void SetTextureOffset(string property, Vector2 value) { properties[property + "_Offset"] = value; }
+        public Vector2 GetTextureScale(string property) { return properties.ContainsKey(property + "_Scale") ? Get<Vector2>(property + "_Scale") : Vector2.one; }
+        public void SetTextureScale(string property, Vector2 value) { properties[property + "_Scale"] = value; }
+        public void SetMatrix(string property, Matrix4x4 value) { properties[property] = value; }
+    }
+
+    public class AudioClip : Object
+    {
+        public float length;
+    }
+
+    public class AnimationClip : Object
+    {
+        public float length;
+    }
+
+    /// <summary>A bundle of art: this stand-in's bundles are blank, each asset asked for is a blank placeholder.</summary>
+    public class AssetBundle : Object
+    {
+        readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+
+        public static AssetBundle LoadFromFile(string path)
+        {
+            return File.Exists(path) ? new AssetBundle { name = Path.GetFileName(path) } : null;
+        }
+
+        public bool Contains(string assetName) { return true; }
+
+        public Object LoadAsset(string assetName, Type type)
+        {
+            string key = assetName + "|" + type;
+            if (!assets.TryGetValue(key, out Object asset))
+            {
+                asset = Resources.Placeholder(type);
+                asset.name = assetName;
+                assets[key] = asset;
+            }
+            return asset;
+        }
+
+        public T LoadAsset<T>(string assetName) where T : Object { return (T)LoadAsset(assetName, typeof(T)); }
+
+        public void Unload(bool unloadAllLoadedObjects) { assets.Clear(); }
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone { get; private set; }
+
+        public float progress { get { return isDone ? 1f : 0f; } }
+
+        internal void Finish() { isDone = true; }
+    }
+
+    /// <summary>The Unity editor's asset loading: outside the editor it gives the blank placeholder of the asked type.</summary>
+    public static class EditorLoad
+    {
+        public static Object LoadAssetAtPath(string assetPath, Type type)
+        {
+            Object asset = Resources.Placeholder(type);
+            asset.name = Path.GetFileNameWithoutExtension(assetPath);
+            return asset;
+        }
+    }
+}
