@@ -109,27 +109,6 @@ public partial class MenuInterface : MonoBehaviour
 		}
 	}
 
-	IEnumerator OpenGunSimDelay(Weapon wep, SimSceneLoader scnLoad)
-	{
-		FadeOut();
-		yield return new WaitForSeconds(mainFadeTime);
-
-		globalControl.EquipWeapon(wep);
-		GlobalControl.ACTIVESCOPE = null;
-
-		if(scnLoad == null)
-		{
-			scnLoad = GameObject.Find("Loader").GetComponent(typeof(SimSceneLoader)) as SimSceneLoader;
-		}
-		if(scnLoad != null)
-		{
-			StartCoroutine(scnLoad.LoadGun());
-		}
-
-		yield return new WaitForSeconds(loadFadeTime);
-		FadeIn();
-	}
-
 	IEnumerator ScrollToWeapon(Weapon weapon)
 	{
 		Debug.Log(" About to yield with timescale of " + Time.timeScale);
@@ -326,7 +305,7 @@ public partial class MenuInterface : MonoBehaviour
 	}
 
 	#region Downloading Popup
-	IEnumerator DownloadCompleteDelay()
+	public IEnumerator ShowDownloadComplete()
 	{
 		if(!downloadingPopup.gameObject.activeSelf)
 		{

@@ -4,6 +4,8 @@ using UnityEngine;
 [Serializable]
 public class NewIconHandler : MonoBehaviour
 {
+	public enum size { Medium = 2, Large = 3 }
+
 	public GameObject newIcon;
 
 	public void PositionElement(int iconType)

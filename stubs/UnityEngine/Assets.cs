@@ -140,19 +140,27 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length;
+
+        /// <summary>Poses the object as the clip has it at the time; this stand-in has no curves to pose with.</summary>
+        public void SampleAnimation(GameObject go, float time) { }
     }
 
-    /// <summary>A bundle of art: this stand-in's bundles are blank, each asset asked for is a blank placeholder.</summary>
+    /// <summary>A bundle of art. This stand-in's bundle file lists the names of the assets it holds, one a line;
+    /// the art itself is missing, so each asset asked for is a blank placeholder.</summary>
     public class AssetBundle : Object
     {
+        readonly HashSet<string> names = new HashSet<string>();
         readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 
         public static AssetBundle LoadFromFile(string path)
         {
-            return File.Exists(path) ? new AssetBundle { name = Path.GetFileName(path) } : null;
+            if (!File.Exists(path)) return null;
+            var bundle = new AssetBundle { name = Path.GetFileName(path) };
+            foreach (string line in File.ReadAllLines(path)) if (line.Trim().Length > 0) bundle.names.Add(line.Trim());
+            return bundle;
         }
 
-        public bool Contains(string assetName) { return true; }
+        public bool Contains(string assetName) { return names.Contains(assetName); }
 
         public Object LoadAsset(string assetName, Type type)
         {
@@ -168,7 +176,11 @@ namespace UnityEngine
 
         public T LoadAsset<T>(string assetName) where T : Object { return (T)LoadAsset(assetName, typeof(T)); }
 
-        public void Unload(bool unloadAllLoadedObjects) { assets.Clear(); }
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            assets.Clear();
+            destroyed = true;
+        }
     }
 
     public class AsyncOperation : YieldInstruction

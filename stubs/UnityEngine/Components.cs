@@ -40,6 +40,8 @@ namespace UnityEngine
     [Serializable]
     public class AnimationState
     {
+        public static implicit operator bool(AnimationState s) { return s != null; }
+
         public string name;
         public AnimationClip clip;
         public float time, speed = 1f, weight = 1f;
@@ -71,6 +73,8 @@ namespace UnityEngine
             states.Add(new AnimationState { name = newName, clip = clip, wrapMode = wrapMode });
             if (this.clip == null) this.clip = clip;
         }
+
+        public void RemoveClip(AnimationClip clip) { states.RemoveAll(s => s.clip == clip); }
 
         public int GetClipCount() { return states.Count; }
 
@@ -288,6 +292,7 @@ namespace UnityEngine
         public void AddTorque(Vector3 torque, ForceMode mode) { if (!isKinematic) angularVelocity += Change(torque, mode); }
         public void AddRelativeTorque(Vector3 torque) { AddTorque(transform.TransformDirection(torque)); }
         public void AddRelativeTorque(Vector3 torque, ForceMode mode) { AddTorque(transform.TransformDirection(torque), mode); }
+        public void AddRelativeTorque(float x, float y, float z, ForceMode mode) { AddRelativeTorque(new Vector3(x, y, z), mode); }
 
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { AddExplosionForce(explosionForce, explosionPosition, explosionRadius, 0f, ForceMode.Force); }
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier) { AddExplosionForce(explosionForce, explosionPosition, explosionRadius, upwardsModifier, ForceMode.Force); }

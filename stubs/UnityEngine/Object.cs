@@ -84,6 +84,8 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
 
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, position, rotation); }
+
         static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (!IsAlive(original)) throw new ArgumentException("The Object you want to instantiate is null.");

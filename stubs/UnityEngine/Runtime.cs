@@ -58,7 +58,7 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<int> buttons = new HashSet<int>(), buttonsBefore = new HashSet<int>();
-        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysBefore = new HashSet<KeyCode>();
+        static readonly HashSet<string> keys = new HashSet<string>(), keysBefore = new HashSet<string>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition;
@@ -71,16 +71,19 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return buttons.Contains(button); }
         public static bool GetMouseButtonDown(int button) { return buttons.Contains(button) && !buttonsBefore.Contains(button); }
         public static bool GetMouseButtonUp(int button) { return !buttons.Contains(button) && buttonsBefore.Contains(button); }
-        public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !keysBefore.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && keysBefore.Contains(key); }
+        public static bool GetKey(KeyCode key) { return GetKey(key.ToString()); }
+        public static bool GetKeyDown(KeyCode key) { return GetKeyDown(key.ToString()); }
+        public static bool GetKeyUp(KeyCode key) { return GetKeyUp(key.ToString()); }
+        public static bool GetKey(string name) { return keys.Contains(name.ToLowerInvariant()); }
+        public static bool GetKeyDown(string name) { return keys.Contains(name.ToLowerInvariant()) && !keysBefore.Contains(name.ToLowerInvariant()); }
+        public static bool GetKeyUp(string name) { return !keys.Contains(name.ToLowerInvariant()) && keysBefore.Contains(name.ToLowerInvariant()); }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
 
         /// <summary>Presses or releases a mouse button, as the player would; read from the next frame.</summary>
         public static void SetMouseButton(int button, bool down) { if (down) buttons.Add(button); else buttons.Remove(button); }
 
         /// <summary>Presses or releases a key, as the player would.</summary>
-        public static void SetKey(KeyCode key, bool down) { if (down) keys.Add(key); else keys.Remove(key); }
+        public static void SetKey(string name, bool down) { if (down) keys.Add(name.ToLowerInvariant()); else keys.Remove(name.ToLowerInvariant()); }
 
         /// <summary>Sets an axis value, as the player's stick would.</summary>
         public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
@@ -238,6 +241,11 @@ namespace UnityEngine
 
     public struct LayerMask
     {
+        public int value;
+
+        public static implicit operator int(LayerMask mask) { return mask.value; }
+        public static implicit operator LayerMask(int bits) { return new LayerMask { value = bits }; }
+
         static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
 
         /// <summary>The built-in layers, and a new layer for each other name asked for, as the project's layer list would hold it.</summary>

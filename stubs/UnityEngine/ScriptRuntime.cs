@@ -132,71 +132,60 @@ namespace UnityScript.Lang
 {
     /// <summary>UnityScript's growable Array.</summary>
     [Serializable]
-    public class Array : IEnumerable
+    public class Array : CollectionBase
     {
-        readonly List<object> items = new List<object>();
-
         public Array() { }
 
-        public Array(params object[] values) { items.AddRange(values); }
+        public Array(params object[] values) { InnerList.AddRange(values); }
 
-        public Array(IEnumerable values) { foreach (object v in values) items.Add(v); }
+        public Array(IEnumerable values) { foreach (object v in values) InnerList.Add(v); }
 
         public static implicit operator Array(System.Array values) { return new Array((IEnumerable)values); }
 
         public object this[int index]
         {
-            get { return items[index]; }
-            set { items[index] = value; }
+            get { return InnerList[index]; }
+            set { InnerList[index] = value; }
         }
 
         public int length
         {
-            get { return items.Count; }
+            get { return InnerList.Count; }
             set
             {
-                if (value < items.Count) items.RemoveRange(value, items.Count - value);
-                while (items.Count < value) items.Add(null);
+                if (value < InnerList.Count) InnerList.RemoveRange(value, InnerList.Count - value);
+                while (InnerList.Count < value) InnerList.Add(null);
             }
         }
 
-        public void Add(object value) { items.Add(value); }
+        public void Add(object value) { InnerList.Add(value); }
 
         /// <summary>Adds to the end and gives the new length.</summary>
         public int Push(object value)
         {
-            items.Add(value);
-            return items.Count;
+            InnerList.Add(value);
+            return InnerList.Count;
         }
 
         /// <summary>Adds to the front and gives the new length.</summary>
         public int Unshift(params object[] values)
         {
-            items.InsertRange(0, values);
-            return items.Count;
+            InnerList.InsertRange(0, values);
+            return InnerList.Count;
         }
 
-        public object Pop()
-        {
-            object last = items[items.Count - 1];
-            items.RemoveAt(items.Count - 1);
-            return last;
-        }
+        public void Sort() { InnerList.Sort(); }
 
-        public void RemoveAt(int index) { items.RemoveAt(index); }
-
-        public void Remove(object value) { items.Remove(value); }
-
-        public void Clear() { items.Clear(); }
+        public void Reverse() { InnerList.Reverse(); }
 
         public System.Array ToBuiltin(Type type)
         {
-            System.Array result = System.Array.CreateInstance(type, items.Count);
-            for (int i = 0; i < items.Count; i++) result.SetValue(items[i], i);
+            System.Array result = System.Array.CreateInstance(type, InnerList.Count);
+            for (int i = 0; i < InnerList.Count; i++) result.SetValue(InnerList[i], i);
             return result;
         }
 
-        public IEnumerator GetEnumerator() { return new UnityRuntimeServices.ListEnumerator(items); }
+        public new IEnumerator GetEnumerator() { return new UnityRuntimeServices.ListEnumerator(InnerList); }
     }
 
     public static class Extensions

@@ -54,6 +54,10 @@ public class UIControl : SpriteRoot, IUIObject
 
     public object Data { get; set; }
 
+    public int StateNum { get; protected set; }
+
+    public void SetState(int s) { StateNum = s; }
+
     public string Text { get { return text; } set { text = value; } }
 
     public void SetValueChangedDelegate(EZValueChangedDelegate del) { changed = del; }
@@ -85,10 +89,6 @@ public class UIButton : UIControl
 public class UIStateToggleBtn : UIControl
 {
     public string[] states = { "On", "Off" };
-
-    public int StateNum { get; private set; }
-
-    public void SetState(int s) { StateNum = s; }
 
     public override void Press()
     {
@@ -196,6 +196,7 @@ public class UIManager : MonoBehaviour
 {
     public int numTouches = 2;
     public bool blockInput;
+    public float dragThreshold = 8f;
 
     /// <summary>True when a touch or the mouse is on a shown control's collider.</summary>
     public bool DidAnyPointerHitUI()

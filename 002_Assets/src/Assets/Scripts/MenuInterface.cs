@@ -438,7 +438,7 @@ public partial class MenuInterface : MonoBehaviour {
 		s.restoreCompletedTransactions();
 		AudioHandler.PlayUISound(AudioHandler.aUIButton);
 		ResetRestoreFlags();
-		restoreInProgress = true;
+		restoringInProgress = true;
 		restoreMaxTimer = 15.0f;
 		restoreTimer = 0.0f;
 		RequestUI("RestoringPurchasesUI");
@@ -448,7 +448,7 @@ public partial class MenuInterface : MonoBehaviour {
 		}
 		s.setTransactionFinish();
 		ResetRestoreFlags();
-		restoreInProgress = false;
+		restoringInProgress = false;
 		forceCloseRequests = 0;
 		if(restoreTimer < restoreMaxTimer)ExitGenericOptions();
 		else{

@@ -169,9 +169,9 @@ public partial class MenuInterface : MonoBehaviour
 		reflectionWarning = (SpriteText)popUpParent.transform.Find("Generic-Options/ReflectionGroup/OUI_GraphicsWarning").GetComponent(typeof(SpriteText));
 		ouiSlider = (UISlider)transform.Find("OptionsUI/OUI_Accel_Slider").GetComponent(typeof(UISlider));
 		ouiJoySlider = (UISlider)transform.Find("OptionsUI/OUI_Joystick_Slider").GetComponent(typeof(UISlider));
-		ouiSlider.AddValueChangedDelegate(new EZValueChangedDelegate(AccelSliderChange));
-		ouiJoySlider.AddValueChangedDelegate(new EZValueChangedDelegate(JoystickSliderChange));
-		inGameJoySlider.AddValueChangedDelegate(new EZValueChangedDelegate(MenuJoystickSliderChange));
+		ouiSlider.AddValueChangedDelegate(delegate { AccelSliderChange(); });
+		ouiJoySlider.AddValueChangedDelegate(delegate { JoystickSliderChange(); });
+		inGameJoySlider.AddValueChangedDelegate(delegate { MenuJoystickSliderChange(); });
 		graphicsGroup = transform.Find("AudioOptionsUI/GraphicsSliderGroup").gameObject;
 		audioHeader1 = (SpriteText)transform.Find("OptionsUI/OUI_Controls_Audio/AudioTitle_Button_Label").GetComponent(typeof(SpriteText));
 		audioHeader2 = (SpriteText)transform.Find("AudioOptionsUI/OUI_Controls_Audio/AudioTitle_Button_Label_1").GetComponent(typeof(SpriteText));
@@ -222,7 +222,7 @@ public partial class MenuInterface : MonoBehaviour
 		((UIButton)transform.Find("RangeUI-SimpleRange/SendTarget_SimpleRange/Send_Target_SR").GetComponent(typeof(UIButton))).SetValueChangedDelegate(TargetRangeButton);
 		((UIButton)transform.Find("RangeUI-SimpleRange/Target_Distance/Distance_Target_Up_SR").GetComponent(typeof(UIButton))).SetValueChangedDelegate(GetNewTargetPositionUp);
 		((UIButton)transform.Find("RangeUI-SimpleRange/Target_Distance/Distance_Target_Down_SR").GetComponent(typeof(UIButton))).SetValueChangedDelegate(GetNewTargetPositionDown);
-		((UIButton)transform.Find("RangeUI-SimpleRange/NewEventButton/NewEvent_SR").GetComponent(typeof(UIButton))).SetValueChangedDelegate(new EZValueChangedDelegate(EventSelection));
+		((UIButton)transform.Find("RangeUI-SimpleRange/NewEventButton/NewEvent_SR").GetComponent(typeof(UIButton))).SetValueChangedDelegate(delegate { EventSelection(); });
 		characterMaterial = (Material)Resources.Load("Materials/Material-CharacterPopUp");
 		maxTouchy = ((UIManager)UIMan.GetComponent(typeof(UIManager))).numTouches;
 		EnableMultitouch(false);

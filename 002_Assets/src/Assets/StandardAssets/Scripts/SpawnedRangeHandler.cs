@@ -717,7 +717,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 		case TypeOfTargetHit.Destructable:
 			if (num2 > 0)
 			{
-				menuInterface.UpdateScoreFeed(RuntimeServices.op_Addition(text, damage.ToString()), hitPosition, feedMessage, num, num2 + num3);
+				menuInterface.StartCoroutine(menuInterface.UpdateScoreFeed(RuntimeServices.op_Addition(text, damage.ToString()), hitPosition, feedMessage, num, num2 + num3, 0));
 			}
 			break;
 		case TypeOfTargetHit.Civilian:

@@ -254,7 +254,7 @@ public partial class MenuInterface : UnityEngine.MonoBehaviour
         if(GlobalControl.RENDERQUALITY <= 1)
             HandleSimInterface(ModMode.BuyGuns);
         else
-            LaunchDealer();
+            StartCoroutine(LaunchDealer());
 
         if(GlobalControl.DEALERTUTORIALON){
             GlobalControl.DEALERTUTORIALENTERED = true;

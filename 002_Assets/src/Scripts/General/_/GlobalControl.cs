@@ -1,8 +1,5 @@
 using UnityEngine;
 using System;
-using TFramework;
-using UnityStandardAssets.ImageEffects;
-using SecurityLibrary;
 using JsonFx.Json;
 using CodeStage.AntiCheat.ObscuredTypes;
 

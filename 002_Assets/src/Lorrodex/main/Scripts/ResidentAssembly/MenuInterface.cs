@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Boo.Lang;
-[Serializable]
 public partial class MenuInterface : MonoBehaviour {
     [NonSerialized]
     public static MenuInterface selfReference;
