@@ -18,7 +18,8 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
         /// <summary>A file of the Resources folder by its path, whatever its extension: text and bytes as a TextAsset,
-        /// any other as a blank placeholder of the asked type; absent, a placeholder when a type is asked, else null.</summary>
+        /// a ".prefab" as the objects it lists (see Prefabs), any other as a blank placeholder of the asked type;
+        /// absent, a placeholder when a type is asked, else null.</summary>
         public static Object Load(string path, Type type)
         {
             string key = path + "|" + type;
@@ -30,6 +31,12 @@ namespace UnityEngine
             Object asset;
             if (file != null && textKinds.Contains(Path.GetExtension(file).ToLowerInvariant()) && (type == null || type.IsAssignableFrom(typeof(TextAsset))))
                 asset = new TextAsset(File.ReadAllBytes(file));
+            else if (file != null && Path.GetExtension(file) == ".prefab")
+            {
+                GameObject root = Prefabs.Build(File.ReadAllText(file), false)[0];
+                asset = type != null && typeof(Component).IsAssignableFrom(type) ? (Object)root.GetComponent(type) : root;
+                if (asset == null) return null;
+            }
             else if (file != null || type != null)
                 asset = Placeholder(type ?? typeof(GameObject));
             else
