@@ -134,6 +134,7 @@ Pop-Ups/DialoguePopup/ScreenBottomAlign/DPW_InstructionText : SpriteText
 Pop-Ups/DialoguePopup/ScreenBottomAlign/DPW_TitleText : SpriteText
 Pop-Ups/DownloadingPopup : UIBistateInteractivePanel
 Pop-Ups/DownloadingPopup/DP_Manager : TutorialPopupHandler
+Pop-Ups/DownloadingPopup/DP_Manager/DP_Text : SpriteText
 Pop-Ups/Generic-Options : UIBistateInteractivePanel
 Pop-Ups/Generic-Options/Options_GameCircle
 Pop-Ups/Generic-Options/ROUI_Joystick_Slider : UISlider
@@ -159,8 +160,10 @@ Pop-Ups/Generic-Options/VersionInfo : SpriteText
 Pop-Ups/OptionsConfirmRestart
 Pop-Ups/RangeTutorialPopup : UIBistateInteractivePanel
 Pop-Ups/RangeTutorialPopup/RTP_Manager : TutorialPopupHandler
+Pop-Ups/RangeTutorialPopup/RTP_Manager/RTP_Text : SpriteText
 Pop-Ups/RangeTutorialPopupThin : UIBistateInteractivePanel
 Pop-Ups/RangeTutorialPopupThin/RTP_Manager : TutorialPopupHandler
+Pop-Ups/RangeTutorialPopupThin/RTP_Manager/RTP_Text : SpriteText
 Pop-Ups/SimulatorWeaponConfirmation : UIBistateInteractivePanel
 Pop-Ups/SimulatorWeaponConfirmation/SIMW_ScreenBottomAlign/BackgroundAnimator_SIMW : UIBistateInteractivePanel
 Pop-Ups/SimulatorWeaponConfirmation/SIMW_ScreenBottomAlign/SIMW_Pur2Label : SpriteText
@@ -184,7 +187,6 @@ _GlobalControl : StorageManager, PurchaseHandler, QualityHandler, GlobalControl
 	// Menu: the scene handler that spawns the ranges, and the language table kept across all levels.
 	public const string Menu = @"
 Constructor : MenuSceneHandler
-Main Camera @MainCamera : Camera
 _LanguageHandler : LanguageHandler
 ";
 

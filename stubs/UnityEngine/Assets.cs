@@ -22,7 +22,7 @@ namespace UnityEngine
         /// absent, a placeholder when a type is asked, else null.</summary>
         public static Object Load(string path, Type type)
         {
-            string key = path + "|" + type;
+            string key = Application.dataPath + "|" + path + "|" + type;
             if (loaded.TryGetValue(key, out Object cached) && Object.IsAlive(cached)) return cached;
             string folder = Path.Combine(Application.dataPath, "Resources", Path.GetDirectoryName(path) ?? "");
             string file = Directory.Exists(folder)

@@ -12,18 +12,47 @@ namespace Game.Tests
     {
         static readonly string saveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
 
+        string dataFolder;
+
         protected EngineTest()
         {
+            Application.dataPath = null;
             Application.persistentDataPath = saveFolder;
             PlayerLoop.Reset();
             if (Directory.Exists(saveFolder)) Directory.Delete(saveFolder, true);
             Directory.CreateDirectory(saveFolder);
             PlayerPrefs.DeleteAll();
+            // The game keeps its one StorageManager in a static that nothing clears; each test has its own.
+            typeof(StorageManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
 
-        public void Dispose() { PlayerLoop.Reset(); }
+        public void Dispose()
+        {
+            PlayerLoop.Reset();
+            Application.dataPath = null;
+        }
 
         protected static string SaveFolder { get { return saveFolder; } }
+
+        /// <summary>Adds a file to this test's own copy of the game's Assets folder (a prefab the project has no art for).</summary>
+        protected void AddResource(string path, string text)
+        {
+            if (dataFolder == null)
+            {
+                string shipped = Application.dataPath;
+                dataFolder = Path.Combine(saveFolder + "-assets", Guid.NewGuid().ToString("N"));
+                foreach (string file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+                {
+                    string copy = Path.Combine(dataFolder, Path.GetRelativePath(shipped, file));
+                    Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                    File.Copy(file, copy);
+                }
+                Application.dataPath = dataFolder;
+            }
+            string target = Path.Combine(dataFolder, "Resources", path);
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.WriteAllText(target, text);
+        }
 
         /// <summary>Runs the action with the engine's log captured, and gives the log.</summary>
         protected static string Logged(Action action)

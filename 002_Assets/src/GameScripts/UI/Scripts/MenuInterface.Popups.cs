@@ -132,6 +132,11 @@ public partial class MenuInterface : UnityEngine.MonoBehaviour
 		ShowDialoguePopup(GlobalControl.SHOPGIRLNAME, "These weapons are coming soon.", "COMING SOON", "Press OKAY to continue", false, "OKAY", string.Empty, string.Empty, string.Empty, "shopgirl");
 	}
 
+	// What a button that the demo build disables does when pressed (DemoDisable points it here).
+	public virtual void DemoDisabled (){
+		ShowDialoguePopup(GlobalControl.SHOPGIRLNAME, "This is not available in the demo.", "DEMO", "Press OKAY to continue", false, "OKAY", string.Empty, string.Empty, string.Empty, "shopgirl");
+	}
+
 	public virtual void SetReflectionWarning (){
 		reflectionWarning.Hide(false);
 	}

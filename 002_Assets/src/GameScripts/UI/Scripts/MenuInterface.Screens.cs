@@ -135,8 +135,8 @@ public partial class MenuInterface : UnityEngine.MonoBehaviour
 	}
 
 	public virtual Transform GetSimTriggers (){
-		GameObject triggers = GameObject.Find("Triggers");
-		return triggers ? triggers.transform : null;
+		GameObject simController = GameObject.FindWithTag("LocalControl");
+		return simController ? simController.transform.Find("Triggers") : null;
 	}
 
 	public virtual void LinkSimAttachmentGUI (){
