@@ -31,6 +31,15 @@ UI-Master/AudioOptionsUI/OUI_ToggleHolder/OUI_Btn_Music_On : UIRadioBtn
 UI-Master/AudioOptionsUI/OUI_ToggleHolder/OUI_Btn_SFX_Off : UIRadioBtn
 UI-Master/AudioOptionsUI/OUI_ToggleHolder/OUI_Btn_SFX_On : UIRadioBtn
 UI-Master/DealerUI : UIPanel
+UI-Master/DealerUI/BtnStatArrowRight/Button_ArrowRight : Renderer
+UI-Master/DealerUI/BtnStatArrowLeft/Button_ArrowLeft : Renderer
+UI-Master/DealerUI/DEALER_BottomPanel : UIBistateInteractivePanel
+UI-Master/DealerUI/DEALER_BottomPanel/DUIDEALER_Back : UIButton
+UI-Master/DealerUI/DEALER_BottomPanel/DEALER_AlternateUnlockInfo : Renderer
+UI-Master/DealerUI/DEALER_BottomPanel/ScrollList_DealerWeapons : UIScrollList
+UI-Master/DealerUI/DEALER_BottomPanel/ScrollList_DealerCategory : UIScrollList
+UI-Master/DealerUI/DEALER_TopPanel : UIBistateInteractivePanel
+UI-Master/DealerUI/DEALER_TopPanel/StatsRightAligner/DUI_StatsPanelRight : UIPanel, StatsManager
 UI-Master/DealerUI/BtnStandStats/Button_Stats/DUI_Arrow_Icon_Stats
 UI-Master/DealerUI/BtnStandStats/Button_Stats/DUI_HideText : SpriteText
 UI-Master/DealerUI/DEALER_BottomPanel/BtnStandBuy/DEALER_PURCH_BTN : UIButton
@@ -46,7 +55,6 @@ UI-Master/DealerUI/DEALER_BottomPanel/DEALER_DELIVER_BTN : UIButton
 UI-Master/DealerUI/DEALER_BottomPanel/DEALER_NEWITEM
 UI-Master/DealerUI/DEALER_TopPanel/DEALER_GunName : SpriteText
 UI-Master/DealerUI/DEALER_TopPanel/DEALER_GunType : SpriteText
-UI-Master/DealerUI/DEALER_TopPanel/StatsRightAligner/DUI_StatsPanelRight : UIPanel
 UI-Master/DealerUI/Dealer_Options : UIStateToggleBtn
 UI-Master/DealerUI/Dealer_Packs : UIStateToggleBtn
 UI-Master/DealerUI/Dealer_Types : UIStateToggleBtn
@@ -226,7 +234,9 @@ Loader : SimSceneLoader
 		switch (level)
 		{
 			case "Init":
-				Prefabs.Build(Init, true);
+				// The UI rig stands apart from the world, where the game places its popups (x = 500).
+				foreach (GameObject root in Prefabs.Build(Init, true))
+					if (root.name == "UI-Master" || root.name == "Pop-Ups") root.transform.position = new Vector3(500, 0, 0);
 				break;
 			case "Menu":
 				foreach (GameObject root in Prefabs.Build(Menu, true))

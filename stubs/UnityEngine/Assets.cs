@@ -31,9 +31,8 @@ namespace UnityEngine
             Object asset;
             if (file != null && textKinds.Contains(Path.GetExtension(file).ToLowerInvariant()) && (type == null || type.IsAssignableFrom(typeof(TextAsset))))
                 asset = new TextAsset(File.ReadAllBytes(file));
-            else if (file != null && Path.GetExtension(file) == ".prefab")
+            else if (file != null && Path.GetExtension(file) == ".prefab" && Prefabs.Build(File.ReadAllText(file), false).FirstOrDefault() is GameObject root)
             {
-                GameObject root = Prefabs.Build(File.ReadAllText(file), false)[0];
                 asset = type != null && typeof(Component).IsAssignableFrom(type) ? (Object)root.GetComponent(type) : root;
                 if (asset == null) return null;
             }
@@ -42,6 +41,7 @@ namespace UnityEngine
             else
                 return null;
             asset.name = Path.GetFileName(path);
+            if (asset is Material blankMaterial && blankMaterial.mainTexture != null) blankMaterial.mainTexture.name = asset.name;
             return loaded[key] = asset;
         }
 
@@ -53,7 +53,9 @@ namespace UnityEngine
                 GameObject go = GameObject.Asset("Placeholder");
                 return type == typeof(Transform) ? go.transform : go.AddComponent(type);
             }
-            return (Object)Activator.CreateInstance(type, true);
+            Object blank = (Object)Activator.CreateInstance(type, true);
+            if (blank is Material material) material.mainTexture = new Texture2D();
+            return blank;
         }
 
         public static void UnloadAsset(Object assetToUnload) { }

@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine's prefabs and scenes, in their plainest form: a text that lists objects by their path,
-// each with the components it holds ("Root/Child @Tag : ComponentA, ComponentB"; '#' starts a comment). Resources
-// reads a ".prefab" file so; the Player places a level's objects so.
+// each with the components it holds ("Root/Child @Tag : ComponentA, ComponentB"; '#' starts a comment). An Animation
+// lists its clips' names and lengths in seconds: "Animation[open=1;close=0.5]"; a component's references to art are
+// given blank placeholders: "DealerCashHandler{myMaterial}". Resources reads a ".prefab" file so; the Player places a
+// level's objects so.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,9 +38,24 @@ namespace UnityEngine
             }
             foreach (var entry in components)
             {
-                Type type = FindType(entry.Value);
+                string[] clips = entry.Value.Split('[');
+                string[] art = clips[0].Split('{');
+                Type type = FindType(art[0].Trim());
                 if (type == null) Debug.LogError("No component type named " + entry.Value);
                 else if (entry.Key.GetComponent(type) == null) entry.Key.AddComponent(type);
+                if (art.Length > 1)
+                    foreach (string field in art[1].TrimEnd('}').Split(';'))
+                    {
+                        var info = type.GetField(field.Trim());
+                        info.SetValue(entry.Key.GetComponent(type), Resources.Placeholder(info.FieldType));
+                    }
+                if (clips.Length > 1 && entry.Key.GetComponent(type) is Animation animation)
+                    foreach (string clip in clips[1].TrimEnd(']').Split(';'))
+                    {
+                        string[] nameLength = clip.Split('=');
+                        var animationClip = new AnimationClip { name = nameLength[0].Trim(), length = float.Parse(nameLength[1], System.Globalization.CultureInfo.InvariantCulture) };
+                        animation.AddClip(animationClip, animationClip.name);
+                    }
             }
             return roots.ToArray();
         }

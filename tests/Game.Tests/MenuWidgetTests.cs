@@ -127,8 +127,6 @@ namespace Game.Tests
         [Fact]
         public void HighlightFusesRunAroundTheButton()
         {
-            AddResource("Particles/ButtonHighlight.prefab", "ButtonHighlight : ParticleSystem");
-            AddResource("Particles/ButtonHighlight_LowQ.prefab", "ButtonHighlight_LowQ : ParticleSystem");
             GlobalControl.RENDERQUALITY = 3;
             GlobalControl.LOWMEMORYDEVICE = false;
             var go = new GameObject("Button");

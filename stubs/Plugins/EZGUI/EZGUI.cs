@@ -235,6 +235,7 @@ public class UIScrollList : MonoBehaviour
     {
         var go = (GameObject)Instantiate(prefab);
         go.transform.parent = transform;
+        go.transform.localPosition = Vector3.zero;
         UIListItem item = go.GetComponent<UIListItem>();
         if (item == null)
         {

@@ -1296,19 +1296,25 @@ public class DealerManager : MonoBehaviour
 
 	public void BuyWeaponWithCash(IUIObject obj)
 	{
+		BeginPurchase(obj, isSaleMode ? CurrencyType.SALE_PrizeMoney : CurrencyType.PrizeMoney);
 	}
 
 	public void BuyWeaponWithCoins(IUIObject obj)
 	{
+		BeginPurchase(obj, isSaleMode ? CurrencyType.SALE_Coins : CurrencyType.Coins);
 	}
 
 	public void BeginPurchase(IUIObject obj, CurrencyType currencyType)
 	{
 		if(GlobalControl.debugDisplay) Debug.Log("BeginPurchase Called");
+		activeCurrencyType = currencyType;
+		SetPurchaseLock(true);
+		StartCoroutine(globalControl.PurchaseTransactionItem(globalControl.GetTransactionItem(caseInFocus.myWeapon)));
 	}
 
 	public void SetPurchaseLock(bool lockStatus)
 	{
+		inputManager.SetPurchaseLock(lockStatus);
 	}
 
 	public IEnumerator PurchaseClose()

@@ -145,15 +145,20 @@ public partial class MenuInterface : UnityEngine.MonoBehaviour
 		ShowRangeTutorialPopup(false, "Restoring purchases has timed out.\n" + purchasesRestored + " purchases restored.", new Vector3(499.9769f, 0, 0), true, false, false, HideTutorialPopups);
 	}
 
+	// After a purchase: the confirmation goes, and with it the dealer takes the purchase in.
 	public virtual void PurchaseConfirmationClose (){
-		HandlePopUp(PanelType.DealerPurchase, false);
-		HandlePopUp(PanelType.SimWeapons, false);
-		if(dealerManager)
+		if(dealerPurchPopup.gameObject.activeSelf || purchaseWeaponSimConfirmation.gameObject.activeSelf){
+			HandlePopUp(PanelType.DealerPurchase, false);
+			HandlePopUp(PanelType.SimWeapons, false);
+		}
+		else if(dealerManager)
 			StartCoroutine(dealerManager.PurchaseClose());
 	}
 
 	public virtual void PurchaseConfirmationClose (EZTransition transition){
 		OnTransitionEndDelegate(transition);
+		if(dealerManager)
+			StartCoroutine(dealerManager.PurchaseClose());
 	}
 
 	public virtual IEnumerator BringInUnlockNotification (StoreItem item){

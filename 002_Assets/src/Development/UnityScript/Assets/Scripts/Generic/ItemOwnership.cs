@@ -99,6 +99,10 @@ public class ItemOwnership
 	
 	public static void SetRequiredAttachmentArrays ()
 	{
+		requiredAmmo = GlobalControl.upgradeGroup_Ammunition;
+		requiredScopes = Array.FindAll (GlobalControl.ATTACHMENTS, a => a.attachmentType == AttachmentType.Scope);
+		requiredLaunchers = Array.FindAll (GlobalControl.ATTACHMENTS, a => a.attachmentType == AttachmentType.Launcher);
+		requiredFlashlight = Array.FindAll (GlobalControl.ATTACHMENTS, a => a.attachmentType == AttachmentType.Flashlight);
 	}
 	
 	public static Attachment[] GetRequiredAttachments (AttachmentType attachmentType)
