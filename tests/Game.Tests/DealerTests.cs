@@ -126,5 +126,197 @@ namespace Game.Tests
             Assert.True(dealer.GetFullscreenState());
             Input.touches = new Touch[0];
         }
+    
+        [Fact]
+        public void BuyingIsUnpaidUntilTheStoreSaysOtherwise()
+        {
+            NetworkTest.IsReachable = true;
+            ReachMenu();
+            Weapon ksg = GlobalControl.weapon_KSG;
+            ksg.itemPurchased = false;
+            GlobalControl.SALEWEAPON = ksg;
+            OpenDealer();
+            var input = dealer.GetComponent<DealerInputManager>();
+            var popup = GameObject.Find("Pop-Ups").transform.Find("DealerPurchaseConfirmation").GetComponent<UIBistateInteractivePanel>();
+            menu.StartCoroutine(menu.StartPurchaseSequence(PanelType.DealerPurchase, true, ksg));
+            PlayerLoop.Step(2);
+
+            popup.transform.Find("ScreenBottomAlign/DPC_PurchBtnA").GetComponent<UIButton>().Press();
+            Assert.True(input.GetInputLocked());
+            PlayerLoop.Step(3);
+            Assert.False(ksg.itemPurchased);
+            Assert.False(ObscuredPrefs.GetBool("IPksg"));
+            Assert.False(PurchaseHandler.selfReference.purchaseHold);
+            popup.Dismiss();
+            PlayerLoop.Step(2);
+            Assert.False(input.GetInputLocked());
+
+            menu.StartCoroutine(menu.StartPurchaseSequence(PanelType.DealerPurchase, true, ksg));
+            PlayerLoop.Step(2);
+            popup.transform.Find("ScreenBottomAlign/DPC_PurchBtnB").GetComponent<UIButton>().Press();
+            UnityPurchaseHandler.OnPurchaseSuccess("ksg");
+            PlayerLoop.Step(3);
+            Assert.True(ObscuredPrefs.GetBool("IPksg"));
+            Assert.True(ksg.itemPurchased);
+            Assert.False(popup.gameObject.activeSelf);
+            Assert.False(input.GetInputLocked());
+            Assert.Null(GlobalControl.SALEWEAPON);
+            Assert.NotNull(GameObject.Find("CoinDrop1(Clone)") ?? GameObject.Find("CoinDrop2(Clone)"));
+        }
+
+        [Fact]
+        public void PurchasesStopBeforeBillingWhenTheyCannotGoOn()
+        {
+            NetworkTest.IsReachable = true;
+            ReachMenu();
+            GlobalControl global = GlobalControl.SELFREFERENCE;
+            var tutorial = GameObject.Find("Pop-Ups").transform.Find("RangeTutorialPopup/RTP_Manager").GetComponent<TutorialPopupHandler>();
+
+            TransactionItem pack = global.GetTransactionItem("alliedcollection1");
+            pack.items[0].itemVisible = false;
+            global.StartCoroutine(global.PurchaseTransactionItem(pack));
+            Assert.StartsWith("Purchase unavailable", tutorial.GetText());
+            pack.items[0].itemVisible = true;
+
+            GlobalControl.weapon_FG42.itemPurchased = false;
+            ObscuredPrefs.SetBool("ReceivedGift_FG42", true);
+            global.StartCoroutine(global.PurchaseTransactionItem(global.GetTransactionItem("fg42")));
+            Assert.True(GlobalControl.weapon_FG42.itemPurchased);
+
+            NetworkTest.IsReachable = false;
+            global.StartCoroutine(global.PurchaseTransactionItem(global.GetTransactionItem("ksg")));
+            Assert.Equal("No Network Connection available.", tutorial.GetText());
+
+            NetworkTest.IsReachable = true;
+            PurchaseHandler.selfReference.productInfoSuccessful = false;
+            PurchaseHandler.selfReference.waitingOnPurchasingRequest = true;
+            global.StartCoroutine(global.PurchaseTransactionItem(global.GetTransactionItem("ksg")));
+            Assert.StartsWith("Connecting to servers", tutorial.GetText());
+            PlayerLoop.Step(600);
+            Assert.Equal("Purchasing has failed to initilise, please try again", tutorial.GetText());
+        }
+    
+        [Fact]
+        public void RestoringWaitsOnTheStoreThenTimesOutAndLoadsRestoreStoredPurchases()
+        {
+            ReachMenu();
+            var tutorial = GameObject.Find("Pop-Ups").transform.Find("RangeTutorialPopup/RTP_Manager").GetComponent<TutorialPopupHandler>();
+            menu.OptionsRestorePurchasesDelay();
+            Assert.True(MenuInterface.restoringInProgress);
+            Assert.True(UI<UIPanel>("RestoringPurchasesUI").IsShowing);
+            PlayerLoop.Step(700);
+            Assert.True(MenuInterface.restoringInProgress);
+            PlayerLoop.Step(100);
+            Assert.False(MenuInterface.restoringInProgress);
+            Assert.StartsWith("Restoring purchases has timed out.", tutorial.GetText());
+
+            GlobalControl.weapon_M249.itemPurchased = false;
+            ObscuredPrefs.SetBool("IPm249", true);
+            GlobalControl.SELFREFERENCE.StartCoroutine(GlobalControl.SELFREFERENCE.LoadLevel("Menu"));
+            Assert.True(PlayerLoop.StepUntil(() => !GlobalControl.isLoading, 300));
+            Assert.True(GlobalControl.weapon_M249.itemPurchased);
+        }
+
+        [Fact]
+        public void CratesOpenCollectTheirRewardAndSinkAway()
+        {
+            ReachMenu();
+            GlobalControl.SetGameMode(GameMode.Simulator);
+            GlobalControl.weapon_G18.itemPurchased = false;
+            menu.reward = GlobalControl.freePack1;
+            var crate = new GameObject("Crate(Clone)").AddComponent<CrateHandler>();
+            crate.StartCoroutine(crate.BringInCrate());
+            PlayerLoop.Step(100);
+            Assert.False(crate.crateOpened);
+            PlayerLoop.Step(400);
+            Assert.True(crate.crateOpened, "a crate left alone opens after its wait");
+            Assert.True(GlobalControl.weapon_G18.itemPurchased);
+            PlayerLoop.Step(300);
+            Assert.True(crate.crateCollected);
+            crate.DismissCrate();
+            Assert.True(PlayerLoop.StepUntil(() => !crate, 600));
+
+            var caseObject = new GameObject("WeaponCase");
+            caseObject.AddComponent<Animation>().AddClip(new AnimationClip { length = 0.5f }, "open");
+            new GameObject("Case_Pistol_Bottom").transform.parent = caseObject.transform;
+            var weaponCase = caseObject.AddComponent<CrateHandler>();
+            weaponCase.StartCoroutine(weaponCase.InitWithGun(GlobalControl.weapon_M9));
+            weaponCase.StartCoroutine(weaponCase.BringInCrate());
+            PlayerLoop.Step(100);
+            menu.CrateTouched();
+            PlayerLoop.Step(60);
+            Assert.True(weaponCase.crateOpened);
+            Assert.False(weaponCase.crateCollected);
+            Assert.Equal("WeaponCase", caseObject.transform.Find("Case_Pistol_Bottom").tag);
+            menu.CrateTouched();
+            Assert.True(weaponCase.crateCollected);
+        }
+
+        [Fact]
+        public void LoanedWeaponsAreUsedWithoutBeingOwned()
+        {
+            ReachMenu();
+            Weapon own = GlobalControl.weapon_M9;
+            GlobalControl.ACTIVEWEAPON = own;
+            LoanedWeapon.InitLoanedWeapons("Marksman", 0);
+            Assert.Same(GlobalControl.weapon_AWSM, LoanedWeapon.GetLoanedWeapon());
+
+            for (int day = 0; day < 20; day++)
+            {
+                LoanedWeapon.RandomizeLoanedWeapons(day, 0);
+                LoanedWeapon.InitLoanedWeapons("Daily", 0);
+                Assert.NotEqual(0, LoanedWeapon.GetLoanedWeaponPos());
+                Assert.Contains(LoanedWeapon.GetLoanedConfig(0).railAttachmentNames[3], new[] { "ACOG", "Holographic", "AimReflex", "RailwayRDS", "ViperRDS", "HoloCompact", "RedCompact", "RDS3x", "RDS15x", "2xHuntingRDS", "5xTactical", "CompactVariable", "4xSpecter", "AimRangefinder", "MiniRDS", "RifleSights" });
+            }
+            LoanedWeapon.RandomizeLoanedWeapons(3, 0);
+            LoanedWeapon.InitLoanedWeapons("Daily", 0);
+            int firstPick = LoanedWeapon.GetLoanedWeaponPos();
+            LoanedWeapon.RandomizeLoanedWeapons(3, 0);
+            LoanedWeapon.InitLoanedWeapons("Daily", 0);
+            Assert.Equal(firstPick, LoanedWeapon.GetLoanedWeaponPos());
+
+            Weapon loaned = LoanedWeapon.GetLoanedWeapon();
+            loaned.itemPurchased = false;
+            LoanedWeapon.EquipLoanedWeapon();
+            Assert.Same(loaned, GlobalControl.ACTIVEWEAPON);
+            Assert.True(LoanedWeapon.isUsingLoanedWeapon);
+            Assert.False(loaned.itemPurchased);
+            LoanedWeapon.ResetLoanedWeapon();
+            Assert.Same(own, GlobalControl.ACTIVEWEAPON);
+            Assert.False(LoanedWeapon.isUsingLoanedWeapon);
+
+            LoanedWeapon.SetChallengeLoanedWeapon(GlobalControl.weapon_KSG);
+            LoanedWeapon.InitLoanedWeapons("Challenge", 0);
+            Assert.Same(GlobalControl.weapon_KSG, LoanedWeapon.GetLoanedWeapon());
+            Assert.False(LoanedWeapon.isUsingLoanedWeapon);
+        }
+
+        [Fact]
+        public void OwnershipFollowsTheRulesOfEachKindOfItem()
+        {
+            ReachMenu();
+            GlobalControl.SELFREFERENCE.SetActiveWeapon(GlobalControl.weapon_M9);
+            Attachment native = GlobalControl.attachment_Native;
+            native.itemPurchased = false;
+            Assert.True(ItemOwnership.CheckOwnership(native));
+            Assert.True(ItemOwnership.CheckOwnership(new Camouflage("None", "none", 0, null)));
+            Camouflage camo = System.Array.Find(GlobalControl.CAMOUFLAGES, c => c.camoNumber != 0);
+            camo.itemPurchased = false;
+            Assert.False(ItemOwnership.CheckOwnership(camo));
+
+            AttributeUpgrade reload2 = GlobalControl.attributeUpgrade_ReloadSpeed2;
+            int[] levels = GlobalControl.ATTRIBUTEUPGRADEOWNERSHIP[GlobalControl.weapon_M9.weaponID];
+            levels[reload2.bundleID] = 1;
+            Assert.False(ItemOwnership.CheckOwnership(reload2));
+            levels[reload2.bundleID] = 2;
+            Assert.True(ItemOwnership.CheckOwnership(reload2));
+
+            AttributeUpgrade ammo = GlobalControl.upgradeGroup_Ammunition[1];
+            levels[ammo.bundleID] = 0;
+            Assert.False(ItemOwnership.GetAmmoTypeOwnership(ammo.shortNameOfItem));
+            levels[ammo.bundleID] = ammo.upgradeLevel;
+            Assert.True(ItemOwnership.GetAmmoTypeOwnership(ammo.shortNameOfItem));
+            Assert.Same(ammo, ItemOwnership.GetAmmoItem());
+        }
     }
 }
