@@ -69,6 +69,7 @@ namespace UnityEngine
 
         public void AddClip(AnimationClip clip, string newName)
         {
+            if (string.IsNullOrEmpty(clip.name)) clip.name = newName;
             states.RemoveAll(s => s.name == newName);
             states.Add(new AnimationState { name = newName, clip = clip, wrapMode = wrapMode });
             if (this.clip == null) this.clip = clip;

@@ -73,6 +73,7 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(componentType, true);
             c.gameObject = this;
+            if (c is MonoBehaviour) Serialization.FillDefaults(c, 0);
             components.Add(c);
             if (activeInHierarchy) PlayerLoop.Awaken(c);
             return c;
