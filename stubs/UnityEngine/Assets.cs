@@ -18,8 +18,8 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
         /// <summary>A file of the Resources folder by its path, whatever its extension: text and bytes as a TextAsset,
-        /// a ".prefab" as the objects it lists (see Prefabs), any other as a blank placeholder of the asked type;
-        /// absent, a placeholder when a type is asked, else null.</summary>
+        /// an ".anim" as the clip it describes (see AnimationClip), a ".prefab" as the objects it lists (see Prefabs),
+        /// any other as a blank placeholder of the asked type; absent, a placeholder when a type is asked, else null.</summary>
         public static Object Load(string path, Type type)
         {
             string key = Application.dataPath + "|" + path + "|" + type;
@@ -31,6 +31,8 @@ namespace UnityEngine
             Object asset;
             if (file != null && textKinds.Contains(Path.GetExtension(file).ToLowerInvariant()) && (type == null || type.IsAssignableFrom(typeof(TextAsset))))
                 asset = new TextAsset(File.ReadAllBytes(file));
+            else if (file != null && Path.GetExtension(file) == ".anim")
+                asset = AnimationClip.Parse(File.ReadAllText(file));
             else if (file != null && Path.GetExtension(file) == ".prefab" && Prefabs.Build(File.ReadAllText(file), false).FirstOrDefault() is GameObject root)
             {
                 asset = type != null && typeof(Component).IsAssignableFrom(type) ? (Object)root.GetComponent(type) : root;
@@ -150,12 +152,30 @@ namespace UnityEngine
     {
         public float length;
 
+        /// <summary>The clip's events: at a time, the function the animated object is sent.</summary>
+        internal readonly List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>>();
+
+        /// <summary>A clip from its length in seconds and its events, each the function sent and its time:
+        /// "0.2(EjectShell@0.05)(ChamberRound@0.1)".</summary>
+        internal static AnimationClip Parse(string text)
+        {
+            string[] parts = text.Split('(');
+            var clip = new AnimationClip { length = float.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture) };
+            foreach (string e in parts.Skip(1))
+            {
+                string[] functionTime = e.Trim().TrimEnd(')').Split('@');
+                clip.events.Add(new KeyValuePair<float, string>(float.Parse(functionTime[1], System.Globalization.CultureInfo.InvariantCulture), functionTime[0].Trim()));
+            }
+            return clip;
+        }
+
         /// <summary>Poses the object as the clip has it at the time; this stand-in has no curves to pose with.</summary>
         public void SampleAnimation(GameObject go, float time) { }
     }
 
-    /// <summary>A bundle of art. This stand-in's bundle file lists the names of the assets it holds, one a line;
-    /// the art itself is missing, so each asset asked for is a blank placeholder.</summary>
+    /// <summary>A bundle of art. This stand-in's bundle file is a prefab text (see Prefabs) whose roots are the assets
+    /// the bundle holds, by name; a root asked for as a GameObject is given as built, any other asset asked for is a
+    /// blank placeholder, the art itself being missing.</summary>
     public class AssetBundle : Object
     {
         readonly HashSet<string> names = new HashSet<string>();
@@ -165,7 +185,11 @@ namespace UnityEngine
         {
             if (!File.Exists(path)) return null;
             var bundle = new AssetBundle { name = Path.GetFileName(path) };
-            foreach (string line in File.ReadAllLines(path)) if (line.Trim().Length > 0) bundle.names.Add(line.Trim());
+            foreach (GameObject root in Prefabs.Build(File.ReadAllText(path), false))
+            {
+                bundle.names.Add(root.name);
+                bundle.assets[root.name + "|" + typeof(GameObject)] = root;
+            }
             return bundle;
         }
 

@@ -122,7 +122,10 @@ namespace UnityEngine
             if (!enabled) return;
             foreach (AnimationState s in states.Where(s => s.enabled).ToList())
             {
+                float was = s.time;
                 s.time += dt * s.speed;
+                foreach (var e in s.clip.events)
+                    if (Mathf.Min(was, s.time) < e.Key && e.Key <= Mathf.Max(was, s.time)) gameObject.SendMessage(e.Value, SendMessageOptions.DontRequireReceiver);
                 WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;
                 bool ended = s.speed >= 0f ? s.time >= s.length : s.time <= 0f;
                 if (!ended) continue;

@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine's prefabs and scenes, in their plainest form: a text that lists objects by their path,
-// each with the components it holds ("Root/Child @Tag : ComponentA, ComponentB"; '#' starts a comment). An Animation
-// lists its clips' names and lengths in seconds: "Animation[open=1;close=0.5]"; a component's references to art are
-// given blank placeholders: "DealerCashHandler{myMaterial}". Resources reads a ".prefab" file so; the Player places a
-// level's objects so.
+// each with its local position and rotation if not zero and the components it holds ("Root/Child (0, 1, 0) <90, 0, 0>
+// @Tag : ComponentA, ComponentB"; '#' starts a comment). An Animation lists its clips' names and lengths in seconds,
+// with the events a clip sends at a time (see AnimationClip): "Animation[open=1;fire=0.2(EjectShell@0.05)]"; a
+// component's references to art are given blank placeholders: "DealerCashHandler{myMaterial}". Resources reads a
+// ".prefab" file so; the Player places a level's objects so.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,8 +31,10 @@ namespace UnityEngine
                     tag = path.Substring(at + 1).Trim();
                     path = path.Substring(0, at).Trim();
                 }
-                GameObject go = Make(path, objects, roots, inScene);
+                GameObject go = Make(path.Split('(', '<')[0].Trim(), objects, roots, inScene);
                 if (tag != null) go.tag = tag;
+                if (path.Contains('(')) go.transform.localPosition = Vector(path, '(', ')');
+                if (path.Contains('<')) go.transform.localEulerAngles = Vector(path, '<', '>');
                 if (parts.Length > 1)
                     foreach (string name in parts[1].Split(',').Select(n => n.Trim()).Where(n => n.Length > 0))
                         components.Add(new KeyValuePair<GameObject, string>(go, name));
@@ -52,12 +55,20 @@ namespace UnityEngine
                 if (clips.Length > 1 && entry.Key.GetComponent(type) is Animation animation)
                     foreach (string clip in clips[1].TrimEnd(']').Split(';'))
                     {
-                        string[] nameLength = clip.Split('=');
-                        var animationClip = new AnimationClip { name = nameLength[0].Trim(), length = float.Parse(nameLength[1], System.Globalization.CultureInfo.InvariantCulture) };
+                        string[] nameClip = clip.Split('=');
+                        AnimationClip animationClip = AnimationClip.Parse(nameClip[1]);
+                        animationClip.name = nameClip[0].Trim();
                         animation.AddClip(animationClip, animationClip.name);
                     }
             }
             return roots.ToArray();
+        }
+
+        static Vector3 Vector(string text, char open, char close)
+        {
+            string inside = text.Substring(text.IndexOf(open) + 1);
+            float[] xyz = inside.Substring(0, inside.IndexOf(close)).Split(',').Select(n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            return new Vector3(xyz[0], xyz[1], xyz[2]);
         }
 
         static GameObject Make(string path, Dictionary<string, GameObject> objects, List<GameObject> roots, bool inScene)

@@ -23,8 +23,8 @@ public class MGL_MagRelease : MonoBehaviour
 
 	public virtual void Start ()
 	{
-		simManager = (SimManager)GameObject.Find ("LocalControl").GetComponent (typeof(SimManager));
-		weaponManager = (SimWeaponManager)GameObject.Find ("LocalControl").GetComponent (typeof(SimWeaponManager));
+		simManager = (SimManager)GameObject.FindWithTag ("LocalControl").GetComponent (typeof(SimManager));
+		weaponManager = (SimWeaponManager)GameObject.FindWithTag ("LocalControl").GetComponent (typeof(SimWeaponManager));
 		gameObject.name = "C_Attachment";
 	}
 

@@ -3,7 +3,8 @@ using System.Collections;
 using UnityEngine;
 
 // The hammer of the simulator's gun: pulled back it cocks (Down), a cocked hammer that can half-cock is let down to
-// half-cock (Moving), and firing or decocking lets it fall (Up). A locked or disengaged hammer does not move.
+// half-cock (Moving), and firing or decocking lets it fall (Up). A locked or disengaged hammer does not move; a touch
+// moves it once, until it is released.
 [Serializable]
 public class LogicHammer : MonoBehaviour
 {
@@ -18,6 +19,8 @@ public class LogicHammer : MonoBehaviour
     private SimWeaponManager controller_weaponManager;
 
     private SimManager controller_simManager;
+
+    private bool touched;
 
     public virtual void Start()
     {
@@ -42,9 +45,9 @@ public class LogicHammer : MonoBehaviour
 
     public virtual void HandleDown()
     {
-        if (this._hammer.locked || this._hammer.disengaged)
+        if (this.touched || this._hammer.locked || this._hammer.disengaged)
             return;
-        this.controller_simManager.LockInputUntilRelease();
+        this.touched = true;
         if (this._hammer.hammerState != HingeState.Down)
         {
             this._hammer.hammerState = HingeState.Down;
@@ -59,6 +62,7 @@ public class LogicHammer : MonoBehaviour
     public virtual IEnumerator HandleRelease()
     {
         yield return null;
+        this.touched = false;
         this.PlaceHammer();
     }
 

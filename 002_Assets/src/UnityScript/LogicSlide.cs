@@ -629,7 +629,7 @@ public class LogicSlide : MonoBehaviour
         }
         else
         {
-            if (slide.position.z < (slideMax + _slide.slideBoundsOffset.x) || slide.position.z > (slideReset + _slide.slideBoundsOffset.y))
+            if (slide.position.z < (slideMax + _slide.slideBoundsOffset.x) && slide.position.z > (slideReset + _slide.slideBoundsOffset.y))
                 _slide.position = SlidePosition.Moving;
 
             if (feedFromThreshold && _slide.boltCycled)

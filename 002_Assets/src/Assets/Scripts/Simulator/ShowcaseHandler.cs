@@ -1,7 +1,8 @@
 using UnityEngine;
 
 // The showcase around the simulator's gun: it holds the showcase mode (lobby, simulator, animated, photo), the mode to
-// go back to, and whether the simulator tracks idle time to start the animated showcase.
+// go back to, and whether the simulator tracks idle time to start the animated showcase. The gun's touch colliders are
+// live in the simulator mode only.
 [System.Serializable]
 public class ShowcaseHandler : MonoBehaviour
 {
@@ -14,6 +15,11 @@ public class ShowcaseHandler : MonoBehaviour
 	{
 		if (GlobalControl.SHOWCASEMODE != newMode) previousMode = GlobalControl.SHOWCASEMODE;
 		GlobalControl.SHOWCASEMODE = newMode;
+		if (simHandler)
+		{
+			simHandler.EnableSimTriggers(newMode == ShowcaseMode.Simulator);
+			simHandler.SetCameraLocks();
+		}
 	}
 
 	public virtual void ReturnToPreviousMode()

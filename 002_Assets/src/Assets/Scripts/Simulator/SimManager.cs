@@ -1281,7 +1281,7 @@ public class SimManager : MonoBehaviour
     public virtual Material GetSimMaterial()
     {
         Material result = null;
-        int backgroundSetting = PlayerPrefs.GetInt("SIMULATOR_BASICBACKGROUND");
+        int backgroundSetting = PlayerPrefs.GetInt("SIMULATOR_LIVEFIREBACKGROUND");
         if (backgroundSetting != 0)
         {
             if (backgroundSetting != 1)
