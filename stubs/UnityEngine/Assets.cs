@@ -12,6 +12,11 @@ namespace UnityEngine
     {
         static readonly string[] textKinds = { ".txt", ".bytes", ".json", ".xml", ".csv", ".html", ".htm", ".yaml" };
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+        static readonly Dictionary<string, Type> artKinds = new Dictionary<string, Type>
+        {
+            { ".png", typeof(Texture2D) }, { ".jpg", typeof(Texture2D) }, { ".tga", typeof(Texture2D) }, { ".psd", typeof(Texture2D) },
+            { ".mat", typeof(Material) }, { ".wav", typeof(AudioClip) }, { ".mp3", typeof(AudioClip) }, { ".ogg", typeof(AudioClip) }
+        };
 
         public static Object Load(string path) { return Load(path, null); }
 
@@ -19,7 +24,8 @@ namespace UnityEngine
 
         /// <summary>A file of the Resources folder by its path, whatever its extension: text and bytes as a TextAsset,
         /// an ".anim" as the clip it describes (see AnimationClip), a ".prefab" as the objects it lists (see Prefabs),
-        /// any other as a blank placeholder of the asked type; absent, a placeholder when a type is asked, else null.</summary>
+        /// any other as a blank placeholder of the asked type, or of the kind its extension names (a texture, material or
+        /// sound); absent, a placeholder when a type is asked, else null.</summary>
         public static Object Load(string path, Type type)
         {
             string key = Application.dataPath + "|" + path + "|" + type;
@@ -39,7 +45,7 @@ namespace UnityEngine
                 if (asset == null) return null;
             }
             else if (file != null || type != null)
-                asset = Placeholder(type ?? typeof(GameObject));
+                asset = Placeholder(type ?? (file != null && artKinds.TryGetValue(Path.GetExtension(file).ToLowerInvariant(), out Type kind) ? kind : typeof(GameObject)));
             else
                 return null;
             asset.name = Path.GetFileName(path);

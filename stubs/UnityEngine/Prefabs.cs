@@ -2,8 +2,8 @@
 // each with its local position and rotation if not zero and the components it holds ("Root/Child (0, 1, 0) <90, 0, 0>
 // @Tag : ComponentA, ComponentB"; '#' starts a comment). An Animation lists its clips' names and lengths in seconds,
 // with the events a clip sends at a time (see AnimationClip): "Animation[open=1;fire=0.2(EjectShell@0.05)]"; a
-// component's references to art are given blank placeholders: "DealerCashHandler{myMaterial}". Resources reads a
-// ".prefab" file so; the Player places a level's objects so.
+// component's references to art are given blank placeholders and its plain settings their values:
+// "DealerCashHandler{myMaterial; speed=2}". Resources reads a ".prefab" file so; the Player places a level's objects so.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,8 +49,9 @@ namespace UnityEngine
                 if (art.Length > 1)
                     foreach (string field in art[1].TrimEnd('}').Split(';'))
                     {
-                        var info = type.GetField(field.Trim());
-                        info.SetValue(entry.Key.GetComponent(type), Resources.Placeholder(info.FieldType));
+                        string[] nameValue = field.Split('=');
+                        var info = type.GetField(nameValue[0].Trim());
+                        info.SetValue(entry.Key.GetComponent(type), nameValue.Length == 1 ? Resources.Placeholder(info.FieldType) : Value(info.FieldType, nameValue[1].Trim()));
                     }
                 if (clips.Length > 1 && entry.Key.GetComponent(type) is Animation animation)
                     foreach (string clip in clips[1].TrimEnd(']').Split(';'))
@@ -62,6 +63,12 @@ namespace UnityEngine
                     }
             }
             return roots.ToArray();
+        }
+
+        static object Value(Type type, string text)
+        {
+            if (type.IsEnum) return Enum.Parse(type, text);
+            return type == typeof(string) ? text : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         static Vector3 Vector(string text, char open, char close)

@@ -5,106 +5,15 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The M9 in the simulator, loaded as the menu loads it: its SimControl prefab (the mechanism's settings
-    /// and the C_* touch colliders) and its gun in the store bundle (the Z_* parts and the clips), as the art would hold
-    /// them; driven by touches through SimManager.</summary>
-    public class SimulatorTests : EngineTest
+    /// <summary>The M9's mechanism worked by touches.</summary>
+    public class SimulatorTests : SimulatorTest
     {
-        const string Control = @"
-SimControl_M9 @LocalControl : SimWeaponManager, WeaponInit
-SimControl_M9/Triggers/C_Slide (0, 1.2, 0) @WeaponCollider : BoxCollider
-SimControl_M9/Triggers/C_Magazine (0, -1.2, 0) @WeaponCollider : BoxCollider
-SimControl_M9/Triggers/C_Trigger (0, 0, -1.2) @WeaponCollider : BoxCollider
-SimControl_M9/Triggers/C_Hammer (0, 1.2, -1.2) @WeaponCollider : BoxCollider
-SimControl_M9/Triggers/C_Safety (0, 0, 1.2) @WeaponCollider : BoxCollider
-SimControl_M9/Triggers/C_FMSwitch (0, -1.2, 1.2) @WeaponCollider : BoxCollider
-";
+        // The M9's rails and mount point, which its default configuration names.
+        const string Rails = "M9/Z_Weapon/Up_Scope\nM9/Z_Weapon/A_Stock\nM9/Z_Weapon/A_Barrel\n";
 
-        const string PistolClips = "Fire=0.1(EjectThenChamber@0.05);FireEmpty=0.1(EjectEmptyShell@0.05);FireDry=0.1;Reload=0.2";
-
-        // The M9's parts every test has: its rails, slide, magazine, ejection port and hammer.
-        const string Pistol = @"
-M9/Z_Weapon/Up_Scope
-M9/Z_Weapon/A_Stock
-M9/Z_Weapon/A_Barrel
-M9/Z_Weapon/Z_SlideRoot/Z_Slide (0, 1.2, 0)
-M9/Z_Weapon/Z_SlideRoot/Z_SlideMax (0, 1.2, 0.5)
-M9/Z_Weapon/Z_MagazineRoot (0, -1.2, 0)
-M9/Z_Weapon/Z_MagazineRoot/Z_Magazine
-M9/Z_Weapon/Z_MagazineRoot/Z_MagThreshold (0, -0.1, 0)
-M9/Z_Weapon/Z_AmmoEjection
-M9/Z_Weapon/Z_HammerRoot/Z_Hammer
-";
-
-        SimWeaponManager weapon;
-
-        /// <summary>Reaches the menu, lets the test set the prefab's mechanism, and enters the simulator with the M9,
-        /// its touch colliders and gun parts added to the rig's.</summary>
         void Load(string gun, string clips, Action<SimWeaponManager> settings = null, string triggers = "")
         {
-            AddResource("Guns/00_Free/SimControl_M9.prefab", Control + triggers);
-            AddResource("Bundles/Weapon_M9_Store.bytes", "M9 : Animation[" + clips + "]\n" + Pistol + gun);
-            foreach (string clip in clips.Split(';'))
-                AddResource("Guns/00_Free/M9_Animations/" + clip.Split('=')[0] + "_copy.anim", clip.Split('=')[1]);
-            AddResource("Ammunition/Ammo_9x19.prefab", "Ammo_9x19 : Renderer\nAmmo_9x19/Slug : Renderer");
-            Levels.PlaceLoadedLevels();
-            Application.LoadLevel("Init");
-            Assert.True(PlayerLoop.StepUntil(() => MenuInterface.selfReference && MenuInterface.selfReference.gameIsReady && !GlobalControl.isLoading, 600));
-            var prefab = ((GameObject)Resources.Load("Guns/00_Free/SimControl_M9")).GetComponent<SimWeaponManager>();
-            prefab.receiverProperties.receiverType = ReceiverType.Pistol;
-            prefab.receiverProperties.fireMode = FireModes.Semi;
-            prefab.hammerClass.doubleAction = true;
-            prefab.slideClass.soundExtended = new AudioClip { name = "SlideBack", length = 0.3f };
-            prefab.fireSounds.empty = new AudioClip { name = "Click", length = 0.3f };
-            settings?.Invoke(prefab);
-            GlobalControl.SELFREFERENCE.SetActiveWeapon(GlobalControl.weapon_M9);
-            MenuInterface.selfReference.StartCoroutine(MenuInterface.selfReference.LaunchShowcase(GameMode.Simulator));
-            Assert.True(PlayerLoop.StepUntil(() => GameObject.FindWithTag("LocalControl") && GameObject.FindWithTag("LocalControl").GetComponent<SimWeaponManager>().weaponManagerIsSetup, 200));
-            weapon = GameObject.FindWithTag("LocalControl").GetComponent<SimWeaponManager>();
-            // The camera rig looks at the gun's side from +x, screen right along the barrel (+z), up along +y.
-            GameObject.Find("CenterPivot/UpDownPivot").transform.localEulerAngles = new Vector3(0, 0, -90);
-            Camera.main.transform.rotation = Quaternion.Euler(0, -90, 0);
-            PlayerLoop.Step(2);
-        }
-
-        /// <summary>Whether one of the gun's sources is playing the clip.</summary>
-        static bool Playing(AudioClip clip)
-        {
-            return SimWeaponManager.WEAPON.GetComponents<AudioSource>().Any(a => a.clip == clip && a.isPlaying);
-        }
-
-        static Touch touch;
-
-        /// <summary>A finger on the world point, for a frame: put down, or moved there if already down.</summary>
-        static void Finger(Vector3 world, int frames = 1)
-        {
-            Vector3 screen = Camera.main.WorldToScreenPoint(world);
-            bool down = Input.touchCount == 1;
-            touch = new Touch { position = new Vector2(screen.x, screen.y), phase = down ? TouchPhase.Moved : TouchPhase.Began, tapCount = 1 };
-            Input.touches = new[] { touch };
-            PlayerLoop.Step();
-            touch.phase = TouchPhase.Stationary;
-            Input.touches = new[] { touch };
-            if (frames > 1) PlayerLoop.Step(frames - 1);
-        }
-
-        /// <summary>Lifts the finger and lets the release run.</summary>
-        static void Lift(int frames = 2)
-        {
-            Input.touches = new Touch[0];
-            PlayerLoop.Step(frames);
-        }
-
-        /// <summary>A touch held on a collider's face toward the camera, then lifted.</summary>
-        static void Tap(string collider, int frames = 2)
-        {
-            Finger(Face(collider), frames);
-            Lift();
-        }
-
-        static Vector3 Face(string collider)
-        {
-            return GameObject.Find(collider).transform.position + new Vector3(0.5f, 0, 0);
+            Load(GlobalControl.weapon_M9, Rails + gun, clips, settings, triggers);
         }
 
         [Fact]
@@ -125,27 +34,6 @@ M9/Z_Weapon/Z_HammerRoot/Z_Hammer
             Assert.Equal(15, weapon.GetAmmo());
             Assert.True(weapon.useUnlimitedAmmo);
             Assert.Equal("Sim_TestChamber", weapon.GetComponent<SimManager>().GetSimMaterial().name);
-        }
-
-        /// <summary>Pulls the slide to its end and holds it there for the frames given.</summary>
-        static void PullSlide(int holdFrames = 1)
-        {
-            Vector3 start = Face("C_Slide");
-            Finger(start, 3);
-            Finger(start + new Vector3(0, 0, 0.3f));
-            Finger(start + new Vector3(0, 0, 0.6f), holdFrames);
-        }
-
-        static void Rack()
-        {
-            PullSlide();
-            Lift(10);
-        }
-
-        static void Shoot()
-        {
-            Tap("Triggers/C_Trigger");
-            PlayerLoop.Step(5);
         }
 
         [Fact]

@@ -436,7 +436,7 @@ public class QualityHandler : MonoBehaviour
 		if (isAttachment) {
 			hqShaderName = "Custom/WeaponShader_Normal_IntSpec";
 		} else {
-			hqShaderName = "Custom/Gunshader";
+			hqShaderName = "Custom/GunShader";
 		}
 		if ( degradeQuality )
 		{

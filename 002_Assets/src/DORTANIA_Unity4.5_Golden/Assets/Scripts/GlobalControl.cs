@@ -758,7 +758,7 @@ public partial class GlobalControl:MonoBehaviour
 		camoSettings_M11918A2=new CamouflageSetting("M1918A2",new float[]{0.3f,1.3f,0f},"M1918A2","M1918A2_Dif","M1918A2_Spec",WeaponShader);
 		camoSettings_M1897=new CamouflageSetting("M1897",new float[]{0.2f,1.5f,0f},"1897TrenchGun_DIFF","1897TrenchGun_DIFF","1897TrenchGun_SPEC",WeaponShader);
 		camoSettings_BrenMkII=new CamouflageSetting("BrenMkII",new float[]{0.3f,1.3f,0f},"BrenMKII_DIFF","BrenMKII_DIFF","BrenMKII_Spec",WeaponShader);
-		camoSettings_Delisle=new CamouflageSetting("Delise",new float[]{0.35f,2f,0f},"Delisle_Dif","Delisle_Dif","Delisle_Spec",WeaponShader);
+		camoSettings_Delisle=new CamouflageSetting("Delisle",new float[]{0.35f,2f,0f},"Delisle_Dif","Delisle_Dif","Delisle_Spec",WeaponShader);
 		camoSettings_Vector=new CamouflageSetting("Vector",new float[]{0.35f,1.3f,0.2f},"Vector","","",WeaponShader);
 		camoSettings_460XVR=new CamouflageSetting("460XVR",new float[]{0.35f,1.3f,0.2f},"460XVR_DIF","","",WeaponShader);
 		camoSettings_PP2000=new CamouflageSetting("PP2000",new float[]{0.3f,1.3f,0.2f},"PP2000_Dif","PP2000_Dif","PP2000_Spec",WeaponShader);
