@@ -95,15 +95,27 @@ UI-Master/RangeUI-SimpleRange/Target_Distance/Distance_Target_Down_SR : UIButton
 UI-Master/RangeUI-SimpleRange/Target_Distance/Distance_Target_Text_SR : SpriteText
 UI-Master/RangeUI-SimpleRange/Target_Distance/Distance_Target_Up_SR : UIButton
 UI-Master/RangeUI-Started : UIPanel
-UI-Master/RangeUI-Started/Background_HeaderGroup/TabbackgroundParentLeft/ScoreHeadingLabel
-UI-Master/RangeUI-Started/Background_HeaderGroup/TabbackgroundParentTopCentre/TimeCountLabel
+UI-Master/RangeUI-Started/Background_HeaderGroup/TabbackgroundParentLeft/ScoreHeadingLabel : SpriteText
+UI-Master/RangeUI-Started/Background_HeaderGroup/TabbackgroundParentTopCentre/TimeCountLabel : SpriteText
+UI-Master/RangeUI-Started/FireBackgroundParent/Background_Fire : UIButton
+UI-Master/RangeUI-Started/FireBackgroundParent/Button_ReloadRing : UIButton
+UI-Master/RangeUI-Started/FireBackgroundParent/ReloadPositionTransform
 UI-Master/RangeUI-Started/FireBackgroundParent/RSUI_Btn_Grenade : UIButton
 UI-Master/RangeUI-Started/FireBackgroundParent/RSUI_Btn_Grenade/Button_Grenade_Icon : UIButton
 UI-Master/RangeUI-Started/FireBackgroundParent/RSUI_Btn_Grenade/RSUI_Btn_Grenade_Text : SpriteText
+UI-Master/RangeUI-Started/JoyBackgroundParent/Background_Joystick : UIButton
 UI-Master/RangeUI-Started/JoyBackgroundParent/Background_Joystick/Left_Joystick_Indicator : UIButton
+UI-Master/RangeUI-Started/JoyBackgroundParent/Button_SightRing : UIButton
+UI-Master/RangeUI-Started/JoyBackgroundParent/Button_SightZoom : UIButton
 UI-Master/RangeUI-Started/JoyBackgroundParent/Button_SightZoom/ZoomText : SpriteText
 UI-Master/RangeUI-Started/RSUI_FireMode_Holder/RSUI_FireMode : UIButton
-UI-Master/RangeUI-Started/RangeTopUIPanel/TabbackgroundParentLeft/ScoreCountLabel
+UI-Master/RangeUI-Started/RangeTopUIPanel : UIPanel
+UI-Master/RangeUI-Started/RangeTopUIPanel/FallingScoreSpawn
+UI-Master/RangeUI-Started/RangeTopUIPanel/TabbackgroundParentLeft/ScoreCountLabel : SpriteText
+UI-Master/RangeUI-Started/RangeTopUIPanel/TabbackgroundParentRight/AmmoBackgroundLabel : SpriteText, Renderer
+UI-Master/RangeUI-Started/RangeTopUIPanel/TabbackgroundParentRight/AmmoCountLabel : SpriteText
+UI-Master/RangeUI-Started/RangeTopUIPanel/TabbackgroundParentRight/AmmoIndicatorLabel : SpriteText
+UI-Master/RangeUI-Started/RangeWorldIndicators
 UI-Master/RangeUI-Started/RangeTopUIPanel/TabbackgroundParentLeft/UI_Score_Feed1 : SpriteText, ScoreFeedFade
 UI-Master/RestoringPurchasesUI : UIPanel
 UI-Master/SimulatorUI : UIPanel

@@ -439,7 +439,7 @@ public class WeaponInit : MonoBehaviour
 
 
         //Here we check if we're in a showcase.
-        if (GlobalControl.CURRENTGAMEMODE != GameMode.Menu && GlobalControl.CURRENTGAMEMODE != GameMode.Simulator)
+        if (GlobalControl.CURRENTGAMEMODE != GameMode.Menu && GlobalControl.CURRENTGAMEMODE != GameMode.Simulator && GameObject.FindWithTag("LocalControl"))
         {
             SimCameraControls simControl = (SimCameraControls)GameObject.FindWithTag("LocalControl").GetComponent(typeof(SimCameraControls));
             //We turn on the indicators here so, that the will stay on during a showcase.

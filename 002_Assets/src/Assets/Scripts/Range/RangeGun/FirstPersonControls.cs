@@ -1,6 +1,7 @@
 using UnityEngine;
 
-// The range's first person controls: how they are driven (screen, thumbstick, tilt, gun selection) and the reticle.
+// The range's first person controls: how they are driven (screen, thumbstick, tilt, gun selection) and the reticle they
+// put on the menu's UI, which goes with them.
 [System.Serializable]
 public class FirstPersonControls : MonoBehaviour
 {
@@ -9,6 +10,12 @@ public class FirstPersonControls : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		if (!reticle && transform.Find("Reticle")) reticle = transform.Find("Reticle").gameObject;
+		reticle = (GameObject)Instantiate(Resources.Load("Interface/RangeReticle"));
+		reticle.transform.parent = GameObject.Find("UI-Master").transform;
+	}
+
+	public virtual void OnDestroy()
+	{
+		Destroy(reticle);
 	}
 }

@@ -3,11 +3,11 @@ using System;
 // The shooting alley's events, in the order the range plays them.
 public static class LadderEvents
 {
-	public static LadderEvent event_Alley_01 = new LadderEvent { eventListIndex = 0, eventRange = "Alley", randomIndex = 1, rangeMode = GameMode.ShootingAlley };
+	public static LadderEvent event_Alley_01 = new LadderEvent { eventListIndex = 0, eventRange = "01", randomIndex = 1, rangeMode = GameMode.ShootingAlley };
 	
-	public static LadderEvent event_Alley_02 = new LadderEvent { eventListIndex = 1, eventRange = "Alley", randomIndex = 2, rangeMode = GameMode.ShootingAlleyRandom };
+	public static LadderEvent event_Alley_02 = new LadderEvent { eventListIndex = 1, eventRange = "02", randomIndex = 2, rangeMode = GameMode.ShootingAlleyRandom };
 	
-	public static LadderEvent event_Alley_03 = new LadderEvent { eventListIndex = 2, eventRange = "Alley", randomIndex = 3, rangeMode = GameMode.ShootingAlleyZombie };
+	public static LadderEvent event_Alley_03 = new LadderEvent { eventListIndex = 2, eventRange = "03", randomIndex = 3, rangeMode = GameMode.ShootingAlleyZombie };
 	
 	public static LadderEvent[] defaultEvents_Alley = new LadderEvent[] { event_Alley_01, event_Alley_02, event_Alley_03 };
 }
