@@ -148,8 +148,18 @@ namespace UnityEngine
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool serialized = (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), false);
-                    if (serialized && !f.IsInitOnly) f.SetValue(to, Remap(f.GetValue(from), map, depth));
+                    if (serialized && !f.IsInitOnly && Serializable(f.FieldType)) f.SetValue(to, Remap(f.GetValue(from), map, depth));
                 }
+        }
+
+        // The kinds of field Unity keeps: plain values, engine objects, serializable classes, and arrays and lists of
+        // these; a field of any other kind keeps the value the new object was made with.
+        static bool Serializable(Type type)
+        {
+            if (type.IsArray) return Serializable(type.GetElementType());
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(type.GetGenericArguments()[0]);
+            return type.IsValueType || type == typeof(string) || typeof(Object).IsAssignableFrom(type)
+                || (type.IsClass && type.IsSerializable && type.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(type) && !typeof(IEnumerable).IsAssignableFrom(type));
         }
 
         static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);

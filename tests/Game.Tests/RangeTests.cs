@@ -30,9 +30,12 @@ Target/TargetStrut/Target/LegR (0.6, -1.5, 0) @TargetHead : BoxCollider, Rendere
         RangeGunHandler gun;
 
         /// <summary>Reaches the menu with the M9 chosen and opens the alley event given.</summary>
-        void OpenRange(LadderEvent rangeEvent, string layout = Layout, string target = Target)
+        void OpenRange(LadderEvent rangeEvent, string layout = Layout, string target = Target, string weapon = "maxMagCapacity=15; fireMode=Semi", string clips = "Fire=0.1;RangeReload=0.3", string gunParts = "", string weaponComponents = "")
         {
-            AddResource("RangePrefabs/Prefab_ShootingAlley.prefab", "Prefab_ShootingAlley : SpawnedRangeHandler");
+            AddResource("RangePrefabs/Prefab_ShootingAlley.prefab", @"
+Prefab_ShootingAlley : SpawnedRangeHandler
+Prefab_ShootingAlley/Bottle (-3, 1, 10) @Destructable : BoxCollider, Renderer, DestructableHandler
+Prefab_ShootingAlley/Lamp (-6, 1, 10) @RangeExtra : BoxCollider, RangeExtrasHandler{hitsBeforeDisable=2}");
             AddResource("RangeTextures/Materials/Alley_Dif.mat", "");
             AddResource("RangePrefabs/Targets/00_ShootingAlley/Prefab_Targets_ShootingAlley" + rangeEvent.eventRange + ".prefab", layout);
             AddResource("RangeTargets/Target_Default_Terry.prefab", target);
@@ -44,12 +47,13 @@ FirstPersonControls/First Person Controls/Player : FirstPersonControls, AimAssis
 FirstPersonControls/First Person Controls/Player/Main Camera @MainCamera : Camera
 FirstPersonControls/First Person Controls/Player/Reticle");
             AddResource("RangeWeapons/RangeWeapon_M9.prefab", @"
-RangeWeapon_M9 @Gun : RangeGunHandler{maxMagCapacity=15; fireMode=Semi}, Camera, AudioSource
+RangeWeapon_M9 @Gun : RangeGunHandler{" + weapon + @"}, Camera, AudioSource" + weaponComponents + @"
 RangeWeapon_M9/ParentPivot/Unsighted_Pivot
 RangeWeapon_M9/ParentPivot/Sighted_Pivot");
-            AddResource("Bundles/Weapon_M9_Store.bytes", "M9 : Animation[Fire=0.1;RangeReload=0.3]\nM9/Z_Weapon/Up_Scope\nM9/Z_Weapon/A_Stock\nM9/Z_Weapon/A_Barrel");
-            AddResource("Guns/00_Free/M9_Animations/Fire_copy.anim", "0.1");
-            AddResource("Guns/00_Free/M9_Animations/RangeReload_copy.anim", "0.3");
+            AddResource("Bundles/Weapon_M9_Store.bytes", "M9 : Animation[" + clips + "]\nM9/Z_Weapon/Up_Scope\nM9/Z_Weapon/A_Stock\nM9/Z_Weapon/A_Barrel\nM9/Z_Weapon/Z_AmmoEjection\nM9/Z_Weapon/Z_LoadingShell\n" + gunParts);
+            foreach (string clip in clips.Split(';'))
+                AddResource("Guns/00_Free/M9_Animations/" + clip.Split('=')[0] + "_copy.anim", clip.Split('=')[1]);
+            AddResource("Ammunition/Ammo_9x19.prefab", "Ammo_9x19 : Renderer\nAmmo_9x19/Slug : Renderer");
             foreach (string name in new[] { "Terry", "Zombie_1", "Zombie_2", "Zombie_3" })
             {
                 // The pieces report to their target, as the prefab links them.
@@ -164,11 +168,229 @@ RangeWeapon_M9/ParentPivot/Sighted_Pivot");
             Assert.Equal(0, Score());
             Assert.Single(Object.FindObjectsOfType(typeof(SpawnedRangeHandler)));
         }
+
+        [Fact]
+        public void ShotsAreSpacedByTheRateOfFireSemiWaitsForReleaseAndBurstsStopAtTheirLimit()
+        {
+            OpenRange(LadderEvents.event_Alley_01, weapon: "maxMagCapacity=15; fireMode=Full; burstLimit=3");
+            gun.Fire();
+            Assert.Equal(14, RangeGunHandler.ammo);
+            PlayerLoop.Step(10);
+            gun.Fire();
+            Assert.Equal(14, RangeGunHandler.ammo);
+            PlayerLoop.Step(8);
+            gun.Fire();
+            Assert.Equal(13, RangeGunHandler.ammo);
+
+            gun.fireMode = FireModes.Semi;
+            PlayerLoop.Step(20);
+            gun.Fire();
+            PlayerLoop.Step(20);
+            gun.Fire();
+            Assert.Equal(12, RangeGunHandler.ammo);
+            gun.HandleRelease();
+            gun.Fire();
+            Assert.Equal(11, RangeGunHandler.ammo);
+
+            gun.fireMode = FireModes.Burst;
+            gun.HandleRelease();
+            for (int shot = 0; shot < 5; shot++)
+            {
+                PlayerLoop.Step(20);
+                gun.Fire();
+            }
+            Assert.Equal(8, RangeGunHandler.ammo);
+        }
+
+        /// <summary>Fires and releases, then waits out the rate of fire.</summary>
+        void Shoot(int times)
+        {
+            for (int shot = 0; shot < times; shot++)
+            {
+                gun.Fire();
+                gun.HandleRelease();
+                PlayerLoop.Step(8);
+            }
+        }
+
+        [Fact]
+        public void TheLastRoundReloadsTheMagazineAfterItsClipAndTheLowAmmoCallPlaysOnce()
+        {
+            AddResource("Audio/Radio_Reload.wav", "");
+            AddResource("Audio/Radio_Reload2.wav", "");
+            OpenRange(LadderEvents.event_Alley_01);
+            Shoot(12);
+            Assert.Equal(3, RangeGunHandler.ammo);
+            Shoot(1);
+            float called = AudioHandler.lastAnnounce;
+            Assert.Equal(Time.time - 8 * PlayerLoop.FrameTime, called, 3);
+            Shoot(1);
+            Assert.Equal(called, AudioHandler.lastAnnounce);
+            Shoot(1);
+            Assert.Equal(0, RangeGunHandler.ammo);
+            PlayerLoop.Step(20);
+            Assert.Equal(15, RangeGunHandler.ammo);
+        }
+
+        [Fact]
+        public void AnIndividualReloadLoadsARoundAClip()
+        {
+            OpenRange(LadderEvents.event_Alley_01, weapon: "maxMagCapacity=15; fireMode=Semi; reloadStyle=Individual", clips: "Fire=0.1;RangeReload1=0.1;RangeReload2=0.1;RangeReload3=0.1");
+            Shoot(3);
+            gun.ReloadButtonTap();
+            var counts = new System.Collections.Generic.List<int> { RangeGunHandler.ammo };
+            for (int frame = 0; frame < 60; frame++)
+            {
+                PlayerLoop.Step();
+                if (RangeGunHandler.ammo != counts.Last()) counts.Add(RangeGunHandler.ammo);
+            }
+            Assert.Equal(new[] { 12, 13, 14, 15 }, counts);
+        }
+
+        [Fact]
+        public void DestructiblesBreakExtrasGoOutAndAGrenadeHitsEachColliderInItsBlastOnce()
+        {
+            OpenRange(LadderEvents.event_Alley_01);
+            var bottle = GameObject.Find("Bottle").GetComponent<DestructableHandler>();
+            FireAt(bottle.transform.position);
+            Assert.Equal(100 - GlobalControl.CURRENT_AMMO_DAMAGE, bottle.health);
+            while (bottle.health >= 1) FireAt(bottle.transform.position);
+            Assert.False(bottle.GetComponent<Collider>().enabled);
+
+            var lamp = GameObject.Find("Lamp");
+            FireAt(lamp.transform.position);
+            Assert.True(lamp.activeSelf);
+            FireAt(lamp.transform.position);
+            Assert.False(lamp.activeSelf);
+
+            // The launcher's projectile, as the grenade launcher fires it.
+            Camera.main.transform.LookAt(Body(0));
+            var grenade = new GameObject("Grenade");
+            grenade.transform.position = Camera.main.transform.position;
+            grenade.AddComponent<Renderer>();
+            grenade.AddComponent<Rigidbody>();
+            grenade.AddComponent<GrenadeLogic>();
+            PlayerLoop.Step(60);
+            Assert.Equal(80, Score());
+            Assert.False(range.liveTargets[0].isReady);
+            Assert.False(range.liveTargets[1].isReady);
+        }
+
+        [Fact]
+        public void APaperTargetTakesDecalsByCalibreAndItsDistanceButtonsStepAndWrap()
+        {
+            string clamp = @"
+Target_Clamp : TargetHandler{targetType=Clamp; isPaperTarget=True}, PaperTargetHandler, Animation[PopUp=0.1;TakeHit=0.1;PopDown=0.1]
+Target_Clamp/TargetStrut/Target (0, 1, 0) @Target : BoxCollider
+Target_Clamp/ClothTarget (0, 1, 0.6) @PaperTarget : BoxCollider, Cloth
+Target_Clamp/Decal1
+Target_Clamp/Decal2
+Target_Clamp/Static";
+            AddResource("RangeTargets/Target_Clamp.prefab", clamp);
+            var asset = (GameObject)Resources.Load("RangeTargets/Target_Clamp");
+            var paper = asset.GetComponent<PaperTargetHandler>();
+            paper.intCloth = asset.transform.Find("ClothTarget").GetComponent<Cloth>();
+            paper.intCloth.vertices = new[] { Vector3.zero };
+            paper.intCloth.normals = new[] { Vector3.back };
+            paper.decals = new[] { asset.transform.Find("Decal1"), asset.transform.Find("Decal2") };
+            paper.nonPaperTarget = asset.transform.Find("Static").gameObject;
+            OpenRange(LadderEvents.event_Alley_01, "Layout\nLayout/SPAWNPOINT_StaticRangeCamera (0, 1, 0) : Camera\nLayout/Spawn_1 (0, 0, -5) : SpawnHandler{targetType=Clamp}");
+            var target = GameObject.Find("Target_Clamp(Clone)");
+            Camera.main.transform.rotation = Quaternion.Euler(0, 180, 0);
+            FireAt(target.transform.position + new Vector3(0, 1, 0));
+            float scale = 1 + (GlobalControl.weapon_M9.characteristics.ammunition.diameter - 9) * 0.1f;
+            Assert.Equal(scale, GameObject.Find("Decal1").transform.localScale.x, 4);
+
+            var ui = MenuInterface.selfReference.transform;
+            var up = ui.Find("RangeUI-SimpleRange/Target_Distance/Distance_Target_Up_SR").GetComponent<UIButton>();
+            var down = ui.Find("RangeUI-SimpleRange/Target_Distance/Distance_Target_Down_SR").GetComponent<UIButton>();
+            var text = ui.Find("RangeUI-SimpleRange/Target_Distance/Distance_Target_Text_SR").GetComponent<SpriteText>();
+            up.Press();
+            PlayerLoop.Step(200);
+            Assert.Equal("10m", text.Text);
+            Assert.Equal(-10f, target.transform.position.z, 1);
+            down.Press();
+            down.Press();
+            PlayerLoop.Step(400);
+            Assert.Equal("35m", text.Text);
+            Assert.Equal(-35f, target.transform.position.z, 1);
+            up.Press();
+            PlayerLoop.Step(5);
+            Assert.Equal("5m", text.Text);
+        }
+
+        [Fact]
+        public void AimAssistTurnsTowardAReadyTargetNearTheCentreUnlessTurnedOff()
+        {
+            OpenRange(LadderEvents.event_Alley_01);
+            Vector3 centre = range.liveTargets[0].targetCentre.position;
+            Camera.main.transform.LookAt(centre + new Vector3(0.15f, 0, 0));
+            float before = Vector3.Angle(Camera.main.transform.forward, centre - Camera.main.transform.position);
+            PlayerLoop.Step(30);
+            Assert.True(Vector3.Angle(Camera.main.transform.forward, centre - Camera.main.transform.position) < before / 2);
+        }
+
+        [Fact]
+        public void AimAssistStaysStillWhenTheSettingIsOff()
+        {
+            GlobalControl.AIMASSISTENABLED = false;
+            try
+            {
+                OpenRange(LadderEvents.event_Alley_01);
+                Vector3 centre = range.liveTargets[0].targetCentre.position;
+                Camera.main.transform.LookAt(centre + new Vector3(0.15f, 0, 0));
+                Quaternion aim = Camera.main.transform.rotation;
+                PlayerLoop.Step(30);
+                Assert.Equal(aim, Camera.main.transform.rotation);
+            }
+            finally
+            {
+                GlobalControl.AIMASSISTENABLED = true;
+            }
+        }
+
+        [Fact]
+        public void TheRangeWeaponsOwnInitOpensItsEjectionCover()
+        {
+            OpenRange(LadderEvents.event_Alley_01, weaponComponents: ", Range_STENMKIISInit",
+                gunParts: "M9/Z_Weapon/Z_EjectionCover\nM9/Z_Weapon/Z_EjectionCoverMaxRot <0, 0, 45>\nM9/Z_Weapon/Z_Bolt\nM9/Z_Weapon/Z_Lever");
+            Assert.Null(GameObject.Find("Z_Bolt"));
+            Assert.Equal(GameObject.Find("Z_EjectionCoverMaxRot").transform.eulerAngles.z, GameObject.Find("Z_EjectionCover").transform.eulerAngles.z, 2);
+        }
+
+        [Fact]
+        public void AZombiesLostPieceClearsItsOwnSlot()
+        {
+            OpenRange(LadderEvents.event_Alley_03, Layout.Replace("Terrorist", "Zombie1"));
+            TargetHandler zombie = range.liveTargets[0];
+            Assert.Equal(3, zombie.zombieDestructibles.length);
+            var leg = zombie.transform.Find("TargetStrut/Target/LegL").GetComponent<DestructableHandler>();
+            int slot = ((System.Collections.IList)zombie.zombieDestructibles).IndexOf(leg);
+            FireAt(leg.transform.position);
+            PlayerLoop.Step(400);
+            Assert.True(leg == null);
+            Assert.Null(zombie.zombieDestructibles[slot]);
+            Assert.Equal(2, Enumerable.Range(0, 3).Count(i => zombie.zombieDestructibles[i] != null));
+        }
     }
 
-    /// <summary>The range's best scores and times, as the score screen keeps them.</summary>
-    public class RangeScoreTests : EngineTest
+    /// <summary>The range's rules that stand outside a run: best scores and times, the player's own sounds.</summary>
+    public class RangeRuleTests : EngineTest
     {
+        [Fact]
+        public void ThePlayersRunningSoundLoopsAndAVaultPlaysOnce()
+        {
+            GlobalControl.CURRENTGAMEMODE = GameMode.ActionRange;
+            var player = new GameObject("Player");
+            player.AddComponent<PlayerAnimationEventHandler>();
+            player.SendMessage("RequestLoopingSound", PlayerSounds.Running);
+            Assert.True(AudioHandler.audioSourcePlayer.loop);
+            Assert.Equal("RunningLoop", AudioHandler.audioSourcePlayer.clip.name);
+            player.SendMessage("RequestSound", PlayerSounds.Vaulting);
+            Assert.False(AudioHandler.audioSourcePlayer.loop);
+            Assert.Equal("Vaulting", AudioHandler.audioSourcePlayer.clip.name);
+        }
+
         [Fact]
         public void ABestScoreIsKeptWhenHigherAndABestTimeWhenLower()
         {

@@ -25,11 +25,11 @@ public void InitSounds () {
 
 }
 public void RequestLoopingSound (PlayerSounds soundType) {
-    PlaySound(soundType, false);
+    PlaySound(soundType, true);
 }
 
 public void RequestSound (PlayerSounds soundType) {
-    PlaySound(soundType, true);
+    PlaySound(soundType, false);
 }
 
 public void PlaySound (PlayerSounds soundType, bool isLooping) {

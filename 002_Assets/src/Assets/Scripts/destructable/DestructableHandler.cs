@@ -142,7 +142,7 @@ public class DestructableHandler : MonoBehaviour
 			yield return null;
 
 		if (target.isZombieTarget)
-			zombieLinkIndex = target.zombieDestructibles.Push(this);
+			zombieLinkIndex = target.zombieDestructibles.Push(this) - 1;
 	}
 
 	public virtual void PutIntoContainers ()
