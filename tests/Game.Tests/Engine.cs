@@ -16,6 +16,12 @@ namespace Game.Tests
 
         protected EngineTest()
         {
+            Restart();
+        }
+
+        /// <summary>An empty scene, with no preferences or saved files, as a fresh install starts.</summary>
+        protected static void Restart()
+        {
             Application.dataPath = null;
             Application.persistentDataPath = saveFolder;
             PlayerLoop.Reset();
