@@ -219,6 +219,7 @@ RangeWeapon_M9/ParentPivot/Sighted_Pivot");
             AddResource("Audio/Radio_Reload.wav", "");
             AddResource("Audio/Radio_Reload2.wav", "");
             OpenRange(LadderEvents.event_Alley_01);
+            AudioHandler.lastAnnounce = 0f;
             Shoot(12);
             Assert.Equal(3, RangeGunHandler.ammo);
             Shoot(1);

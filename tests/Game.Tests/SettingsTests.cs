@@ -176,6 +176,7 @@ namespace Game.Tests
 
             AddResource("Audio/Announcer_Promoted.wav", "");
             ((AudioClip)Resources.Load("Audio/Announcer_Promoted", typeof(AudioClip))).length = 2f;
+            AudioHandler.lastAnnounce = 0f;
             AudioHandler.LoadAnnounce(Announcement.Promoted);
             float until = AudioHandler.lastAnnounce;
             Assert.Equal(Time.time + 2f, until, 3);
