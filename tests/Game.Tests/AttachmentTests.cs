@@ -352,7 +352,7 @@ A_PP2000_Stock/C_Stock (0, 0, -0.5) @AttachmentCollider : BoxCollider, Attachmen
         [Fact]
         public void ADegradedMaterialIsRestoredToTheShaderTheGunCodeUses()
         {
-            ReachMenu();
+            StartToMenu();
             var gunMaterial = new Material(Shader.Find("Custom/WeaponVertexLit")) { name = "Stock_Dif" };
             var attachmentMaterial = new Material(Shader.Find("Custom/WeaponVertexLit"));
             QualityHandler.GetInstance().QualityCheck(gunMaterial);

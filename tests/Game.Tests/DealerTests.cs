@@ -13,10 +13,7 @@ namespace Game.Tests
 
         void ReachMenu()
         {
-            Levels.PlaceLoadedLevels();
-            Application.LoadLevel("Init");
-            Assert.True(PlayerLoop.StepUntil(() => MenuInterface.selfReference && MenuInterface.selfReference.gameIsReady && !GlobalControl.isLoading, 600));
-            menu = MenuInterface.selfReference;
+            menu = StartToMenu();
             GlobalControl.RENDERQUALITY = 3;
             GlobalControl.FREEWEAPON = null;
             GlobalControl.SALEWEAPON = null;

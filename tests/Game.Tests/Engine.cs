@@ -40,6 +40,15 @@ namespace Game.Tests
 
         protected static string SaveFolder { get { return saveFolder; } }
 
+        /// <summary>Runs the game's start from Init to a ready menu, as the Player runs it.</summary>
+        protected static MenuInterface StartToMenu()
+        {
+            Levels.PlaceLoadedLevels();
+            Application.LoadLevel("Init");
+            Assert.True(PlayerLoop.StepUntil(() => MenuInterface.selfReference && MenuInterface.selfReference.gameIsReady && !GlobalControl.isLoading, 600));
+            return MenuInterface.selfReference;
+        }
+
         /// <summary>Adds a file to this test's own copy of the game's Assets folder (a prefab the project has no art for).</summary>
         protected void AddResource(string path, string text)
         {

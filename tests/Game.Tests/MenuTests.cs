@@ -11,10 +11,7 @@ namespace Game.Tests
         /// <summary>Runs the game's start from Init to the menu, as the Player runs it.</summary>
         void ReachMenu()
         {
-            Levels.PlaceLoadedLevels();
-            Application.LoadLevel("Init");
-            Assert.True(PlayerLoop.StepUntil(() => MenuInterface.selfReference && MenuInterface.selfReference.gameIsReady && !GlobalControl.isLoading, 600));
-            menu = MenuInterface.selfReference;
+            menu = StartToMenu();
         }
 
         /// <summary>A component of the UI, found by its path from its root (inactive ones too).</summary>

@@ -62,9 +62,7 @@ RangeWeapon_M9/ParentPivot/Sighted_Pivot");
                 asset.GetComponent<TargetHandler>().mainCollider = asset.transform.Find("TargetStrut/Target").GetComponent<BoxCollider>();
                 foreach (var piece in asset.GetComponentsInChildren<DestructableHandler>()) piece.target = asset.GetComponent<TargetHandler>();
             }
-            Levels.PlaceLoadedLevels();
-            Application.LoadLevel("Init");
-            Assert.True(PlayerLoop.StepUntil(() => MenuInterface.selfReference && MenuInterface.selfReference.gameIsReady && !GlobalControl.isLoading, 600));
+            StartToMenu();
             GlobalControl.SELFREFERENCE.SetActiveWeapon(GlobalControl.weapon_M9);
             GlobalControl.SELFREFERENCE.StartCoroutine(GlobalControl.SELFREFERENCE.LoadStoreWeaponBundle(GlobalControl.weapon_M9));
             MenuInterface.selfReference.OpenRange(rangeEvent);
@@ -395,10 +393,7 @@ Target_Clamp/Static";
         [Fact]
         public void ABestScoreIsKeptWhenHigherAndABestTimeWhenLower()
         {
-            Levels.PlaceLoadedLevels();
-            Application.LoadLevel("Init");
-            Assert.True(PlayerLoop.StepUntil(() => MenuInterface.selfReference && MenuInterface.selfReference.gameIsReady && !GlobalControl.isLoading, 600));
-            var menu = MenuInterface.selfReference;
+            var menu = StartToMenu();
             GlobalControl.SELFREFERENCE.SetActiveWeapon(GlobalControl.weapon_M9);
             GlobalControl.CURRENTACTIVEEVENT = LadderEvents.event_Alley_02;
             string key = "_02_W_" + GlobalControl.weapon_M9.weaponID + "_R_" + LadderEvents.event_Alley_02.randomIndex;

@@ -9,18 +9,10 @@ namespace Game.Tests
     /// <summary>The player's settings, the game's sound, its language table and its quality levels.</summary>
     public class SettingsTests : EngineTest
     {
-        /// <summary>Runs the game's start to the menu, as the Player runs it.</summary>
-        static void ReachMenu()
-        {
-            Levels.PlaceLoadedLevels();
-            Application.LoadLevel("Init");
-            Assert.True(PlayerLoop.StepUntil(() => MenuInterface.selfReference && MenuInterface.selfReference.gameIsReady && !GlobalControl.isLoading, 600));
-        }
-
         [Fact]
         public void AFirstRunWritesTheDefaultsAndTheNextReadsThemBackWithTheirOwnDecoding()
         {
-            ReachMenu();
+            StartToMenu();
             Assert.Equal(-1, ObscuredPrefs.GetInt("ACTIVEWEAPONID"));
             Assert.Equal(0, PlayerPrefs.GetInt("AUDIO_DISABLE_SFX"));
             Assert.Equal(1, PlayerPrefs.GetInt("CONTROL_RIGHTHANDED"));
@@ -72,7 +64,7 @@ namespace Game.Tests
             SystemInfo.systemMemorySize = memory;
             SystemInfo.processorCount = processors;
             GlobalControl.LOWMEMORYDEVICE = false;
-            ReachMenu();
+            StartToMenu();
         }
 
         [Fact]
@@ -111,7 +103,7 @@ namespace Game.Tests
             AddResource("Gimped.prefab", "Gimped\nGimped/Fog : PerformanceGimper{desiredLevel=2; actionToTake=disable}\nGimped/Haze : PerformanceGimper{desiredLevel=1; actionToTake=deactivateRenderer}, Renderer");
             foreach (string cubemap in new[] { "SimTestChamber", "SimSphere", "Dealer", "ShootingAlley" })
                 AddResource("Cubemaps/Cubemap_" + cubemap + ".png", "");
-            ReachMenu();
+            StartToMenu();
             GlobalControl.RENDERQUALITY = 2;
             var gimped = (GameObject)Object.Instantiate(Resources.Load("Gimped"));
             Assert.False(gimped.transform.Find("Fog").gameObject.activeSelf);

@@ -46,7 +46,7 @@ M9/Z_Weapon/Z_HammerRoot/Z_Hammer
                 AddResource(folder + name + "_Animations/" + clip.Split('=')[0] + "_copy.anim", clip.Split('=')[1]);
             string shell = GlobalControl.GetShellToUse(loaded.characteristics.ammunition.ammoType);
             AddResource("Ammunition/" + shell + ".prefab", shell + " : Renderer\n" + shell + "/Slug : Renderer");
-            ReachMenu();
+            StartToMenu();
             var prefab = ((GameObject)Resources.Load(folder + "SimControl_" + name)).GetComponent<SimWeaponManager>();
             prefab.receiverProperties.receiverType = ReceiverType.Pistol;
             prefab.receiverProperties.fireMode = FireModes.Semi;
@@ -57,13 +57,6 @@ M9/Z_Weapon/Z_HammerRoot/Z_Hammer
             GlobalControl.SELFREFERENCE.SetActiveWeapon(loaded);
             MenuInterface.selfReference.StartCoroutine(MenuInterface.selfReference.LaunchShowcase(GameMode.Simulator));
             WaitForTheGun();
-        }
-
-        protected static void ReachMenu()
-        {
-            Levels.PlaceLoadedLevels();
-            Application.LoadLevel("Init");
-            Assert.True(PlayerLoop.StepUntil(() => MenuInterface.selfReference && MenuInterface.selfReference.gameIsReady && !GlobalControl.isLoading, 600));
         }
 
         /// <summary>Steps until the loaded gun's mechanism is set up, and turns the camera rig to its side.</summary>
