@@ -233,7 +233,7 @@ A_PP2000_Stock/C_Stock (0, 0, -0.5) @AttachmentCollider : BoxCollider, Attachmen
             Assert.Null(config.upgradeNames[0]);
             Assert.Equal(new[] { "A_Stock", "A_Barrel", "Z_Magazine" }, config.railNames);
             Assert.Null(GameObject.Find("A_UPRail1Up_Scope"));
-            Assert.Empty(GameObject.Find("UI-Master").transform.Cast<Transform>().Where(t => t.name == "Sim_Attachment_Indicator_Rail(Clone)"));
+            Assert.DoesNotContain(GameObject.Find("UI-Master").transform.Cast<Transform>(), t => t.name == "Sim_Attachment_Indicator_Rail(Clone)");
         }
 
         // The Delisle's rails and mount points, as its default configuration names them.
