@@ -69,6 +69,18 @@ namespace Game.Tests
             File.WriteAllText(target, text);
         }
 
+        /// <summary>Adds a weapon's art as its store bundle and resources would hold it: the gun (its root with the clips
+        /// given, "Fire=0.1(EjectShell@0.05);Reload=0.2", then the lines of its parts), the clips' own files, and its shell.</summary>
+        protected void AddGunArt(Weapon weapon, string parts, string clips)
+        {
+            string name = weapon.shortNameOfItem;
+            AddResource("Bundles/Weapon_" + name + "_Store.bytes", name + " : Animation[" + clips + "]\n" + parts);
+            foreach (string clip in clips.Split(';'))
+                AddResource("Guns/" + weapon.packPath + "/" + name + "_Animations/" + clip.Split('=')[0] + "_copy.anim", clip.Split('=')[1]);
+            string shell = GlobalControl.GetShellToUse(weapon.characteristics.ammunition.ammoType);
+            AddResource("Ammunition/" + shell + ".prefab", shell + " : Renderer\n" + shell + "/Slug : Renderer");
+        }
+
         /// <summary>Runs the action with the engine's log captured, and gives the log.</summary>
         protected static string Logged(Action action)
         {

@@ -50,10 +50,7 @@ FirstPersonControls/First Person Controls/Player/Reticle");
 RangeWeapon_M9 @Gun : RangeGunHandler{" + weapon + @"}, Camera, AudioSource" + weaponComponents + @"
 RangeWeapon_M9/ParentPivot/Unsighted_Pivot
 RangeWeapon_M9/ParentPivot/Sighted_Pivot");
-            AddResource("Bundles/Weapon_M9_Store.bytes", "M9 : Animation[" + clips + "]\nM9/Z_Weapon/Up_Scope\nM9/Z_Weapon/A_Stock\nM9/Z_Weapon/A_Barrel\nM9/Z_Weapon/Z_AmmoEjection\nM9/Z_Weapon/Z_LoadingShell\n" + gunParts);
-            foreach (string clip in clips.Split(';'))
-                AddResource("Guns/00_Free/M9_Animations/" + clip.Split('=')[0] + "_copy.anim", clip.Split('=')[1]);
-            AddResource("Ammunition/Ammo_9x19.prefab", "Ammo_9x19 : Renderer\nAmmo_9x19/Slug : Renderer");
+            AddGunArt(GlobalControl.weapon_M9, "M9/Z_Weapon/Up_Scope\nM9/Z_Weapon/A_Stock\nM9/Z_Weapon/A_Barrel\nM9/Z_Weapon/Z_AmmoEjection\nM9/Z_Weapon/Z_LoadingShell\n" + gunParts, clips);
             foreach (string name in new[] { "Terry", "Zombie_1", "Zombie_2", "Zombie_3" })
             {
                 // The pieces report to their target, as the prefab links them.

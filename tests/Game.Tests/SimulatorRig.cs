@@ -41,11 +41,7 @@ M9/Z_Weapon/Z_HammerRoot/Z_Hammer
         {
             string name = loaded.shortNameOfItem, folder = "Guns/" + loaded.packPath + "/";
             AddResource(folder + "SimControl_" + name + ".prefab", (Control + triggers).Replace("SimControl_M9", "SimControl_" + name));
-            AddResource("Bundles/Weapon_" + name + "_Store.bytes", ("M9 : Animation[" + clips + "]\n" + Pistol + gun).Replace("M9", name));
-            foreach (string clip in clips.Split(';'))
-                AddResource(folder + name + "_Animations/" + clip.Split('=')[0] + "_copy.anim", clip.Split('=')[1]);
-            string shell = GlobalControl.GetShellToUse(loaded.characteristics.ammunition.ammoType);
-            AddResource("Ammunition/" + shell + ".prefab", shell + " : Renderer\n" + shell + "/Slug : Renderer");
+            AddGunArt(loaded, (Pistol + gun).Replace("M9", name), clips);
             StartToMenu();
             var prefab = ((GameObject)Resources.Load(folder + "SimControl_" + name)).GetComponent<SimWeaponManager>();
             prefab.receiverProperties.receiverType = ReceiverType.Pistol;
