@@ -16,8 +16,10 @@ StartupLoader/Background
 StartupLoader : StartupLoader
 ";
 
-	// Init: the menu's UI, kept across levels, and the game's global control, kept too.
+	// Init: the menu's UI, kept across levels, and the game's global control, kept too. The global control stands first,
+	// so that it starts first and reads the preferences that the menu's Start shows (its sliders among them).
 	public const string Init = @"
+_GlobalControl
 UI-Master : Camera, AudioListener, AudioSource, UIPanelManager, MenuInterface
 UI-Master/AndroidBackTap
 UI-Master/AudioOptionsUI : UIPanel
@@ -26,6 +28,8 @@ UI-Master/AudioOptionsUI/GraphicsSliderGroup/OUI_Btn_Graphics_High : UIRadioBtn
 UI-Master/AudioOptionsUI/GraphicsSliderGroup/OUI_Btn_Graphics_Low : UIRadioBtn
 UI-Master/AudioOptionsUI/GraphicsSliderGroup/OUI_Btn_Graphics_Med : UIRadioBtn
 UI-Master/AudioOptionsUI/OUI_Controls_Audio/AudioTitle_Button_Label_1 : SpriteText
+UI-Master/AudioOptionsUI/OUI_ToggleHolder_AmmoNotification/OUI_Btn_AmmoNotification_Off : UIRadioBtn
+UI-Master/AudioOptionsUI/OUI_ToggleHolder_AmmoNotification/OUI_Btn_AmmoNotification_On : UIRadioBtn
 UI-Master/AudioOptionsUI/OUI_ToggleHolder/OUI_Btn_Music_Off : UIRadioBtn
 UI-Master/AudioOptionsUI/OUI_ToggleHolder/OUI_Btn_Music_On : UIRadioBtn
 UI-Master/AudioOptionsUI/OUI_ToggleHolder/OUI_Btn_SFX_Off : UIRadioBtn
@@ -68,6 +72,8 @@ UI-Master/OptionsUI : UIPanel
 UI-Master/OptionsUI/OUI_Accel_Slider : UISlider
 UI-Master/OptionsUI/OUI_Controls_Audio/AudioTitle_Button_Label : SpriteText
 UI-Master/OptionsUI/OUI_Joystick_Slider : UISlider
+UI-Master/OptionsUI/OUI_ToggleHolder_Hand/OUI_Btn_Hand_Left : UIRadioBtn
+UI-Master/OptionsUI/OUI_ToggleHolder_Hand/OUI_Btn_Hand_Right : UIRadioBtn
 UI-Master/OptionsUI/OUI_ToggleHolder/OUI_Btn_Slide_Off : UIRadioBtn
 UI-Master/OptionsUI/OUI_ToggleHolder/OUI_Btn_Slide_On : UIRadioBtn
 UI-Master/OptionsUI/OUI_ToggleHolder/OUI_Btn_Type_ControlJoy : UIRadioBtn
@@ -77,6 +83,11 @@ UI-Master/OptionsUI/OUI_ToggleHolder/OUI_Btn_Type_Tilt : UIRadioBtn
 UI-Master/OptionsUI/OUI_ToggleHolder/OUI_Btn_YAxis_Inverted : UIRadioBtn
 UI-Master/OptionsUI/OUI_ToggleHolder/OUI_Btn_YAxis_Standard : UIRadioBtn
 UI-Master/RangeUI-Options : UIPanel
+UI-Master/RangeUI-Options/ROUI_Accel_Slider : UISlider
+UI-Master/RangeUI-Options/ROUI_ToggleHolder_Accel/ROUI_Btn_Accel_Off : UIRadioBtn
+UI-Master/RangeUI-Options/ROUI_ToggleHolder_Accel/ROUI_Btn_Accel_On : UIRadioBtn
+UI-Master/RangeUI-Options/ROUI_ToggleHolder_Slide/ROUI_Btn_Slide_Off : UIRadioBtn
+UI-Master/RangeUI-Options/ROUI_ToggleHolder_Slide/ROUI_Btn_Slide_On : UIRadioBtn
 UI-Master/RangeUI-PauseMenu : UIPanel
 UI-Master/RangeUI-Score : UIPanel
 UI-Master/RangeUI-Score/Score/PrevScoreDisplay : SpriteText
@@ -241,6 +252,21 @@ Loader : SimSceneLoader
 		SceneManager.sceneLoaded += (scene, mode) => Place(scene.name);
 	}
 
+	/// <summary>The options' controls that the menu's scene assigns to it, where the menu does not look them up.</summary>
+	static void AssignMenuFields(MenuInterface menu)
+	{
+		UIRadioBtn Radio(string path) { return menu.transform.Find(path).GetComponent<UIRadioBtn>(); }
+		menu.ammoNotOff = Radio("AudioOptionsUI/OUI_ToggleHolder_AmmoNotification/OUI_Btn_AmmoNotification_Off");
+		menu.ammoNotOn = Radio("AudioOptionsUI/OUI_ToggleHolder_AmmoNotification/OUI_Btn_AmmoNotification_On");
+		menu.leftHanded = Radio("OptionsUI/OUI_ToggleHolder_Hand/OUI_Btn_Hand_Left");
+		menu.rightHanded = Radio("OptionsUI/OUI_ToggleHolder_Hand/OUI_Btn_Hand_Right");
+		menu.rangeAccelSlider = menu.transform.Find("RangeUI-Options/ROUI_Accel_Slider").GetComponent<UISlider>();
+		menu.InGameAccelerometerOff = Radio("RangeUI-Options/ROUI_ToggleHolder_Accel/ROUI_Btn_Accel_Off");
+		menu.InGameAccelerometerOn = Radio("RangeUI-Options/ROUI_ToggleHolder_Accel/ROUI_Btn_Accel_On");
+		menu.InGameSnipeSilderOff = Radio("RangeUI-Options/ROUI_ToggleHolder_Slide/ROUI_Btn_Slide_Off");
+		menu.InGameSnipeSliderOn = Radio("RangeUI-Options/ROUI_ToggleHolder_Slide/ROUI_Btn_Slide_On");
+	}
+
 	public static void Place(string level)
 	{
 		switch (level)
@@ -249,6 +275,7 @@ Loader : SimSceneLoader
 				// The UI rig stands apart from the world, where the game places its popups (x = 500).
 				foreach (GameObject root in Prefabs.Build(Init, true))
 					if (root.name == "UI-Master" || root.name == "Pop-Ups") root.transform.position = new Vector3(500, 0, 0);
+				AssignMenuFields(GameObject.Find("UI-Master").GetComponent<MenuInterface>());
 				break;
 			case "Menu":
 				foreach (GameObject root in Prefabs.Build(Menu, true))

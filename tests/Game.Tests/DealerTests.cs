@@ -91,6 +91,14 @@ namespace Game.Tests
             dealer.GetComponent<DealerInputManager>().LockInput(false);
             dealer.NextCase();
             Assert.Equal(1, ActiveIndex(dealer));
+            PlayerLoop.Step(60);
+            Weapon next = dealer.GetCaseInFocus().myWeapon;
+            Assert.Equal(next.nameOfItem, menu.dealerWeaponNameStrip.Text);
+            Assert.Equal(next.priceOfItem.ToString(), UI<SpriteText>("DealerUI/DEALER_BottomPanel/BtnStandWpnInfo/DEALER_ButtonGroup/DEALER_BuyCash/DEALER_MoneyCost").Text);
+            dealer.NextCase();
+            Assert.Equal(2, ActiveIndex(dealer));
+            dealer.EquipSelectedWeapon();
+            Assert.True(PlayerLoop.StepUntil(() => GlobalControl.CURRENTGAMEMODE != GameMode.Dealer, 100));
         }
 
         [Fact]
@@ -198,6 +206,8 @@ namespace Game.Tests
         {
             ReachMenu();
             var tutorial = GameObject.Find("Pop-Ups").transform.Find("RangeTutorialPopup/RTP_Manager").GetComponent<TutorialPopupHandler>();
+            GlobalControl.SetGameMode(GameMode.Simulator);
+            menu.HandleSimInterface(ModMode.Settings);
             menu.OptionsRestorePurchasesDelay();
             Assert.True(MenuInterface.restoringInProgress);
             Assert.True(UI<UIPanel>("RestoringPurchasesUI").IsShowing);
@@ -206,6 +216,9 @@ namespace Game.Tests
             PlayerLoop.Step(100);
             Assert.False(MenuInterface.restoringInProgress);
             Assert.StartsWith("Restoring purchases has timed out.", tutorial.GetText());
+            Assert.False(GameObject.Find("Pop-Ups").transform.Find("Generic-Options").gameObject.activeSelf);
+            Assert.True(UI<UIPanel>("SimulatorUI").IsShowing);
+            Assert.False(UI<UIPanel>("RestoringPurchasesUI").IsShowing);
 
             GlobalControl.weapon_M249.itemPurchased = false;
             ObscuredPrefs.SetBool("IPm249", true);

@@ -52,6 +52,10 @@ namespace Game.Tests
             Assert.True(ObscuredPrefs.GetBool("Welcome_" + VersionManager.Versioning.Version));
             Assert.False(dialogue.gameObject.activeSelf);
             Assert.True(UI<UIPanel>("UI-Master/SimulatorUI").IsShowing);
+
+            menu.ShowComingSoonMessage();
+            Assert.True(dialogue.IsShowing);
+            Assert.Equal("COMING SOON", UI<SpriteText>("Pop-Ups/DialoguePopup/ScreenBottomAlign/DPW_TitleText").Text);
         }
 
         [Fact]
@@ -209,26 +213,17 @@ namespace Game.Tests
             menu.ToggleAmmoUnlockNotifications();
             Assert.Equal(notifications ? 0 : 1, PlayerPrefs.GetInt("UNLOCK_NOTIFICATIONS"));
 
+            menu.OpenAudioOptions();
+            Assert.Equal(!notifications, UI<UIRadioBtn>("UI-Master/AudioOptionsUI/OUI_ToggleHolder_AmmoNotification/OUI_Btn_AmmoNotification_On").Value);
+            menu.LoadRangeOptions();
+            menu.LandingOptions();
             var accel = UI<UISlider>("UI-Master/OptionsUI/OUI_Accel_Slider");
-            accel.Value = 0.9f;
-            accel.Press();
-            Assert.Equal(0.5f, PlayerPrefs.GetFloat("ACCELEROMETER_SENSITIVITY"));
-            accel.Value = 0.9f;
-            accel.Press();
-            Assert.Equal(0.9f, PlayerPrefs.GetFloat("ACCELEROMETER_SENSITIVITY"));
-
-            var joystick = UI<UISlider>("UI-Master/OptionsUI/OUI_Joystick_Slider");
-            joystick.Value = 0.2f;
-            joystick.Press();
-            joystick.Value = 0.2f;
-            joystick.Press();
+            Assert.Equal(0.5f, accel.Value);
+            accel.Value = 0.3f;
+            Assert.Equal(0.3f, PlayerPrefs.GetFloat("ACCELEROMETER_SENSITIVITY"));
+            UI<UISlider>("UI-Master/OptionsUI/OUI_Joystick_Slider").Value = 0.2f;
             Assert.Equal(0.2f, PlayerPrefs.GetFloat("JOYSTICK_SENSITIVITY"));
-            var menuJoystick = UI<UISlider>("Pop-Ups/Generic-Options/ROUI_Joystick_Slider");
-            menuJoystick.Value = 0.3f;
-            menuJoystick.Press();
-            Assert.Equal(0.2f, menuJoystick.Value);
-            menuJoystick.Value = 0.3f;
-            menuJoystick.Press();
+            UI<UISlider>("Pop-Ups/Generic-Options/ROUI_Joystick_Slider").Value = 0.3f;
             Assert.Equal(0.3f, GlobalControl.JOYSTICK_SENSITIVITY);
         }
     

@@ -121,9 +121,21 @@ public class UIRadioBtn : UIControl
     }
 }
 
+/// <summary>A slider: set to another value, by the player's move or by the game, it calls its delegates.</summary>
 public class UISlider : UIControl
 {
-    public float Value;
+    float value;
+
+    public float Value
+    {
+        get { return value; }
+        set
+        {
+            if (value == this.value) return;
+            this.value = value;
+            Press();
+        }
+    }
 }
 
 public class UIProgressBar : UIControl
@@ -219,7 +231,7 @@ public class UIListItem : UIButton
 
 public class UIListButton : UIListItem { }
 
-/// <summary>A list of items made from a prefab that holds a list item.</summary>
+/// <summary>A list of items made from a prefab that holds a list item; the items stand under its "Mover" child.</summary>
 public class UIScrollList : MonoBehaviour
 {
     readonly List<UIListItem> items = new List<UIListItem>();
@@ -234,7 +246,9 @@ public class UIScrollList : MonoBehaviour
     public IUIObject CreateItem(GameObject prefab, string text)
     {
         var go = (GameObject)Instantiate(prefab);
-        go.transform.parent = transform;
+        Transform mover = transform.Find("Mover");
+        if (mover == null) (mover = new GameObject("Mover").transform).SetParent(transform, false);
+        go.transform.parent = mover;
         go.transform.localPosition = Vector3.zero;
         UIListItem item = go.GetComponent<UIListItem>();
         if (item == null)

@@ -143,6 +143,7 @@ public partial class MenuInterface : UnityEngine.MonoBehaviour
 
 	public virtual void RestoreCompleted (RestoreStatus status){
 		ShowRangeTutorialPopup(false, "Restoring purchases has timed out.\n" + purchasesRestored + " purchases restored.", new Vector3(499.9769f, 0, 0), true, false, false, HideTutorialPopups);
+		ExitGenericOptions();
 	}
 
 	// After a purchase: the confirmation goes, and with it the dealer takes the purchase in.

@@ -166,6 +166,7 @@ public partial class MenuInterface : UnityEngine.MonoBehaviour
 	public virtual void ExitSimulatorMenu (){
 		activeSimModMode = ModMode.None;
 		SetSimTabBarState(ModMode.None);
+		RequestUI("SimulatorUI");
 	}
 
 	public virtual void SaveCurrentConfig (){
