@@ -43,7 +43,9 @@ A_PP2000_Stock/C_Stock (0, 0, -0.5) @AttachmentCollider : BoxCollider, Attachmen
             int id = GlobalControl.weapon_PP2000.weaponID;
             var config = GlobalControl.SELFREFERENCE.GetComponent<StorageManager>().weaponConfig;
 
-            gui.SetAttachmentIndex(GameObject.Find("A_PRail_Up"));
+            MenuInterface.selfReference.HandleSimInterface(ModMode.Attach);
+            PlayerLoop.Step(2);
+            Tap("A_PRail_Up");
             gui.AttachmentChosen(GlobalControl.attachment_ACOG);
             Assert.NotNull(GameObject.Find("A_PRail_Up/A_P_ACOG(Clone)A_PRail_Up"));
             Assert.Equal("ACOG", config.railAttachmentNames[3]);

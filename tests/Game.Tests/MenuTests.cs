@@ -78,7 +78,10 @@ namespace Game.Tests
             AddResource("Guns/00_Free/SimControl_G17.prefab", "SimControl_G17");
             AddResource("Guns/00_Free/SimControl_M9.prefab", "SimControl_M9");
             ReachMenu();
-            GlobalControl.SELFREFERENCE.SetActiveWeapon(GlobalControl.weapon_M9);
+            menu.StartCoroutine(menu.OpenGun(GlobalControl.weapon_M9));
+            PlayerLoop.Step(40);
+            Assert.Same(GlobalControl.weapon_M9, GlobalControl.ACTIVEWEAPON);
+            Assert.False(menu.GetFadedOut());
             menu.StartCoroutine(menu.LaunchShowcase(GameMode.Menu));
             PlayerLoop.Step(5);
             Assert.NotNull(GameObject.Find("Loader/SimControl_M9"));

@@ -55,14 +55,11 @@ M9/Z_Weapon/Z_HammerRoot/Z_Hammer
             WaitForTheGun();
         }
 
-        /// <summary>Steps until the loaded gun's mechanism is set up, and turns the camera rig to its side.</summary>
+        /// <summary>Steps until the loaded gun's mechanism is set up.</summary>
         protected void WaitForTheGun()
         {
             Assert.True(PlayerLoop.StepUntil(() => GameObject.FindWithTag("LocalControl") && GameObject.FindWithTag("LocalControl").GetComponent<SimWeaponManager>().weaponManagerIsSetup, 200));
             weapon = GameObject.FindWithTag("LocalControl").GetComponent<SimWeaponManager>();
-            // The camera rig looks at the gun's side from +x, screen right along the barrel (+z), up along +y.
-            GameObject.Find("CenterPivot/UpDownPivot").transform.localEulerAngles = new Vector3(0, 0, -90);
-            Camera.main.transform.rotation = Quaternion.Euler(0, -90, 0);
             PlayerLoop.Step(2);
         }
 

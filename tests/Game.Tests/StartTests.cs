@@ -67,12 +67,17 @@ namespace Game.Tests
             for (int i = 1; i < GlobalControl.AVAILABLEWEAPONS.Length; i++)
                 Assert.True(GlobalControl.AVAILABLEWEAPONS[i - 1].coinPriceOfItem <= GlobalControl.AVAILABLEWEAPONS[i].coinPriceOfItem);
 
+            Assert.Equal(-1, ObscuredPrefs.GetInt("ACTIVEWEAPONID"));
+            global.SetActiveWeapon(GlobalControl.weapon_G17);
+
             PlayerLoop.Reset();
+            GlobalControl.ACTIVEWEAPON = null;
             PlayerPrefs.SetInt("AUDIO_DISABLE_MUSIC", 1);
             PlayerPrefs.SetFloat("JOYSTICK_SENSITIVITY", 0.9f);
             RunInit();
             Assert.True(GlobalControl.AUDIO_DISABLE_MUSIC);
             Assert.Equal(0.9f, GlobalControl.JOYSTICK_SENSITIVITY);
+            Assert.Same(GlobalControl.weapon_G17, GlobalControl.ACTIVEWEAPON);
         }
 
         [Fact]

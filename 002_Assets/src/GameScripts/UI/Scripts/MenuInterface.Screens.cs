@@ -83,7 +83,7 @@ public partial class MenuInterface : UnityEngine.MonoBehaviour
 	public virtual void LockInputBehindRibbon (bool locked){
 		SimManager simManager = GetSimManager();
 		if(simManager)
-			simManager.LockInput(locked);
+			simManager.menuInputOnly = locked;
 	}
 
 	public virtual void EnableMultitouch (bool multitouch){

@@ -449,6 +449,7 @@ public partial class GlobalControl:MonoBehaviour{
 			ObscuredPrefs.SetInt("ACTIVEWEAPONID",-1);
 
 		}
+		else SetActiveWeapon(ObscuredPrefs.GetInt("ACTIVEWEAPONID"));
 
 		CONTROLSTYLE=0;//This is the overlay buttons;
 		
