@@ -5,8 +5,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>The shooting alley, opened from the menu as its event button opens it: the range, its target layout, the
-    /// targets, the first person controls and the range weapon as their prefabs would hold them; fired through
-    /// RangeGunHandler.Fire as the fire button fires.</summary>
+    /// targets, the first person controls and the range weapon as their prefabs would hold them; fired through a press of
+    /// the range UI's fire button, as the player fires.</summary>
     public class RangeTests : EngineTest
     {
         // The alley's target layout: two targets ten metres down the range, and the camera's place.
@@ -30,7 +30,7 @@ Target/TargetStrut/Target/LegR (0.6, -1.5, 0) @TargetHead : BoxCollider, Rendere
         RangeGunHandler gun;
 
         /// <summary>Reaches the menu with the M9 chosen and opens the alley event given.</summary>
-        void OpenRange(LadderEvent rangeEvent, string layout = Layout, string target = Target, string weapon = "maxMagCapacity=15; fireMode=Semi", string clips = "Fire=0.1;RangeReload=0.3", string gunParts = "", string weaponComponents = "")
+        void OpenRange(LadderEvent rangeEvent, string layout = Layout, string target = Target, string weapon = "maxMagCapacity=15; fireMode=Semi", string clips = "Fire=0.1;RangeReload=0.3", string gunParts = "", string weaponComponents = "", System.Action<RangeGunHandler> settings = null)
         {
             AddResource("RangePrefabs/Prefab_ShootingAlley.prefab", @"
 Prefab_ShootingAlley : SpawnedRangeHandler
@@ -43,7 +43,7 @@ Prefab_ShootingAlley/Lamp (-6, 1, 10) @RangeExtra : BoxCollider, RangeExtrasHand
                 AddResource("RangeTargets/Target_Default_Zombie_" + zombie + ".prefab", target.Replace("targetType=Terrorist", "targetType=Zombie" + zombie));
             AddResource("Interface/FirstPersonControls.prefab", @"
 FirstPersonControls
-FirstPersonControls/First Person Controls/Player : FirstPersonControls, AimAssist
+FirstPersonControls/First Person Controls/Player : FirstPersonControls, AimAssist, ClampCameraRotation
 FirstPersonControls/First Person Controls/Player/Main Camera @MainCamera : Camera
 FirstPersonControls/First Person Controls/Player/Reticle");
             AddResource("RangeWeapons/RangeWeapon_M9.prefab", @"
@@ -60,6 +60,7 @@ RangeWeapon_M9/ParentPivot/Sighted_Pivot");
                 foreach (var piece in asset.GetComponentsInChildren<DestructableHandler>()) piece.target = asset.GetComponent<TargetHandler>();
             }
             StartToMenu();
+            settings?.Invoke(((GameObject)Resources.Load("RangeWeapons/RangeWeapon_M9")).GetComponent<RangeGunHandler>());
             GlobalControl.SELFREFERENCE.SetActiveWeapon(GlobalControl.weapon_M9);
             GlobalControl.SELFREFERENCE.StartCoroutine(GlobalControl.SELFREFERENCE.LoadStoreWeaponBundle(GlobalControl.weapon_M9));
             MenuInterface.selfReference.OpenRange(rangeEvent);
@@ -69,13 +70,20 @@ RangeWeapon_M9/ParentPivot/Sighted_Pivot");
             PlayerLoop.Step(20);
         }
 
-        /// <summary>Turns the player's camera to the point and fires once, as a press of the fire button does.</summary>
+        /// <summary>Turns the player's camera to the point and fires once: the fire button pressed for a frame.</summary>
         void FireAt(Vector3 point)
         {
             Camera.main.transform.LookAt(point);
-            gun.Fire();
-            gun.HandleRelease();
+            UIButton fire = Button("FireBackgroundParent/Background_Fire");
+            fire.Touch(POINTER_INFO.INPUT_EVENT.PRESS);
+            PlayerLoop.Step();
+            fire.Touch(POINTER_INFO.INPUT_EVENT.RELEASE);
             PlayerLoop.Step(30);
+        }
+
+        static UIButton Button(string path)
+        {
+            return MenuInterface.selfReference.transform.Find("RangeUI-Started/" + path).GetComponent<UIButton>();
         }
 
         /// <summary>The running score, as the range shows it.</summary>
@@ -162,6 +170,42 @@ RangeWeapon_M9/ParentPivot/Sighted_Pivot");
             Assert.True(PlayerLoop.StepUntil(() => GlobalControl.CURRENTGAMEMODE == GameMode.ShootingAlleyRandom && range.rangeIsActive, 300));
             Assert.Equal(0, Score());
             Assert.Single(Object.FindObjectsOfType(typeof(SpawnedRangeHandler)));
+        }
+
+        [Fact]
+        public void TheRangeButtonsReloadChangeTheFireModeLaunchAGrenadeAndTheLookPadTurnsTheView()
+        {
+            AddResource("Ammunition/Ammo_40MMGrenade.prefab", "Ammo_40MMGrenade\nAmmo_40MMGrenade/Slug : Renderer");
+            AddResource("Particles/PS_Muzzle_Suppressed.prefab", "PS_Muzzle_Suppressed : ParticleSystem");
+            OpenRange(LadderEvents.event_Alley_01, weapon: "maxMagCapacity=15; fireMode=Semi; enableFireSelect=True",
+                settings: prefab => prefab.fireSelectProps.selectFireStates = new[] { new FireSelectState { fireMode = FireModes.Semi }, new FireSelectState { fireMode = FireModes.Full } });
+            FireAt(Body(0));
+            FireAt(Body(0));
+            Assert.Equal(13, RangeGunHandler.ammo);
+            Button("FireBackgroundParent/Button_ReloadRing").Press();
+            PlayerLoop.Step(40);
+            Assert.Equal(15, RangeGunHandler.ammo);
+
+            Button("RSUI_FireMode_Holder/RSUI_FireMode").Press();
+            Assert.Equal(FireModes.Full, gun.fireMode);
+
+            // A launcher under the barrel, as its pRail prefab holds it, registers with the gun when it starts.
+            Prefabs.Build("M203 : Attachment_BaseLogic{attachmentToLoad=P_M203}, Attachment_GrenadeLauncher\nM203/P_M203 : Animation\nM203/P_M203/Z_Slide/Z_Grenade\nM203/P_M203/Z_EjectionPoint", true)[0].SendMessage("InitAttachment");
+            int grenades = gun.grenadeCount;
+            Button("FireBackgroundParent/RSUI_Btn_Grenade").Press();
+            Assert.Equal(grenades - 1, gun.grenadeCount);
+
+            Transform player = GameObject.Find("FirstPersonControls(Clone)/First Person Controls/Player").transform;
+            UIButton lookPad = Button("JoyBackgroundParent/Background_Joystick");
+            lookPad.Touch(POINTER_INFO.INPUT_EVENT.DRAG, new Vector3(50, 0, 0));
+            PlayerLoop.Step();
+            Assert.Equal(50 * GlobalControl.JOYSTICK_SENSITIVITY, Mathf.DeltaAngle(0, player.localEulerAngles.y), 3);
+            for (int frame = 0; frame < 3; frame++)
+            {
+                lookPad.Touch(POINTER_INFO.INPUT_EVENT.DRAG, new Vector3(50, 0, 0));
+                PlayerLoop.Step();
+            }
+            Assert.Equal(ClampCameraRotation.horizontalCameraBounds.y, Mathf.DeltaAngle(0, player.localEulerAngles.y), 3);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 // Stand-in for EZGUI, the UI plugin the game keeps in Assets/Plugins (not the real plugin): controls keep their state
 // (text, colour, value, state, shown or hidden, panels brought in or dismissed, scroll-list items), and a press, made by
-// a test or the Player, calls the stored delegates and the method to invoke. Nothing is drawn.
+// a test or the Player, calls the stored delegates and the method to invoke; a finger put down, dragged or lifted on a
+// control calls its input delegates. Nothing is drawn.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -14,7 +15,14 @@ public interface IUIObject
 
 public interface IKeyFocusable { }
 
-public struct POINTER_INFO { }
+/// <summary>A finger's event on a control: put down, lifted, or dragged by the delta given.</summary>
+public struct POINTER_INFO
+{
+    public enum INPUT_EVENT { PRESS, RELEASE, DRAG }
+
+    public INPUT_EVENT evt;
+    public Vector3 inputDelta;
+}
 
 public class EZDragDropParams { }
 
@@ -47,6 +55,7 @@ public class SpriteRoot : MonoBehaviour
 public class UIControl : SpriteRoot, IUIObject
 {
     EZValueChangedDelegate changed;
+    EZInputDelegate input;
     public MonoBehaviour scriptWithMethodToInvoke;
     public string methodToInvoke = "";
     public float delay;
@@ -63,6 +72,20 @@ public class UIControl : SpriteRoot, IUIObject
     public void SetValueChangedDelegate(EZValueChangedDelegate del) { changed = del; }
 
     public void AddValueChangedDelegate(EZValueChangedDelegate del) { changed += del; }
+
+    public void RemoveValueChangedDelegate(EZValueChangedDelegate del) { changed -= del; }
+
+    public void AddInputDelegate(EZInputDelegate del) { input += del; }
+
+    public void RemoveInputDelegate(EZInputDelegate del) { input -= del; }
+
+    /// <summary>A finger on the control, made by a test or the Player: put down, lifted, or dragged by the delta given.
+    /// It calls the input delegates; a tap is Press.</summary>
+    public void Touch(POINTER_INFO.INPUT_EVENT evt, Vector3 delta = default)
+    {
+        var ptr = new POINTER_INFO { evt = evt, inputDelta = delta };
+        input?.Invoke(ref ptr);
+    }
 
     public virtual void Press()
     {
