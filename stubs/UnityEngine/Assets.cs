@@ -20,8 +20,6 @@ namespace UnityEngine
 
         public static Object Load(string path) { return Load(path, null); }
 
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-
         /// <summary>A file of the Resources folder by its path, whatever its extension: text and bytes as a TextAsset,
         /// an ".anim" as the clip it describes (see AnimationClip), a ".prefab" as the objects it lists (see Prefabs),
         /// any other as a blank placeholder of the asked type, or of the kind its extension names (a texture, material or
@@ -98,7 +96,6 @@ namespace UnityEngine
     {
         public Texture2D() { }
 
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
     public class Shader : Object
@@ -131,8 +128,6 @@ namespace UnityEngine
 
         T Get<T>(string property) { return properties.TryGetValue(property, out object v) && v is T t ? t : default(T); }
 
-        public bool HasProperty(string property) { return properties.ContainsKey(property); }
-
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
@@ -142,7 +137,6 @@ namespace UnityEngine
         public void SetFloat(string property, float value) { properties[property] = value; }
         public Texture GetTexture(string property) { return Get<Texture>(property); }
         public void SetTexture(string property, Texture value) { properties[property] = value; }
-        public Vector2 GetTextureOffset(string property) { return Get<Vector2>(property + "_Offset"); }
         public void SetTextureOffset(string property, Vector2 value) { properties[property + "_Offset"] = value; }
         public Vector2 GetTextureScale(string property) { return properties.ContainsKey(property + "_Scale") ? Get<Vector2>(property + "_Scale") : Vector2.one; }
         public void SetTextureScale(string property, Vector2 value) { properties[property + "_Scale"] = value; }

@@ -28,14 +28,10 @@ namespace UnityEngine
             set { gameObject.tag = value; }
         }
 
-        public bool CompareTag(string tagName) { return gameObject.tag == tagName; }
-
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
         public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-        public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
         public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
-        public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
         public Component[] GetComponentsInChildren(Type type) { return gameObject.GetComponentsInChildren(type); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return gameObject.GetComponentsInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
@@ -45,10 +41,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
         public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { gameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { gameObject.BroadcastMessage(methodName, parameter); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { gameObject.BroadcastMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { gameObject.BroadcastMessage(methodName, parameter, options); }
     }
 
     public class Behaviour : Component
@@ -73,7 +65,7 @@ namespace UnityEngine
 
         public static void print(object message) { Debug.Log(message); }
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine); }
 
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
@@ -85,25 +77,9 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return PlayerLoop.StartCoroutine(this, routine, methodName);
+            return PlayerLoop.StartCoroutine(this, routine);
         }
 
-        public void StopCoroutine(string methodName) { PlayerLoop.StopCoroutines(this, c => c.methodName == methodName); }
-
-        public void StopCoroutine(IEnumerator routine) { PlayerLoop.StopCoroutines(this, c => c.routine == routine); }
-
-        public void StopCoroutine(Coroutine routine) { PlayerLoop.StopCoroutines(this, c => c == routine); }
-
-        public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this, c => true); }
-
-        public void Invoke(string methodName, float time) { PlayerLoop.Schedule(this, methodName, time, -1f); }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoop.Schedule(this, methodName, time, repeatRate); }
-
-        public void CancelInvoke() { PlayerLoop.CancelInvokes(this, null); }
-
-        public void CancelInvoke(string methodName) { PlayerLoop.CancelInvokes(this, methodName); }
-
-        public bool IsInvoking(string methodName) { return PlayerLoop.IsInvoking(this, methodName); }
+        public void Invoke(string methodName, float time) { PlayerLoop.Schedule(this, methodName, time); }
     }
 }

@@ -32,7 +32,6 @@ namespace UnityEngine
             set { sharedMaterial = instance = value; }
         }
 
-        public Material[] materials { get { return new[] { material }; } set { material = value.FirstOrDefault(); } }
     }
 
     public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
@@ -101,17 +100,9 @@ namespace UnityEngine
             return true;
         }
 
-        public void CrossFade(string animation) { Play(animation); }
-
-        public void CrossFade(string animation, float fadeLength) { Play(animation); }
-
         public void Stop() { foreach (AnimationState s in states) Halt(s); }
 
-        public void Stop(string name) { AnimationState s = this[name]; if (s != null) Halt(s); }
-
         static void Halt(AnimationState s) { s.enabled = false; s.time = 0f; }
-
-        public void Rewind() { foreach (AnimationState s in states) s.time = 0f; }
 
         public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
 
@@ -180,7 +171,6 @@ namespace UnityEngine
         public bool orthographic;
         public int cullingMask = -1;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public Color backgroundColor;
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
@@ -222,11 +212,6 @@ namespace UnityEngine
             return transform.position + transform.rotation * local;
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
-        }
-
         public Ray ViewportPointToRay(Vector3 position)
         {
             if (orthographic)
@@ -243,8 +228,6 @@ namespace UnityEngine
 
     public class Light : Behaviour
     {
-        public float intensity = 1f, range = 10f;
-        public Color color = Color.white;
     }
 
     public class ParticleSystem : Component
@@ -254,10 +237,7 @@ namespace UnityEngine
         public void Play() { isPlaying = true; }
         public void Play(bool withChildren) { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Stop(bool withChildren) { isPlaying = false; }
         public void Clear() { }
-        public void Clear(bool withChildren) { }
-        public void Emit(int count) { }
     }
 
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
@@ -291,14 +271,12 @@ namespace UnityEngine
         public void AddForce(Vector3 force, ForceMode mode) { if (!isKinematic) velocity += Change(force, mode); }
         public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
         public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force)); }
-        public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
         public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
         public void AddTorque(Vector3 torque, ForceMode mode) { if (!isKinematic) angularVelocity += Change(torque, mode); }
         public void AddRelativeTorque(Vector3 torque) { AddTorque(transform.TransformDirection(torque)); }
         public void AddRelativeTorque(Vector3 torque, ForceMode mode) { AddTorque(transform.TransformDirection(torque), mode); }
         public void AddRelativeTorque(float x, float y, float z, ForceMode mode) { AddRelativeTorque(new Vector3(x, y, z), mode); }
 
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { AddExplosionForce(explosionForce, explosionPosition, explosionRadius, 0f, ForceMode.Force); }
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier) { AddExplosionForce(explosionForce, explosionPosition, explosionRadius, upwardsModifier, ForceMode.Force); }
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
         {
@@ -412,8 +390,6 @@ namespace UnityEngine
         public Vector3 point, normal;
         public float distance;
         public Collider collider;
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.GetComponent<Rigidbody>() : null; } }
     }
 
     public struct ContactPoint
@@ -449,11 +425,6 @@ namespace UnityEngine
             return hits.OrderBy(h => h.distance).ToArray();
         }
 
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return RaycastAll(new Ray(origin, direction), distance, layerMask);
-        }
-
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             RaycastHit[] hits = RaycastAll(ray, distance, layerMask);
@@ -461,24 +432,9 @@ namespace UnityEngine
             return hits.Length > 0;
         }
 
-        public static bool Raycast(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return RaycastAll(ray, distance, layerMask).Length > 0;
-        }
-
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(new Ray(origin, direction), distance, layerMask);
-        }
-
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(new Ray(start, end - start), Vector3.Distance(start, end), layerMask);
         }
 
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers)
@@ -502,12 +458,10 @@ namespace UnityEngine
     public class GUIText : Behaviour
     {
         public string text = "";
-        public Color color = Color.white;
     }
 
     public class GUITexture : Behaviour
     {
         public Texture texture;
-        public Color color = Color.gray;
     }
 }

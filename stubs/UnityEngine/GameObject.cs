@@ -23,11 +23,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, true) { }
 
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         // A scene object (inScene) is found, updated and destroyed on level loads; an asset (a loaded prefab) is not.
         internal GameObject(string name, bool inScene)
         {
@@ -44,8 +39,6 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> Live() { return live.Where(IsAlive).ToList(); }
 
         internal static void Forget(GameObject go) { live.Remove(go); }
-
-        internal void Enter() { if (!live.Contains(this)) live.Add(this); }
 
         public Transform transform { get { return transformValue; } }
 
@@ -66,8 +59,6 @@ namespace UnityEngine
             if (was && !activeInHierarchy) PlayerLoop.Deactivated(this);
             else if (!was && activeInHierarchy) PlayerLoop.Awaken(this);
         }
-
-        public bool CompareTag(string tagName) { return tag == tagName; }
 
         public Component AddComponent(Type componentType)
         {
@@ -147,10 +138,6 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
 
         public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 

@@ -26,7 +26,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public string method;
-            public float due, repeat;
+            public float due;
         }
 
         /// <summary>Steps the given number of frames.</summary>
@@ -82,7 +82,7 @@ namespace UnityEngine
             {
                 if (!Object.IsAlive(inv.owner)) { invocations.Remove(inv); continue; }
                 if (Time.time < inv.due || !invocations.Contains(inv)) continue;
-                if (inv.repeat > 0f) inv.due += inv.repeat; else invocations.Remove(inv);
+                invocations.Remove(inv);
                 Message(inv.owner, inv.method, null);
             }
             foreach (MonoBehaviour mb in scripts) if (Runs(mb) && mb.started) Call(mb, "LateUpdate");
@@ -123,7 +123,6 @@ namespace UnityEngine
             foreach (GameObject go in GameObject.Live())
                 if (go.transform.parent == null && !go.keptOnLoad) DestroyNow(go);
             Application.loadedLevelName = level;
-            Time.LevelLoaded();
             Debug.Log("Loaded level " + level);
             SceneManager.RaiseLoaded(level);
             if (op != null) op.Finish();
@@ -155,7 +154,7 @@ namespace UnityEngine
             foreach (Component c in go.components.ToList())
                 if (c is MonoBehaviour mb && mb.awoken)
                 {
-                    StopCoroutines(mb, r => true);
+                    StopCoroutines(mb);
                     if (mb.enabled) Call(mb, "OnDisable");
                 }
             foreach (Transform child in go.transform.children.ToList())
@@ -199,7 +198,7 @@ namespace UnityEngine
         {
             if (c is MonoBehaviour mb)
             {
-                StopCoroutines(mb, r => true);
+                StopCoroutines(mb);
                 invocations.RemoveAll(i => i.owner == mb);
                 if (mb.awoken) Call(mb, "OnDestroy");
             }
@@ -253,14 +252,14 @@ namespace UnityEngine
         {
             MethodInfo m = Find(mb.GetType(), name, 0);
             if (m == null) return;
-            if (Invoke(mb, m, null, out _) is IEnumerator routine && Object.IsAlive(mb)) StartCoroutine(mb, routine, name);
+            if (Invoke(mb, m, null, out _) is IEnumerator routine && Object.IsAlive(mb)) StartCoroutine(mb, routine);
         }
 
         internal static bool Message(MonoBehaviour mb, string name, object value)
         {
             MethodInfo m = Find(mb.GetType(), name, 1);
             if (m == null) return false;
-            if (Invoke(mb, m, value, out _) is IEnumerator routine && Object.IsAlive(mb)) StartCoroutine(mb, routine, name);
+            if (Invoke(mb, m, value, out _) is IEnumerator routine && Object.IsAlive(mb)) StartCoroutine(mb, routine);
             return true;
         }
 
@@ -272,24 +271,14 @@ namespace UnityEngine
 
         // ---- Invoke ----
 
-        internal static void Schedule(MonoBehaviour mb, string method, float delay, float repeat)
+        internal static void Schedule(MonoBehaviour mb, string method, float delay)
         {
-            invocations.Add(new Invocation { owner = mb, method = method, due = Time.time + delay, repeat = repeat });
-        }
-
-        internal static void CancelInvokes(MonoBehaviour mb, string method)
-        {
-            invocations.RemoveAll(i => i.owner == mb && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return invocations.Any(i => i.owner == mb && i.method == method);
+            invocations.Add(new Invocation { owner = mb, method = method, due = Time.time + delay });
         }
 
         // ---- coroutines ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
             if (owner.gameObject == null || !owner.gameObject.activeInHierarchy)
@@ -297,15 +286,15 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            var c = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(c);
             Advance(c);
             return c;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (Coroutine c in coroutines.Where(c => c.owner == owner && which(c)).ToList()) End(c);
+            foreach (Coroutine c in coroutines.Where(c => c.owner == owner).ToList()) End(c);
         }
 
         static void End(Coroutine c)
@@ -339,7 +328,7 @@ namespace UnityEngine
             if (!more) { End(c); return; }
             object current = c.routine.Current;
             c.Wait(current, frame, inFrame && !endOfFramePhase);
-            if (current is IEnumerator nested) c.child = StartCoroutine(c.owner, nested, null);
+            if (current is IEnumerator nested) c.child = StartCoroutine(c.owner, nested);
         }
     }
 
@@ -349,7 +338,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string methodName;
         internal bool done;
         internal Coroutine child;
         object waitingOn;

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static double now, real, levelStart;
+        static double now, real;
         static float step;
 
         public static float timeScale = 1f;
@@ -18,7 +18,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get { return PlayerLoop.FrameTime; } }
         public static float time { get { return (float)now; } }
         public static float realtimeSinceStartup { get { return (float)real; } }
-        public static float timeSinceLevelLoad { get { return (float)(now - levelStart); } }
         public static int frameCount { get { return PlayerLoop.frame; } }
 
         internal static void Advance(float frameTime)
@@ -28,9 +27,7 @@ namespace UnityEngine
             real += frameTime;
         }
 
-        internal static void LevelLoaded() { levelStart = now; }
-
-        internal static void Restart() { now = real = levelStart = 0; step = 0f; timeScale = 1f; }
+        internal static void Restart() { now = real = 0; step = 0f; timeScale = 1f; }
     }
 
     public static class Screen
@@ -44,10 +41,8 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
-        public float deltaTime;
         public int tapCount;
         public TouchPhase phase;
     }
@@ -58,8 +53,6 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<int> buttons = new HashSet<int>(), buttonsBefore = new HashSet<int>();
-        static readonly HashSet<string> keys = new HashSet<string>(), keysBefore = new HashSet<string>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition;
         public static Vector3 acceleration;
@@ -71,34 +64,25 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return buttons.Contains(button); }
         public static bool GetMouseButtonDown(int button) { return buttons.Contains(button) && !buttonsBefore.Contains(button); }
         public static bool GetMouseButtonUp(int button) { return !buttons.Contains(button) && buttonsBefore.Contains(button); }
-        public static bool GetKey(KeyCode key) { return GetKey(key.ToString()); }
-        public static bool GetKeyDown(KeyCode key) { return GetKeyDown(key.ToString()); }
-        public static bool GetKeyUp(KeyCode key) { return GetKeyUp(key.ToString()); }
-        public static bool GetKey(string name) { return keys.Contains(name.ToLowerInvariant()); }
-        public static bool GetKeyDown(string name) { return keys.Contains(name.ToLowerInvariant()) && !keysBefore.Contains(name.ToLowerInvariant()); }
-        public static bool GetKeyUp(string name) { return !keys.Contains(name.ToLowerInvariant()) && keysBefore.Contains(name.ToLowerInvariant()); }
-        public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
+
+        // There is no keyboard or stick here: no key goes down or up, and every axis is at rest.
+        public static bool GetKeyUp(KeyCode key) { return false; }
+        public static bool GetKeyDown(string name) { return false; }
+        public static bool GetKeyUp(string name) { return false; }
+        public static float GetAxis(string axisName) { return 0f; }
 
         /// <summary>Presses or releases a mouse button, as the player would; read from the next frame.</summary>
         public static void SetMouseButton(int button, bool down) { if (down) buttons.Add(button); else buttons.Remove(button); }
-
-        /// <summary>Presses or releases a key, as the player would.</summary>
-        public static void SetKey(string name, bool down) { if (down) keys.Add(name.ToLowerInvariant()); else keys.Remove(name.ToLowerInvariant()); }
-
-        /// <summary>Sets an axis value, as the player's stick would.</summary>
-        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
         internal static void EndFrame()
         {
             buttonsBefore.Clear();
             buttonsBefore.UnionWith(buttons);
-            keysBefore.Clear();
-            keysBefore.UnionWith(keys);
         }
 
         internal static void Clear()
         {
-            buttons.Clear(); buttonsBefore.Clear(); keys.Clear(); keysBefore.Clear(); axes.Clear();
+            buttons.Clear(); buttonsBefore.Clear();
             touches = new Touch[0];
             mousePosition = acceleration = Vector3.zero;
         }
@@ -215,7 +199,6 @@ namespace UnityEngine
             if (File.Exists(storePath)) File.Delete(storePath);
         }
 
-        public static void Save() { }
     }
 
     public static class Debug
@@ -227,9 +210,7 @@ namespace UnityEngine
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
     }
 
     public static class Gizmos

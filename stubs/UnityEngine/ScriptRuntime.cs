@@ -70,23 +70,9 @@ namespace Boo.Lang.Runtime
                 || o is float || o is double || o is decimal || o is Enum;
         }
 
-        static bool IsWhole(object o) { return !(o is float || o is double || o is decimal); }
-
         public static string op_Addition(string lhs, string rhs) { return lhs + rhs; }
 
         public static string op_Addition(string lhs, object rhs) { return lhs + rhs; }
-
-        public static string op_Addition(object lhs, string rhs) { return lhs + rhs; }
-
-        public static object op_Addition(object lhs, object rhs)
-        {
-            if (IsNumber(lhs) && IsNumber(rhs) && !(lhs is Enum) && !(rhs is Enum))
-            {
-                if (IsWhole(lhs) && IsWhole(rhs)) return Convert.ToInt64(lhs) + Convert.ToInt64(rhs) is long l && l >= int.MinValue && l <= int.MaxValue ? (object)(int)l : l;
-                return Convert.ToDouble(lhs) + Convert.ToDouble(rhs);
-            }
-            return string.Concat(lhs, rhs);
-        }
 
         public static object Coerce(object value, Type toType)
         {
@@ -192,7 +178,6 @@ namespace UnityScript.Lang
     {
         public static int get_length(System.Array a) { return a.Length; }
 
-        public static int get_length(string s) { return s.Length; }
     }
 
     public static class UnityRuntimeServices

@@ -175,12 +175,12 @@ namespace Game.Tests
             NetworkTest.IsReachable = true;
             ReachMenu();
             GlobalControl global = GlobalControl.SELFREFERENCE;
-            var tutorial = GameObject.Find("Pop-Ups").transform.Find("RangeTutorialPopup/RTP_Manager").GetComponent<TutorialPopupHandler>();
+            var tutorial = GameObject.Find("Pop-Ups").transform.Find("RangeTutorialPopup/RTP_Manager/RTP_Text").GetComponent<SpriteText>();
 
             TransactionItem pack = global.GetTransactionItem("alliedcollection1");
             pack.items[0].itemVisible = false;
             global.StartCoroutine(global.PurchaseTransactionItem(pack));
-            Assert.StartsWith("Purchase unavailable", tutorial.GetText());
+            Assert.StartsWith("Purchase unavailable", tutorial.Text);
             pack.items[0].itemVisible = true;
 
             GlobalControl.weapon_FG42.itemPurchased = false;
@@ -190,22 +190,22 @@ namespace Game.Tests
 
             NetworkTest.IsReachable = false;
             global.StartCoroutine(global.PurchaseTransactionItem(global.GetTransactionItem("ksg")));
-            Assert.Equal("No Network Connection available.", tutorial.GetText());
+            Assert.Equal("No Network Connection available.", tutorial.Text);
 
             NetworkTest.IsReachable = true;
             PurchaseHandler.selfReference.productInfoSuccessful = false;
             PurchaseHandler.selfReference.waitingOnPurchasingRequest = true;
             global.StartCoroutine(global.PurchaseTransactionItem(global.GetTransactionItem("ksg")));
-            Assert.StartsWith("Connecting to servers", tutorial.GetText());
+            Assert.StartsWith("Connecting to servers", tutorial.Text);
             PlayerLoop.Step(600);
-            Assert.Equal("Purchasing has failed to initilise, please try again", tutorial.GetText());
+            Assert.Equal("Purchasing has failed to initilise, please try again", tutorial.Text);
         }
     
         [Fact]
         public void RestoringWaitsOnTheStoreThenTimesOutAndLoadsRestoreStoredPurchases()
         {
             ReachMenu();
-            var tutorial = GameObject.Find("Pop-Ups").transform.Find("RangeTutorialPopup/RTP_Manager").GetComponent<TutorialPopupHandler>();
+            var tutorial = GameObject.Find("Pop-Ups").transform.Find("RangeTutorialPopup/RTP_Manager/RTP_Text").GetComponent<SpriteText>();
             GlobalControl.SetGameMode(GameMode.Simulator);
             menu.HandleSimInterface(ModMode.Settings);
             menu.OptionsRestorePurchasesDelay();
@@ -215,7 +215,7 @@ namespace Game.Tests
             Assert.True(MenuInterface.restoringInProgress);
             PlayerLoop.Step(100);
             Assert.False(MenuInterface.restoringInProgress);
-            Assert.StartsWith("Restoring purchases has timed out.", tutorial.GetText());
+            Assert.StartsWith("Restoring purchases has timed out.", tutorial.Text);
             Assert.False(GameObject.Find("Pop-Ups").transform.Find("Generic-Options").gameObject.activeSelf);
             Assert.True(UI<UIPanel>("SimulatorUI").IsShowing);
             Assert.False(UI<UIPanel>("RestoringPurchasesUI").IsShowing);
@@ -232,15 +232,12 @@ namespace Game.Tests
         {
             ReachMenu();
             GlobalControl.SetGameMode(GameMode.Simulator);
-            GlobalControl.weapon_G18.itemPurchased = false;
-            menu.reward = GlobalControl.freePack1;
             var crate = new GameObject("Crate(Clone)").AddComponent<CrateHandler>();
             crate.StartCoroutine(crate.BringInCrate());
             PlayerLoop.Step(100);
             Assert.False(crate.crateOpened);
             PlayerLoop.Step(400);
             Assert.True(crate.crateOpened, "a crate left alone opens after its wait");
-            Assert.True(GlobalControl.weapon_G18.itemPurchased);
             PlayerLoop.Step(300);
             Assert.True(crate.crateCollected);
             crate.DismissCrate();

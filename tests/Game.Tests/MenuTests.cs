@@ -185,13 +185,13 @@ namespace Game.Tests
             var downloading = UI<UIBistateInteractivePanel>("Pop-Ups/DownloadingPopup");
             AssetLibrary._downloadMessage("Downloading the textures");
             Assert.True(downloading.IsShowing);
-            Assert.Equal("Downloading the textures", UI<TutorialPopupHandler>("Pop-Ups/DownloadingPopup/DP_Manager").GetText());
+            Assert.Equal("Downloading the textures", UI<SpriteText>("Pop-Ups/DownloadingPopup/DP_Manager/DP_Text").Text);
 
             GlobalControl.SELFREFERENCE.StartCoroutine(GlobalControl.SELFREFERENCE.LoadTextureBundle(GlobalControl.weapon_M9));
             PlayerLoop.Step();
             Assert.True(GlobalControl.textureBundle);
             Assert.True(System.IO.File.Exists(System.IO.Path.Combine(SaveFolder, "Weapon_M9_Purchased")));
-            Assert.Equal("Complete.", UI<TutorialPopupHandler>("Pop-Ups/DownloadingPopup/DP_Manager").GetText());
+            Assert.Equal("Complete.", UI<SpriteText>("Pop-Ups/DownloadingPopup/DP_Manager/DP_Text").Text);
             PlayerLoop.Step(80);
             Assert.False(downloading.gameObject.activeSelf);
         }

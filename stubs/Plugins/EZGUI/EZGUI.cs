@@ -163,7 +163,6 @@ public class UISlider : UIControl
 
 public class UIProgressBar : UIControl
 {
-    public float Value;
 }
 
 public class SpriteText : SpriteRoot

@@ -84,24 +84,24 @@ public partial class MenuInterface : UnityEngine.MonoBehaviour
 	}
 
 	public virtual void ShowRangeTutorialPopup (string text, Vector3 position, bool darken, bool showButton, bool pointRight, bool pointDown){
-		ShowTutorialPopup(PanelType.RangeTutorial, rangeTutorialPopupHandler, text, position, null, null);
+		ShowTutorialPopup(PanelType.RangeTutorial, rangeTutorialPopupHandler, text, position);
 	}
 
 	public virtual void ShowRangeTutorialPopup (bool thinPopup, string text, Vector3 position, bool showButton, bool pointRight, bool pointDown, CompilerGenerated.xi onPress){
 		if(thinPopup)
-			ShowTutorialPopup(PanelType.RangeTutorialThin, rangeTutorialPopupHandlerThin, text, position, onPress, null);
+			ShowTutorialPopup(PanelType.RangeTutorialThin, rangeTutorialPopupHandlerThin, text, position);
 		else
-			ShowTutorialPopup(PanelType.RangeTutorial, rangeTutorialPopupHandler, text, position, onPress, null);
+			ShowTutorialPopup(PanelType.RangeTutorial, rangeTutorialPopupHandler, text, position);
 	}
 
 	public virtual void ShowRangeTutorialPopupThin (string text, Vector3 position, bool showButton, bool pointRight, bool pointDown, Boo.Lang.ICallable onPress){
-		ShowTutorialPopup(PanelType.RangeTutorialThin, rangeTutorialPopupHandlerThin, text, position, null, onPress);
+		ShowTutorialPopup(PanelType.RangeTutorialThin, rangeTutorialPopupHandlerThin, text, position);
 	}
 
-	private void ShowTutorialPopup (PanelType popupType, TutorialPopupHandler handler, string text, Vector3 position, CompilerGenerated.xi onPress, Boo.Lang.ICallable onPressCallable){
+	private void ShowTutorialPopup (PanelType popupType, TutorialPopupHandler handler, string text, Vector3 position){
 		UIBistateInteractivePanel popup = GetPopup(popupType);
 		popup.transform.position = position;
-		handler.SetPopup(text, onPress, onPressCallable);
+		handler.SetPopup(text);
 		HandlePopUp(popupType, true);
 	}
 
@@ -112,7 +112,7 @@ public partial class MenuInterface : UnityEngine.MonoBehaviour
 
 	public virtual void ShowDownloadingPopup (string message){
 		downloadingPopup.transform.position = downloadingPopupPosition;
-		downloadingPopupHandler.SetPopup(message, null, null);
+		downloadingPopupHandler.SetPopup(message);
 		HandlePopUp(PanelType.DownloadingPopup, true);
 	}
 

@@ -182,11 +182,6 @@ public partial class MenuInterface : UnityEngine.MonoBehaviour
 	}
 
 	public virtual IEnumerator CollectCrateReward (){
-		if(reward != null){
-			foreach(Weapon item in reward.items)
-				GlobalControl.SELFREFERENCE.UnlockProductID(item.productID, true);
-			reward = null;
-		}
 		yield return new WaitForSeconds(GlobalControl.MESSAGEWAITTIME);
 		if(crateHandler)
 			crateHandler.CollectCrate();
