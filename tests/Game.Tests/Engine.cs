@@ -28,8 +28,9 @@ namespace Game.Tests
             if (Directory.Exists(saveFolder)) Directory.Delete(saveFolder, true);
             Directory.CreateDirectory(saveFolder);
             PlayerPrefs.DeleteAll();
-            // The game keeps its one StorageManager in a static that nothing clears; each test has its own.
+            // The game keeps its one StorageManager and the active weapon in statics that nothing clears; each test has its own.
             typeof(StorageManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            GlobalControl.ACTIVEWEAPON = null;
         }
 
         public void Dispose()

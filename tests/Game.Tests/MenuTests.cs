@@ -61,7 +61,6 @@ namespace Game.Tests
         [Fact]
         public void LaunchingTheShowcaseEntersTheSimulator()
         {
-            AddResource("Guns/00_Free/SimControl_M9.prefab", "SimControl_M9");
             ReachMenu();
             GlobalControl.SELFREFERENCE.SetActiveWeapon(GlobalControl.weapon_M9);
             menu.StartCoroutine(menu.LaunchShowcase(GameMode.Simulator));
@@ -75,15 +74,11 @@ namespace Game.Tests
         [Fact]
         public void ChoosingAWeaponEquipsItAndLoadsItsGun()
         {
-            AddResource("Guns/00_Free/SimControl_G17.prefab", "SimControl_G17");
-            AddResource("Guns/00_Free/SimControl_M9.prefab", "SimControl_M9");
             ReachMenu();
             menu.StartCoroutine(menu.OpenGun(GlobalControl.weapon_M9));
             PlayerLoop.Step(40);
             Assert.Same(GlobalControl.weapon_M9, GlobalControl.ACTIVEWEAPON);
             Assert.False(menu.GetFadedOut());
-            menu.StartCoroutine(menu.LaunchShowcase(GameMode.Menu));
-            PlayerLoop.Step(5);
             Assert.NotNull(GameObject.Find("Loader/SimControl_M9"));
 
             menu.StartCoroutine(menu.OpenGun(GlobalControl.weapon_G17));
@@ -106,7 +101,6 @@ namespace Game.Tests
         [Fact]
         public void TheTabBarOpensOneRibbonAtATime()
         {
-            AddResource("Guns/00_Free/SimControl_M9.prefab", "SimControl_M9");
             ReachMenu();
             GlobalControl.SELFREFERENCE.SetActiveWeapon(GlobalControl.weapon_M9);
             menu.StartCoroutine(menu.LaunchShowcase(GameMode.Simulator));

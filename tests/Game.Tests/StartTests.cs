@@ -57,7 +57,7 @@ namespace Game.Tests
         [Fact]
         public void InitBuildsTheTablesAndPreferencesThenLoadsTheMenu()
         {
-            RunInit();
+            Assert.DoesNotContain("Exception", Logged(RunInit));
             Assert.Equal("Menu", Application.loadedLevelName);
             GlobalControl global = GlobalControl.SELFREFERENCE;
             Assert.Equal("Basic", global.GetTransactionItem("basic").productShortName);
@@ -78,6 +78,7 @@ namespace Game.Tests
             Assert.True(GlobalControl.AUDIO_DISABLE_MUSIC);
             Assert.Equal(0.9f, GlobalControl.JOYSTICK_SENSITIVITY);
             Assert.Same(GlobalControl.weapon_G17, GlobalControl.ACTIVEWEAPON);
+            Assert.NotNull(GameObject.Find("Loader/SimControl_G17"));
         }
 
         [Fact]

@@ -183,7 +183,7 @@ public partial class MenuInterface : UnityEngine.MonoBehaviour
 		globalControl.EquipWeapon(wep);
 
 		GlobalControl.ACTIVESCOPE = null;
-		if(!scnLoad && GameObject.Find("Loader"))
+		if(!scnLoad)
 			scnLoad = ((SimSceneLoader)(GameObject.Find("Loader").GetComponent(typeof(SimSceneLoader))));
 
 		if(scnLoad)

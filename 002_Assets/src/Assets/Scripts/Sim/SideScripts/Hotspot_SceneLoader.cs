@@ -29,11 +29,11 @@ public class SimSceneLoader : MonoBehaviour
 			if (GlobalControl.ACTIVEWEAPON.isAlternate)
 				shortNameOfWeapon = GlobalControl.ACTIVEWEAPON.sourceWeapon.shortNameOfItem;
 			else shortNameOfWeapon = GlobalControl.ACTIVEWEAPON.shortNameOfItem;
-		}
 
-		string newWeaponPath = "Guns/" + GlobalControl.ACTIVEWEAPON.packPath + "/SimControl_" + shortNameOfWeapon;
-		GameObject controlObject = (GameObject) Instantiate (Resources.Load (newWeaponPath));
-		controlObject.name = "SimControl_" + GlobalControl.ACTIVEWEAPON.shortNameOfItem;
-		controlObject.transform.parent = gameObject.transform;
+			string newWeaponPath = "Guns/" + GlobalControl.ACTIVEWEAPON.packPath + "/SimControl_" + shortNameOfWeapon;
+			GameObject controlObject = (GameObject) Instantiate (Resources.Load (newWeaponPath));
+			controlObject.name = "SimControl_" + GlobalControl.ACTIVEWEAPON.shortNameOfItem;
+			controlObject.transform.parent = gameObject.transform;
+		}
 	}
 }
