@@ -16,10 +16,8 @@ StartupLoader/Background
 StartupLoader : StartupLoader
 ";
 
-	// Init: the menu's UI, kept across levels, and the game's global control, kept too. The global control stands first,
-	// so that it starts first and reads the preferences that the menu's Start shows (its sliders among them).
+	// Init: the menu's UI, kept across levels, and the game's global control, kept too.
 	public const string Init = @"
-_GlobalControl
 UI-Master : Camera, AudioListener, AudioSource, UIPanelManager, MenuInterface
 UI-Master/AndroidBackTap
 UI-Master/AudioOptionsUI : UIPanel

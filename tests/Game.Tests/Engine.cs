@@ -12,6 +12,9 @@ namespace Game.Tests
     {
         static readonly string saveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
 
+        // The sensitivities as a new process has them, before a start reads the preferences.
+        static readonly float joystickSensitivity = GlobalControl.JOYSTICK_SENSITIVITY, accelerometerSensitivity = GlobalControl.ACCELEROMETER_SENSITIVITY;
+
         string dataFolder;
 
         protected EngineTest()
@@ -24,13 +27,22 @@ namespace Game.Tests
         {
             Application.dataPath = null;
             Application.persistentDataPath = saveFolder;
-            PlayerLoop.Reset();
+            NewProcess();
             if (Directory.Exists(saveFolder)) Directory.Delete(saveFolder, true);
             Directory.CreateDirectory(saveFolder);
             PlayerPrefs.DeleteAll();
-            // The game keeps its one StorageManager and the active weapon in statics that nothing clears; each test has its own.
+        }
+
+        /// <summary>An empty scene and the game's statics as a new process has them; the preferences and saved files stay.</summary>
+        protected static void NewProcess()
+        {
+            PlayerLoop.Reset();
+            // The game keeps its one StorageManager, the active weapon and the sensitivities in statics that nothing
+            // clears; each run has its own.
             typeof(StorageManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             GlobalControl.ACTIVEWEAPON = null;
+            GlobalControl.JOYSTICK_SENSITIVITY = joystickSensitivity;
+            GlobalControl.ACCELEROMETER_SENSITIVITY = accelerometerSensitivity;
         }
 
         public void Dispose()

@@ -214,13 +214,14 @@ namespace Game.Tests
             Assert.Equal(!notifications, UI<UIRadioBtn>("UI-Master/AudioOptionsUI/OUI_ToggleHolder_AmmoNotification/OUI_Btn_AmmoNotification_On").Value);
             menu.LoadRangeOptions();
             menu.LandingOptions();
-            var accel = UI<UISlider>("UI-Master/OptionsUI/OUI_Accel_Slider");
-            Assert.Equal(0.5f, accel.Value);
-            accel.Value = 0.3f;
+            Assert.Equal(0.5f, UI<UISlider>("UI-Master/OptionsUI/OUI_Accel_Slider").Value);
+            // A player's drag moves a slider in steps, each calling its delegates; the game's first call keeps the stored value.
+            void Drag(string slider, float to) { for (int step = 0; step < 2; step++) { UI<UISlider>(slider).Value = to; UI<UISlider>(slider).Press(); } }
+            Drag("UI-Master/OptionsUI/OUI_Accel_Slider", 0.3f);
             Assert.Equal(0.3f, PlayerPrefs.GetFloat("ACCELEROMETER_SENSITIVITY"));
-            UI<UISlider>("UI-Master/OptionsUI/OUI_Joystick_Slider").Value = 0.2f;
+            Drag("UI-Master/OptionsUI/OUI_Joystick_Slider", 0.2f);
             Assert.Equal(0.2f, PlayerPrefs.GetFloat("JOYSTICK_SENSITIVITY"));
-            UI<UISlider>("Pop-Ups/Generic-Options/ROUI_Joystick_Slider").Value = 0.3f;
+            Drag("Pop-Ups/Generic-Options/ROUI_Joystick_Slider", 0.3f);
             Assert.Equal(0.3f, GlobalControl.JOYSTICK_SENSITIVITY);
         }
     

@@ -70,13 +70,15 @@ namespace Game.Tests
             Assert.Equal(-1, ObscuredPrefs.GetInt("ACTIVEWEAPONID"));
             global.SetActiveWeapon(GlobalControl.weapon_G17);
 
-            PlayerLoop.Reset();
-            GlobalControl.ACTIVEWEAPON = null;
+            NewProcess();
             PlayerPrefs.SetInt("AUDIO_DISABLE_MUSIC", 1);
             PlayerPrefs.SetFloat("JOYSTICK_SENSITIVITY", 0.9f);
+            ObscuredPrefs.SetInt("TutorialStage", 3);
             RunInit();
             Assert.True(GlobalControl.AUDIO_DISABLE_MUSIC);
             Assert.Equal(0.9f, GlobalControl.JOYSTICK_SENSITIVITY);
+            Assert.Equal(0.9f, PlayerPrefs.GetFloat("JOYSTICK_SENSITIVITY"));
+            Assert.Equal(3, MenuInterface.selfReference.tutorialHandler.tutorialEventIndex);
             Assert.Same(GlobalControl.weapon_G17, GlobalControl.ACTIVEWEAPON);
             Assert.NotNull(GameObject.Find("Loader/SimControl_G17"));
         }

@@ -144,21 +144,10 @@ public class UIRadioBtn : UIControl
     }
 }
 
-/// <summary>A slider: set to another value, by the player's move or by the game, it calls its delegates.</summary>
+/// <summary>A slider: the game sets its value; a player's move sets it and presses, which calls its delegates.</summary>
 public class UISlider : UIControl
 {
-    float value;
-
-    public float Value
-    {
-        get { return value; }
-        set
-        {
-            if (value == this.value) return;
-            this.value = value;
-            Press();
-        }
-    }
+    public float Value;
 }
 
 public class UIProgressBar : UIControl
