@@ -210,10 +210,18 @@ namespace Game.Tests
             menu.ToggleAmmoUnlockNotifications();
             Assert.Equal(notifications ? 0 : 1, PlayerPrefs.GetInt("UNLOCK_NOTIFICATIONS"));
 
+            // Each pair shows its own stored setting, though pairs share a parent.
+            void Shown(string holder, string on, string off) { Assert.True(UI<UIRadioBtn>(holder + on).Value); Assert.False(UI<UIRadioBtn>(holder + off).Value); }
             menu.OpenAudioOptions();
             Assert.Equal(!notifications, UI<UIRadioBtn>("UI-Master/AudioOptionsUI/OUI_ToggleHolder_AmmoNotification/OUI_Btn_AmmoNotification_On").Value);
+            Shown("UI-Master/AudioOptionsUI/OUI_ToggleHolder/OUI_Btn_", "SFX_On", "SFX_Off");
+            Shown("UI-Master/AudioOptionsUI/OUI_ToggleHolder/OUI_Btn_", "Music_On", "Music_Off");
             menu.LoadRangeOptions();
             menu.LandingOptions();
+            Shown("UI-Master/OptionsUI/OUI_ToggleHolder/OUI_Btn_", "Slide_On", "Slide_Off");
+            Shown("UI-Master/OptionsUI/OUI_ToggleHolder/OUI_Btn_", "Type_ControlScreen", "Type_ControlJoy");
+            Shown("UI-Master/OptionsUI/OUI_ToggleHolder/OUI_Btn_", "Type_Joystick", "Type_Tilt");
+            Shown("UI-Master/OptionsUI/OUI_ToggleHolder/OUI_Btn_", "YAxis_Standard", "YAxis_Inverted");
             Assert.Equal(0.5f, UI<UISlider>("UI-Master/OptionsUI/OUI_Accel_Slider").Value);
             // A player's drag moves a slider in steps, each calling its delegates; the game's first call keeps the stored value.
             void Drag(string slider, float to) { for (int step = 0; step < 2; step++) { UI<UISlider>(slider).Value = to; UI<UISlider>(slider).Press(); } }

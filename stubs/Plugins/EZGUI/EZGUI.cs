@@ -121,8 +121,10 @@ public class UIStateToggleBtn : UIControl
 }
 
 /// <summary>A radio button: set on, it sets off the radio buttons beside it.</summary>
+/// <summary>A radio button: set on, it sets off the radio buttons of its group under the same parent.</summary>
 public class UIRadioBtn : UIControl
 {
+    public int radioGroup;
     bool on;
 
     public bool Value
@@ -133,7 +135,7 @@ public class UIRadioBtn : UIControl
             on = value;
             if (value && transform.parent != null)
                 foreach (Transform sibling in transform.parent)
-                    if (sibling != transform && sibling.GetComponent<UIRadioBtn>() is UIRadioBtn other) other.on = false;
+                    if (sibling != transform && sibling.GetComponent<UIRadioBtn>() is UIRadioBtn other && other.radioGroup == radioGroup) other.on = false;
         }
     }
 
