@@ -44,7 +44,7 @@ Prefab_ShootingAlley/Lamp (-6, 1, 10) @RangeExtra : BoxCollider, RangeExtrasHand
             AddResource("Interface/FirstPersonControls.prefab", @"
 FirstPersonControls
 FirstPersonControls/First Person Controls/Player : FirstPersonControls, AimAssist, ClampCameraRotation
-FirstPersonControls/First Person Controls/Player/Main Camera @MainCamera : Camera
+FirstPersonControls/First Person Controls/Player/Main Camera @MainCamera : Camera, ClampCameraRotation
 FirstPersonControls/First Person Controls/Player/Reticle");
             AddResource("RangeWeapons/RangeWeapon_M9.prefab", @"
 RangeWeapon_M9 @Gun : RangeGunHandler{" + weapon + @"}, Camera, AudioSource" + weaponComponents + @"
@@ -173,7 +173,7 @@ RangeWeapon_M9/ParentPivot/Sighted_Pivot");
         }
 
         [Fact]
-        public void TheRangeButtonsReloadChangeTheFireModeLaunchAGrenadeAndTheLookPadTurnsTheView()
+        public void TheRangeButtonsReloadChangeTheFireModeLaunchAGrenadeAndADragOnTheScreenTurnsTheView()
         {
             AddResource("Ammunition/Ammo_40MMGrenade.prefab", "Ammo_40MMGrenade\nAmmo_40MMGrenade/Slug : Renderer");
             AddResource("Particles/PS_Muzzle_Suppressed.prefab", "PS_Muzzle_Suppressed : ParticleSystem");
@@ -195,17 +195,17 @@ RangeWeapon_M9/ParentPivot/Sighted_Pivot");
             Button("FireBackgroundParent/RSUI_Btn_Grenade").Press();
             Assert.Equal(grenades - 1, gun.grenadeCount);
 
-            Transform player = GameObject.Find("FirstPersonControls(Clone)/First Person Controls/Player").transform;
-            UIButton lookPad = Button("JoyBackgroundParent/Background_Joystick");
-            lookPad.Touch(POINTER_INFO.INPUT_EVENT.DRAG, new Vector3(50, 0, 0));
+            // The screen style, the one a player has, hides the look pad: a finger dragged on the screen turns the camera.
+            Assert.Equal(ControlType.Screen, FirstPersonControls.controlType);
+            PlayerLoop.Step(10);
+            Transform view = Camera.main.transform;
+            float before = Mathf.DeltaAngle(0, view.localEulerAngles.y);
+            Input.touches = new[] { new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(50, 0) } };
             PlayerLoop.Step();
-            Assert.Equal(50 * GlobalControl.JOYSTICK_SENSITIVITY, Mathf.DeltaAngle(0, player.localEulerAngles.y), 3);
-            for (int frame = 0; frame < 3; frame++)
-            {
-                lookPad.Touch(POINTER_INFO.INPUT_EVENT.DRAG, new Vector3(50, 0, 0));
-                PlayerLoop.Step();
-            }
-            Assert.Equal(ClampCameraRotation.horizontalCameraBounds.y, Mathf.DeltaAngle(0, player.localEulerAngles.y), 3);
+            Assert.Equal(before + 50 * GlobalControl.JOYSTICK_SENSITIVITY, Mathf.DeltaAngle(0, view.localEulerAngles.y), 3);
+            PlayerLoop.Step(3);
+            Input.touches = new Touch[0];
+            Assert.Equal(ClampCameraRotation.horizontalCameraBounds.y, Mathf.DeltaAngle(0, view.localEulerAngles.y), 3);
         }
 
         [Fact]
@@ -381,7 +381,7 @@ Target_Clamp/Static";
                 Camera.main.transform.LookAt(centre + new Vector3(0.15f, 0, 0));
                 Quaternion aim = Camera.main.transform.rotation;
                 PlayerLoop.Step(30);
-                Assert.Equal(aim, Camera.main.transform.rotation);
+                Assert.True(aim == Camera.main.transform.rotation);
             }
             finally
             {

@@ -3,7 +3,8 @@ using UnityEngine;
 // The range's first person controls: how they are driven (screen, thumbstick, tilt, gun selection), the reticle they
 // put on the menu's UI, which goes with them, and the range UI's buttons, whose presses they hand to the range's gun:
 // the fire button fires each frame it is held, the reload, grenade and fire mode buttons act on a tap, and a drag on the
-// look pad turns the player's view (ClampCameraRotation keeps it within its bounds).
+// look pad turns the player's view; in the screen style, which hides the look pad, a finger dragged on the screen turns
+// the camera (ClampCameraRotation keeps either within its bounds).
 [System.Serializable]
 public class FirstPersonControls : MonoBehaviour
 {
@@ -37,6 +38,9 @@ public class FirstPersonControls : MonoBehaviour
 	public virtual void Update()
 	{
 		if (firing) GlobalControl.CURRENTGUNHANDLER.Fire();
+		if (controlType == ControlType.Screen)
+			foreach (Touch touch in Input.touches)
+				if (touch.phase == TouchPhase.Moved) Turn(Camera.main.transform, touch.deltaPosition);
 	}
 
 	public virtual void FireInput(ref POINTER_INFO ptr)
@@ -52,11 +56,16 @@ public class FirstPersonControls : MonoBehaviour
 
 	public virtual void LookInput(ref POINTER_INFO ptr)
 	{
-		if (ptr.evt != POINTER_INFO.INPUT_EVENT.DRAG) return;
-		Vector3 angles = transform.localEulerAngles;
-		angles.y += ptr.inputDelta.x * GlobalControl.JOYSTICK_SENSITIVITY;
-		angles.x += (GlobalControl.INVERTY ? ptr.inputDelta.y : -ptr.inputDelta.y) * GlobalControl.JOYSTICK_SENSITIVITY;
-		transform.localEulerAngles = angles;
+		if (ptr.evt == POINTER_INFO.INPUT_EVENT.DRAG) Turn(transform, ptr.inputDelta);
+	}
+
+	// Turns the view by a finger's move, scaled by the joystick sensitivity and inverted as the Y axis setting says.
+	private void Turn(Transform view, Vector2 delta)
+	{
+		Vector3 angles = view.localEulerAngles;
+		angles.y += delta.x * GlobalControl.JOYSTICK_SENSITIVITY;
+		angles.x += (GlobalControl.INVERTY ? delta.y : -delta.y) * GlobalControl.JOYSTICK_SENSITIVITY;
+		view.localEulerAngles = angles;
 	}
 
 	public virtual void Reload(IUIObject obj)
