@@ -120,7 +120,6 @@ public class UIStateToggleBtn : UIControl
     }
 }
 
-/// <summary>A radio button: set on, it sets off the radio buttons beside it.</summary>
 /// <summary>A radio button: set on, it sets off the radio buttons of its group under the same parent.</summary>
 public class UIRadioBtn : UIControl
 {
