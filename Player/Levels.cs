@@ -213,11 +213,10 @@ _GlobalControl/DebugText : GUIText
 _GlobalControl : StorageManager, PurchaseHandler, QualityHandler, GlobalControl
 ";
 
-	// Menu: the scene handler that spawns the ranges, the language table kept across all levels, and the loader of the gun chosen in the menu.
+	// Menu: the scene handler that spawns the ranges, and the language table kept across all levels.
 	public const string Menu = @"
 Constructor : MenuSceneHandler
 _LanguageHandler : LanguageHandler
-Loader : SimSceneLoader
 ";
 
 	// SimLoader: the loader of the simulator's gun.

@@ -316,38 +316,51 @@ A_PP2000_Stock/C_Stock (0, 0, -0.5) @AttachmentCollider : BoxCollider, Attachmen
             Assert.Equal(prices, GlobalControl.upgradeGroup_Accuracy.Select(u => u.priceOfItem).ToArray());
         }
 
+        // The MP5A3's rails and mount points, with the place its scope mount sits on the first.
+        const string MP5A3 = "M9/Z_Weapon/A_Stock (0, 0, -2)\nM9/Z_Weapon/A_Barrel\nM9/Z_Weapon/Up_1Scope (0, 0.6, 0)\nM9/Z_Weapon/Up_1Scope/A_MP5Mount\nM9/Z_Weapon/Up_2Grip\n";
+
         [Fact]
-        public void TheSavedConfigurationBringsTheRailsAndUpgradesBack()
+        public void TheSavedConfigurationBringsTheRailsUpgradesAndADrawnOutStockBack()
         {
-            AddPistolMount();
+            AddResource("pRail/A_U_MP5Mount.prefab", "A_U_MP5Mount : Attachment_BaseLogic{attachmentConnectionType=Upgrade; attachmentToLoad=P_MP5Mount}");
+            AddResource("pRail/P_MP5Mount.prefab", "P_MP5Mount\nP_MP5Mount/A_UPRail1");
             AddResource("pRail/A_P_ACOG.prefab", "A_P_ACOG : Attachment_BaseLogic{attachmentToLoad=P_ACOG}");
             AddResource("pRail/P_ACOG.prefab", "P_ACOG");
-            Load(GlobalControl.weapon_M9, M9, PistolClips);
+            AddResource("pRail/A_MP5A3_STOCK.prefab", @"
+A_MP5A3_STOCK : Attachment_BaseLogic{attachmentConnectionType=Stock; attachmentToLoad=P_MP5A3_Stock}
+A_MP5A3_STOCK/C_Stock @AttachmentCollider : BoxCollider, Attachment_StockLogic{stockType=Sliding}");
+            AddResource("pRail/P_MP5A3_Stock.prefab", "P_MP5A3_Stock\nP_MP5A3_Stock/Z_StockRoot/Z_Stock\nP_MP5A3_Stock/Z_StockRoot/Z_StockMin\nP_MP5A3_Stock/Z_StockRoot/Z_StockMax (0, 0, 0.3)");
+            Load(GlobalControl.weapon_MP5A3, MP5A3, PistolClips);
             gui = weapon.GetComponent<SimGUIFunctions>();
-            gui.SetUpgradeAttachmentIndex(GameObject.Find("Up_Scope"));
-            gui.UpgradeChosen(GlobalControl.upgradeAttachment_PistolMount);
-            gui.SetAttachmentIndex(GameObject.Find("A_UPRail1Up_Scope"));
+            gui.SetUpgradeAttachmentIndex(GameObject.Find("Up_1Scope"));
+            gui.UpgradeChosen(GlobalControl.upgradeAttachment_MP5Mount);
+            gui.SetAttachmentIndex(GameObject.Find("A_UPRail1Up_1Scope"));
             gui.AttachmentChosen(GlobalControl.attachment_ACOG);
+            Swipe("Z_Stock/C_Attachment", 0.3f);
+            var config = GlobalControl.SELFREFERENCE.GetComponent<StorageManager>().weaponConfig;
+            Assert.Equal("!A_MP5A3_STOCK", config.nativeStock);
             MenuInterface.selfReference.tutorialHandler.tutorialEventIndex = 3;
             MenuInterface.selfReference.SaveCurrentConfig();
-            Assert.True(System.IO.File.Exists(System.IO.Path.Combine(SaveFolder, "Config_M9")));
+            Assert.True(System.IO.File.Exists(System.IO.Path.Combine(SaveFolder, "Config_MP5A3")));
 
-            GlobalControl.attachment_ACOG.itemPurchased = GlobalControl.upgradeAttachment_PistolMount.itemPurchased = true;
+            GlobalControl.attachment_ACOG.itemPurchased = GlobalControl.upgradeAttachment_MP5Mount.itemPurchased = true;
             try
             {
-                MenuInterface.selfReference.StartCoroutine(MenuInterface.selfReference.OpenGun(GlobalControl.weapon_M9));
+                MenuInterface.selfReference.StartCoroutine(MenuInterface.selfReference.OpenGun(GlobalControl.weapon_MP5A3));
                 PlayerLoop.Step(3);
                 WaitForTheGun();
             }
             finally
             {
-                GlobalControl.attachment_ACOG.itemPurchased = GlobalControl.upgradeAttachment_PistolMount.itemPurchased = false;
+                GlobalControl.attachment_ACOG.itemPurchased = GlobalControl.upgradeAttachment_MP5Mount.itemPurchased = false;
             }
-            var config = GlobalControl.SELFREFERENCE.GetComponent<StorageManager>().weaponConfig;
-            Assert.Equal("PistolMount", config.upgradeNames[0]);
+            config = GlobalControl.SELFREFERENCE.GetComponent<StorageManager>().weaponConfig;
+            Assert.Equal("MP5Mount", config.upgradeNames[0]);
             Assert.Equal("ACOG", config.railAttachmentNames[3]);
-            Assert.NotNull(GameObject.Find("Up_Scope/A_U_PistolMount(Clone)"));
-            Assert.NotNull(GameObject.Find("A_UPRail1Up_Scope/A_P_ACOG(Clone)A_UPRail1Up_Scope"));
+            Assert.Equal("!A_MP5A3_STOCK", config.nativeStock);
+            Assert.NotNull(GameObject.Find("Up_1Scope/A_U_MP5Mount(Clone)"));
+            Assert.NotNull(GameObject.Find("A_UPRail1Up_1Scope/A_P_ACOG(Clone)A_UPRail1Up_1Scope"));
+            Assert.True(GameObject.Find("A_MP5A3_STOCK").GetComponent<Attachment_BaseLogic>().isDeployed);
             Assert.Same(GlobalControl.attachment_ACOG, GlobalControl.ACTIVESCOPE);
         }
 

@@ -75,11 +75,14 @@ namespace Game.Tests
         public void ChoosingAWeaponEquipsItAndLoadsItsGun()
         {
             ReachMenu();
+            GlobalControl.SELFREFERENCE.SetActiveWeapon(GlobalControl.weapon_M870);
+            menu.StartCoroutine(menu.LaunchShowcase(GameMode.Menu));
+            PlayerLoop.Step(5);
             menu.StartCoroutine(menu.OpenGun(GlobalControl.weapon_M9));
             PlayerLoop.Step(40);
             Assert.Same(GlobalControl.weapon_M9, GlobalControl.ACTIVEWEAPON);
             Assert.False(menu.GetFadedOut());
-            Assert.NotNull(GameObject.Find("Loader/SimControl_M9"));
+            Assert.NotNull(GameObject.Find("SimulatorHandler(Clone)/Loader/SimControl_M9"));
 
             menu.StartCoroutine(menu.OpenGun(GlobalControl.weapon_G17));
             PlayerLoop.Step(2);
@@ -87,7 +90,7 @@ namespace Game.Tests
             Assert.True(GlobalControl.weaponBundle);
             PlayerLoop.Step(30);
             Assert.Same(GlobalControl.weapon_G17, GlobalControl.ACTIVEWEAPON);
-            Assert.NotNull(GameObject.Find("Loader/SimControl_G17"));
+            Assert.NotNull(GameObject.Find("SimulatorHandler(Clone)/Loader/SimControl_G17"));
             Assert.False(menu.GetFadedOut());
 
             GlobalControl.SetGameMode(GameMode.Simulator);

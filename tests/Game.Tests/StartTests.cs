@@ -80,7 +80,10 @@ namespace Game.Tests
             Assert.Equal(0.9f, PlayerPrefs.GetFloat("JOYSTICK_SENSITIVITY"));
             Assert.Equal(3, MenuInterface.selfReference.tutorialHandler.tutorialEventIndex);
             Assert.Same(GlobalControl.weapon_G17, GlobalControl.ACTIVEWEAPON);
-            Assert.NotNull(GameObject.Find("Loader/SimControl_G17"));
+            Assert.Null(GameObject.Find("SimControl_G17"));
+            MenuInterface.selfReference.StartCoroutine(MenuInterface.selfReference.LaunchShowcase(GameMode.Menu));
+            PlayerLoop.Step(5);
+            Assert.NotNull(GameObject.Find("SimulatorHandler(Clone)/Loader/SimControl_G17"));
         }
 
         [Fact]

@@ -842,7 +842,7 @@ public class WeaponInit : MonoBehaviour
 			//If it is false we can't add these tests.
 			if (currentString == null)
 				currentString = string.Empty;
-			if(currentString !=  defaultConfig.nativeStock)
+			if(GlobalControl.CleanItemName(currentString) != GlobalControl.CleanItemName(defaultConfig.nativeStock))
 			{
 				if(GlobalControl.debugDisplay) Debug.Log("Weapon Config error found in native stock");
                 detectedError = true;
