@@ -217,12 +217,20 @@ namespace Game.Tests
         {
             string chambers = string.Concat(Enumerable.Range(0, 15).Select(i => "M9/Z_Weapon/Z_Cylinder/Bullet" + i + "\n"));
             Load(chambers, "Fire=0.1;Reload1=0.2;Reload2=0.2;Reload3=0.2", gun => gun.receiverProperties.receiverType = ReceiverType.Revolver,
-                "SimControl_M9/Triggers/C_CylinderLatch (0, -1.2, -2.4) @WeaponCollider : BoxCollider\n");
+                "SimControl_M9/Triggers/C_CylinderLatch (0, -1.2, -2.4) @WeaponCollider : BoxCollider\n" +
+                "SimControl_M9/Triggers/C_Cylinder (0, -2.4, -2.4) @WeaponCollider : BoxCollider\n");
             Tap("Triggers/C_Trigger");
             PlayerLoop.Step(20);
             Assert.Equal(1, weapon.shotsFired);
             Assert.Equal(ChamberState.Fired, weapon.cylinderProperties.chamberStates[0]);
             Assert.Equal(1, weapon.cylinderProperties.activeChamber);
+            Assert.Equal(24f, GameObject.Find("Z_Cylinder").transform.localEulerAngles.x, 3);
+
+            // A swipe down the cylinder spins it a whole turn, back onto the same chamber.
+            Finger(Face("Triggers/C_Cylinder"), 2);
+            Finger(Face("Triggers/C_Cylinder") - new Vector3(0, 0.5f, 0));
+            Lift(80);
+            Assert.False(weapon.cylinderLogic.doSpin);
             Assert.Equal(24f, GameObject.Find("Z_Cylinder").transform.localEulerAngles.x, 3);
 
             Tap("Triggers/C_CylinderLatch");

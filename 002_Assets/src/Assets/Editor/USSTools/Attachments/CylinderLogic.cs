@@ -71,6 +71,7 @@ public class CylinderLogic : MonoBehaviour {
 		while(doSpin) {
 			if(rotationLeft > 0) {
 				//Subtract spin
+				newRotation = Mathf.Min(_cylinder.increment * cylinderSpinSpeed * Time.deltaTime, rotationLeft);
 				rotationLeft -= newRotation;
 
 				//Rotate
