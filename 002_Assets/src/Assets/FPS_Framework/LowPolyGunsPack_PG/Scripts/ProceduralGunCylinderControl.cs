@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class CylinderProperties : MonoBehaviour
+public class CylinderProperties
 {
 	public Transform cylinder;
 	public int increment;
@@ -21,7 +21,7 @@ public class CylinderProperties : MonoBehaviour
 			foreach (Transform trans in cylinder)
 			if (trans.name.Contains("Bullet"))
 			{
-				GameObject nextRound = Instantiate(ammoPrefab) as GameObject;
+				GameObject nextRound = UnityEngine.Object.Instantiate(ammoPrefab) as GameObject;
 				nextRound.transform.parent = trans;
 				nextRound.transform.localPosition = Vector3.zero;
 				shells[idx] = new Shell(nextRound);
