@@ -254,6 +254,11 @@ public class DealerManager : MonoBehaviour
 
 				arrowRight.enabled = false;
 			}
+			else
+			{
+				casesToCreate = new Weapon[1];
+				casesToCreate[0] = giftWeapon;
+			}
 		}
 		else if(GlobalControl.SALEWEAPON != null)
 		{
