@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
@@ -183,14 +182,10 @@ namespace Game.Tests
         [Fact]
         public void TheLanguageTablePicksTheSystemLanguagesColumn()
         {
-            string folder = Path.Combine(SaveFolder, "language");
-            Directory.CreateDirectory(Path.Combine(folder, "Assets"));
-            File.WriteAllText(Path.Combine(folder, "Assets", "LanguageText.txt"),
+            AddResource("LanguageText.txt",
                 "English\tFrench\tItalian\tGerman\tSpanish\tKorean\tJapanese\tChinese\n" +
                 "Fire\tFeu\tFuoco\tFeuer\tFuego\t발사\t発射\t开火\n" +
                 "Reload\tRecharger\n");
-            string was = Directory.GetCurrentDirectory();
-            Directory.SetCurrentDirectory(folder);
             try
             {
                 string First(SystemLanguage system)
@@ -217,7 +212,6 @@ namespace Game.Tests
             }
             finally
             {
-                Directory.SetCurrentDirectory(was);
                 Application.systemLanguage = SystemLanguage.English;
                 LanguageHandler.forceLocale = false;
                 LanguageHandler.debugLocale = SystemLanguage.Afrikaans;

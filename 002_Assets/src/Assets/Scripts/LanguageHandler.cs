@@ -124,7 +124,7 @@ public class LanguageHandler : MonoBehaviour
 		// IMPORTANT: All languages must be supported, all items and all headdress names(?)
 		languageText = new string[450];
 
-		StreamReader reader = new StreamReader("Assets/LanguageText.txt");
+		TextReader reader = new StringReader(((TextAsset)Resources.Load("LanguageText")).text);
 		string currentLine;
 
 		string[] rowLanguages = null;
