@@ -495,6 +495,8 @@ public partial class GlobalControl : MonoBehaviour
 		{
 			if (debugDisplay)
         		MonoBehaviour.print("GlobalControl.InitLoadingGUI(): Couldn't find loading elements");
+			loadingStub = null;
+			return;
 		}
 
         loadingStub.SetActive(false);
