@@ -1352,6 +1352,9 @@ public class RangeGunHandler : MonoBehaviour
 					if (Physics.Raycast(hit.point + penetrationOffset * ray.direction, ray.direction, out hit, 150)) {
 						BulletImpact(hit);
 					}
+					else {
+						break;
+					}
 				}
 			}
 		}
