@@ -32,7 +32,7 @@ public class RangeEvent {
     public static int enemyDamage = 25;
 
     public static void SetDifficultyValues(int eventIndex, Ladder currentLadder){
-        float factor = ((float)eventIndex / ((float)currentLadder.ladderEvents.Length-1));
+        float factor = currentLadder.ladderEvents.Length > 1 ? ((float)eventIndex / ((float)currentLadder.ladderEvents.Length-1)) : 0f;
         rangeTarget_upTime = Mathf.Lerp(currentLadder.ladderMinUptime, currentLadder.ladderMaxUptime, factor);
         rangeTarget_targetHealth = Mathf.Lerp(currentLadder.ladderMinHP, currentLadder.ladderMaxHP, factor);
         rangeTarget_hpTargetPercent = Mathf.Lerp(currentLadder.ladderMinHPTargets, currentLadder.ladderMaxHPTargets, factor);
