@@ -226,7 +226,7 @@ public class SimShellManager : MonoBehaviour
 		// Create child and instantiate AudioSources for a subset of the shells.
 		resultObject = new GameObject ("ShellSoundSource");
 		resultObject.transform.parent = gameObject.transform;
-		shellAudioSources = new AudioSource[(int) (shellsToCreate * .5)];
+		shellAudioSources = new AudioSource[Mathf.Max (1, (int) (shellsToCreate * .5))];
 		for (int i = 0; i < shellAudioSources.Length; i++) {
 			shellAudioSources[i] = (AudioSource) resultObject.AddComponent (typeof(AudioSource));
 			shellAudioSources[i].volume = GlobalControl.VOLUMESOUND;
