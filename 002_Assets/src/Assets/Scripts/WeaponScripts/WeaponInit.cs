@@ -406,7 +406,7 @@ public class WeaponInit : MonoBehaviour
 		{
 			for(i = 0; i < upgradeRails.Length; i++)
 			{
-                loadedObject.transform.Find("Z_Weapon/" + upgradeRails[i]).tag = "UpgradePoint";
+                loadedObject.transform.Find("Z_Weapon/" + (upgradeRails[i].ToLower().Contains("magazine") ? "Z_MagazineRoot/" : "") + upgradeRails[i]).tag = "UpgradePoint";
 			}
 		}
 
@@ -640,7 +640,7 @@ public class WeaponInit : MonoBehaviour
                             prefix = "Z_Weapon/";
 
                             //Ensure weapon types that aren't reload routine shotgun have the prefix.
-                            if (parsedString.Contains("magazine") && GlobalControl.ACTIVEWEAPON.weaponType != WeaponType.Shotgun)
+                            if (parsedString.Contains("magazine") && !(GlobalControl.ACTIVEWEAPON.weaponType == WeaponType.Shotgun && GlobalControl.ACTIVEWEAPON.characteristics.reloadStyle == ReloadStyle.Individual))
                             {
                                 prefix = prefix + "Z_MagazineRoot/";
                             }
