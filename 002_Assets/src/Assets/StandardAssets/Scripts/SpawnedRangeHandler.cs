@@ -1129,7 +1129,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 		float accTimer = 0;
 		Vector3 posBegin = aPos.position;
 		float timeTar = Mathf.Clamp(aTimeTarget, 0.01f, 1f);
-		float timeDiv = aTime / timeTar;
+		float timeDiv = aTime * timeTar;
 		if (timeDiv == (float)0)
 		{
 			yield break;
