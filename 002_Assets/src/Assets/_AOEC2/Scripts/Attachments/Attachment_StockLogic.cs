@@ -240,10 +240,10 @@ public class Attachment_StockLogic : UnityEngine.MonoBehaviour
 		}
 		case StockType.Animated:
 		{
-			if (!baseLogic.isDeployed)
+			if (baseLogic.isDeployed == swapDeploy)
 				myAnimation[toggleAnimation].time = myAnimation[toggleAnimation].length;
-			else if (swapDeploy)
-				myAnimation[toggleAnimation].time = myAnimation[toggleAnimation].length;
+			else
+				myAnimation[toggleAnimation].time = 0f;
 			myAnimation[toggleAnimation].enabled = true;
 			myAnimation.Sample();
 			((UnityEngine.Component)myAnimation).GetComponent<UnityEngine.Animation>()[toggleAnimation].enabled = false;
