@@ -136,6 +136,21 @@ RangeWeapon_M9/ParentPivot/Sighted_Pivot");
         }
 
         [Fact]
+        public void AShootingTargetShootsThePlayerAfterItsDelayUnlessItIsShotDownFirst()
+        {
+            AddResource("Particles/RangeMuzzles/PS_RedPulse_Fire_1.prefab", "PS_RedPulse_Fire_1 : ParticleSystem");
+            AddResource("Particles/RangeMuzzles/PS_Muzzle_Range_Targets.prefab", "PS_Muzzle_Range_Targets : ParticleSystem");
+            RangeEvent.playerHealth = 100;
+            OpenRange(LadderEvents.event_Alley_01, target: Target.Replace("targetType=Terrorist}", "targetType=Terrorist; isShootyTarget=True; shootDelay=2}")
+                + "Target/TargetStrut/Target/Muzzle_Transform (0, 1, 0)\n");
+            FireAt(Body(0) + new Vector3(0, 1, 0));
+            Assert.False(range.liveTargets[0].isReady);
+            PlayerLoop.Step(100);
+            Assert.Equal(100 - RangeEvent.enemyDamage, RangeEvent.playerHealth);
+            RangeEvent.playerHealth = 100;
+        }
+
+        [Fact]
         public void ARandomRunEndsWhenEveryTargetIsDownWithItsTimeBonusAndZombiesTakeTheirKindsHealth()
         {
             AddResource("RangePrefabs/Targets/00_ShootingAlley/Prefab_Targets_ShootingAlley03.prefab", Layout.Replace("Terrorist", "Zombie1").Replace("Spawn_2 (3, 0, 10) : SpawnHandler{targetType=Zombie1", "Spawn_2 (3, 0, 10) : SpawnHandler{targetType=Zombie3"));

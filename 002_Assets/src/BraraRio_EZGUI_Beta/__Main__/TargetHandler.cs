@@ -443,6 +443,8 @@ public class TargetHandler : UnityEngine.MonoBehaviour
 				
 				}//end switch türp
 			}
+			else
+				damage = maxDamage;
 			
 			
 			float damageTemp = (float)(maxDamage - damage);
@@ -850,6 +852,9 @@ public class TargetHandler : UnityEngine.MonoBehaviour
 		while(isReady && RangeEvent.playerHealth > 0)
 		{
 			yield return new WaitForSeconds(shootDelay);				//waits a short time, plays red report pulse & bark
+			
+			if(!isReady)
+				break;
 			
 			warningPulse.GetComponent<ParticleSystem>().Stop();
 			shootParticles.GetComponent<ParticleSystem>().Play();			//blows shot off...
