@@ -216,8 +216,8 @@ public class CrateHandler : MonoBehaviour
 						if (flag11)
 						{
 							spriteText.Text = intendedWeapon.nameOfItem;
+							spriteText.gameObject.layer = 0;
 						}
-						spriteText.gameObject.layer = 0;
 					}
 
 				}
@@ -337,7 +337,6 @@ public class CrateHandler : MonoBehaviour
 			bool flag3 = !isCase;
 			if (flag3)
 			{
-				StartCoroutine(MenuInterface.selfReference.CollectCrateReward());
 				StartCoroutine(CreateFireworks());
 				AudioHandler.PlaySound(openSound);
 			}
