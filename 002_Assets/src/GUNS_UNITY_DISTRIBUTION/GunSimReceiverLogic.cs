@@ -135,7 +135,7 @@ public class GunSimReceiverLogic : MonoBehaviour {
 					_slide.slideLocked = false;
 					yield return StartCoroutine(controller_simManager.AnimationWait(SimWeaponManager.WEAPON));
 					controller_weaponManager.PlaySlideSound();
-					_slide.logicController.HandleSlideRelease();
+					if (_slide.logicController) _slide.logicController.HandleSlideRelease();
 					
 				}			
 
