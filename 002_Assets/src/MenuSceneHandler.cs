@@ -138,7 +138,7 @@ public class MenuSceneHandler : MonoBehaviour
 		FirstPersonControls.controlType = controlType;
 		string loadControlType = "Interface/";
 		loadControlType += controlType != ControlType.GunSelection ? "FirstPersonControls" : "GunSelectionParent";
-		playerControls = (GameObject)(Instantiate(Resources.Load(loadControlType), cameraLocation.position, cameraLocation.rotation));
+		playerControls = (GameObject)(Instantiate(Resources.Load(loadControlType), cameraLocation != null ? cameraLocation.position : Vector3.zero, cameraLocation != null ? cameraLocation.rotation : Quaternion.identity));
 		spawnedRangeHandler.SetupCamera(playerControls);
 	}
 
