@@ -239,7 +239,7 @@ using System.Collections;
 			SimManager.OFFSETDONE = true;
 			magazineOffset = magazine.localPosition.y-simManager.GetTriggerHitLocalPoint().y;
 		} else {
-			float magCheckY = Mathf.Clamp(magazineOffset+simManager.GetTriggerHitPoint().y,magazineResetPos.y,float.PositiveInfinity);
+			float magCheckY = Mathf.Clamp(magazineOffset+simManager.GetTriggerHitLocalPoint().y,magazineResetPos.y,float.PositiveInfinity);
 			Vector3 magPosition = magazine.localPosition;
 			magPosition.y = magCheckY;
 			magazine.localPosition = magPosition;
@@ -252,7 +252,7 @@ using System.Collections;
 			SimManager.OFFSETDONE = true;
 			magazineOffset = magazine.localPosition.y-simManager.GetTriggerHitLocalPoint().y;
 		} else {
-			float magCheckY = Mathf.Clamp(magazineOffset+simManager.GetTriggerHitPoint().y,float.NegativeInfinity,magazineResetPos.y);
+			float magCheckY = Mathf.Clamp(magazineOffset+simManager.GetTriggerHitLocalPoint().y,float.NegativeInfinity,magazineResetPos.y);
 			if(!_reload.angleDropTowardThreshold){
 				Vector3 magPosition = magazine.localPosition;
 				magPosition.y = magCheckY;
