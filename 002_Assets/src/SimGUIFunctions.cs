@@ -778,7 +778,10 @@ public partial class SimGUIFunctions : MonoBehaviour
 		{
 			return;
 		}
-		attachIndicators[activeAttachPointIndex].attachName = text;
+		if (!previewAttachment)
+		{
+			attachIndicators[activeAttachPointIndex].attachName = text;
+		}
 		GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(gameObject);
 		if (previewAttachment)
 		{
@@ -1070,7 +1073,10 @@ public partial class SimGUIFunctions : MonoBehaviour
 		GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(gameObject);
 		Transform transform = gameObject2.transform;
 		transform.parent = upgradeIndicators[activeUpgradePointIndex].attachPoint;
-		upgradeIndicators[activeUpgradePointIndex].attachName = @object.shortNameOfItem;
+		if (!previewAttachment)
+		{
+			upgradeIndicators[activeUpgradePointIndex].attachName = @object.shortNameOfItem;
+		}
 		Transform transform2 = null;
 		if (@object.upgradeType == UpgradeType.WarsawAttachment)
 		{
