@@ -90,6 +90,7 @@ public class SimWeaponManager : MonoBehaviour {
     private int highestStep = default(int);
     private int shotsFiredLastStep = default(int);
     private int reloadsPerformedLastStep = default(int);
+    private int highestReloadStep = default(int);
     public void Awake() {
         this.timeBegan = Time.time;
     }
@@ -311,7 +312,7 @@ public class SimWeaponManager : MonoBehaviour {
     }
     public virtual  void SetAmmo(int x) {
         this.ammoCurrent = x;
-        if (this.ammoCurrent <= 0)
+        if (this.ammoCurrent <= 0 && (bool)((Object)this.shellManager))
             this.shellManager.OnMagEmpty();
         if ((bool)((Object)this.controller_AmmoBelt))
             this.controller_AmmoBelt.AdjustBeltAmmo(this.ammoCurrent);
@@ -337,8 +338,8 @@ public class SimWeaponManager : MonoBehaviour {
         return this.shotsFired - this.shotsFiredLastStep;
     }
     public virtual  int GetReloadsPerformedThisStep(int step) {
-        if (this.highestStep < step) {
-            this.highestStep = step;
+        if (this.highestReloadStep < step) {
+            this.highestReloadStep = step;
             this.reloadsPerformedLastStep = this.reloadsPerformed;
         }
         return this.reloadsPerformed - this.reloadsPerformedLastStep;
@@ -588,7 +589,6 @@ public class SimWeaponManager : MonoBehaviour {
             SimWeaponManager.WEAPON.GetComponent<Animation>()[this.animationMagTilt].time = SimWeaponManager.WEAPON.GetComponent<Animation>()[this.animationMagTilt].length;
             SimWeaponManager.WEAPON.GetComponent<Animation>()[this.animationMagTilt].speed = -1f;
         }
-        SimWeaponManager.WEAPON.GetComponent<Animation>().Rewind(this.animationMagTilt);
         SimWeaponManager.WEAPON.GetComponent<Animation>().Play(this.animationMagTilt);
     }
     public virtual  void ToggleUnlimitedAmmo() {
