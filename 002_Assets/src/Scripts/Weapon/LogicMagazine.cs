@@ -37,7 +37,7 @@ using System.Collections;
 		_reload = weaponManager.reloadProperties;
 		magazineType = _reload.magazineType;
 
-		Transform magazineRook = null;
+		Transform magazineRoot = null;
 		
 		if(magazineType == MagazineType.Stripper){
 			GameObject stripperClip = GameObject.Find("Z_Magazine");
@@ -47,16 +47,16 @@ using System.Collections;
 		}
 		if(magazineType == MagazineType.Shotgun){
 			directionToTest = Direction.Up;
-			magazineRook = GameObject.Find("C_Magazine").transform.parent = SimWeaponManager.WEAPON.transform;
+			magazineRoot = GameObject.Find("C_Magazine").transform.parent = SimWeaponManager.WEAPON.transform;
 			myCollider.enabled = false;
 		}
 
 
 		if(magazineType != MagazineType.Stripper){
-			magazineRook = GameObject.Find("Z_MagazineRoot").transform;
-			gameObject.transform.parent = magazineRook.transform;
+			magazineRoot = GameObject.Find("Z_MagazineRoot").transform;
+			gameObject.transform.parent = magazineRoot.transform;
 			
-			foreach(Transform magComponent in magazineRook){
+			foreach(Transform magComponent in magazineRoot){
 				switch(magComponent.name){
 					case "Z_SideMagazine":
 						magazineType = MagazineType.Side;
