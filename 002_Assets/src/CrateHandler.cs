@@ -52,19 +52,15 @@ public class CrateHandler : MonoBehaviour
 	public virtual void Awake()
 	{
 		GlobalControl.CRATEACTIVE = true;
-		bool flag = !(bool)(UnityEngine.Object)crate;
-		if (flag)
+		if (!crate)
 		{
 			crate = gameObject;
 		}
-		bool flag2 = !(bool)(UnityEngine.Object)anim;
-		if (flag2)
+		if (!anim)
 		{
 			anim = GetComponent<Animation>();
 		}
-		bool flag3 = !(crate.name == "Crate(Clone)");
-        int num = !flag3 ? 1 : 0;
-        if (num != 0)
+		if (crate.name == "Crate(Clone)")
 		{
 			StartCoroutine(InitSim());
 			deliverySound = (AudioClip)Resources.Load("Audio/Character_Helicopter");
@@ -82,8 +78,7 @@ public class CrateHandler : MonoBehaviour
 			yield return new WaitForSeconds(0.25f);
 		}
 		simControl = GameObject.FindWithTag("LocalControl");
-		bool flag = (bool)(UnityEngine.Object)simControl;
-		if (flag)
+		if (simControl)
 		{
 			simManager = (SimManager)simControl.GetComponent(typeof(SimManager));
 			gun = simControl.transform.Find(GlobalControl.ACTIVEWEAPON.shortNameOfItem);
@@ -101,12 +96,9 @@ public class CrateHandler : MonoBehaviour
 	public virtual IEnumerator InitWithGun(Weapon weapon)
 	{
 
-		bool flag = weapon == null;
-		int num = !flag ? 1 : 0;
-		if (num != 0)
+		if (weapon != null)
 		{
-			bool flag2 = (bool)(UnityEngine.Object)anim;
-			if (flag2)
+			if (anim)
 			{
 				anim.playAutomatically = false;
 				anim.Stop();
@@ -115,9 +107,7 @@ public class CrateHandler : MonoBehaviour
 			typeString = intendedWeapon.caseType.ToString();
 			GameObject newObject = null;
 			bool bundleOverride = GlobalControl.GetBundleOverrideSetting();
-			bool flag3 = bundleOverride;
-			int num2 = flag3 ? 1 : 0;
-			if (num2 != 0)
+			if (bundleOverride)
 			{
 				string path = string.Concat(new string[]
 				{
@@ -129,14 +119,13 @@ public class CrateHandler : MonoBehaviour
 					weapon.shortNameOfItem,
 					".prefab"
 				});
-				Debug.Log(RuntimeServices.op_Addition(" Trying to find the prefab ", path));
+				Debug.Log(" Trying to find the prefab " + path);
 				newObject = (GameObject)EditorLoad.LoadAssetAtPath(path, typeof(GameObject));
 			}
 			else
 			{
 				AssetBundle bundleToLoad = null;
-				bool flag4 = ObscuredPrefs.GetString("StoreWeaponBundle") == weapon.shortNameOfItem;
-				if (flag4)
+				if (ObscuredPrefs.GetString("StoreWeaponBundle") == weapon.shortNameOfItem)
 				{
 					Debug.Log("This bundle is already loaded as the main store weapon bundle");
 					bundleToLoad = GlobalControl.weaponBundle;
@@ -151,8 +140,7 @@ public class CrateHandler : MonoBehaviour
 				string path2 = "Case_" + weapon.caseType.ToString() + "_Foam_" + weapon.shortNameOfItem;
 				newObject = bundleToLoad.LoadAsset<GameObject>(path2);
 			}
-			bool flag5 = !(bool)(UnityEngine.Object)newObject;
-			if (flag5)
+			if (!newObject)
 			{
 				Debug.LogWarning("CRATEHANDLER -  No Foam Created");
 				yield break;
@@ -160,8 +148,7 @@ public class CrateHandler : MonoBehaviour
 			else
 			{
 				foam = (GameObject)UnityEngine.Object.Instantiate(newObject);
-				bool flag6 = !bundleOverride;
-				if (flag6)
+				if (!bundleOverride)
 				{
 					QualityHandler.GetInstance().CheckFoamObject(foam);
 					QualityHandler.GetInstance().CheckAdditionalMaterials(weapon, true);
@@ -176,27 +163,23 @@ public class CrateHandler : MonoBehaviour
 					object obj = enumerator.Current;
 					object obj2 = (!(obj is Transform)) ? RuntimeServices.Coerce(obj, typeof(Transform)) : obj;
 					Transform thisChild = (Transform)obj2;
-					bool flag7 = thisChild.name.Contains("MeshLoader_");
-					if (flag7)
+					if (thisChild.name.Contains("MeshLoader_"))
 					{
 						GlobalControl.SELFREFERENCE.LoadMeshLoader(thisChild);
 						UnityRuntimeServices.Update(enumerator, thisChild);
 					}
 				}
 				Transform logoParent = null;
-				GameObject badge = (GameObject)(UnityEngine.Object)Resources.Load("StoreScene/Case_PackLogo");
+				GameObject badge = (GameObject)Resources.Load("StoreScene/Case_PackLogo");
 				logoParent = crate.transform.Find("Z_" + "Case_" + intendedWeapon.caseType.ToString() + "_Foam_PackLogo");
-				bool flag8 = (bool)(UnityEngine.Object)logoParent && !intendedWeapon.isCollection;
-
-				if (flag8)
+				if (logoParent && !intendedWeapon.isCollection)
 				{
 					GameObject thisBadge = (GameObject)UnityEngine.Object.Instantiate(badge);
 					thisBadge.transform.parent = logoParent;
 					thisBadge.transform.localPosition = Vector3.zero;
 					thisBadge.transform.localEulerAngles = Vector3.zero;
-					Material material = (Material)(UnityEngine.Object)PackHandler.GetLogoMaterial(intendedWeapon.packPath);
-					bool flag10 = (bool)(UnityEngine.Object)material;
-					if (flag10)
+					Material material = (Material)PackHandler.GetLogoMaterial(intendedWeapon.packPath);
+					if (material)
 					{
 						thisBadge.GetComponent<Renderer>().material = material;
 					}
@@ -212,8 +195,7 @@ public class CrateHandler : MonoBehaviour
 						Transform child = (Transform)obj4;
 						SpriteText spriteText = (SpriteText)child.gameObject.GetComponent(typeof(SpriteText));
 						UnityRuntimeServices.Update(enumerator2, child);
-						bool flag11 = (bool)(UnityEngine.Object)spriteText;
-						if (flag11)
+						if (spriteText)
 						{
 							spriteText.Text = intendedWeapon.nameOfItem;
 							spriteText.gameObject.layer = 0;
@@ -232,35 +214,23 @@ public class CrateHandler : MonoBehaviour
 	public virtual void SetTutorialControl(bool tutorialControl)
 	{
 		controlledByTutorial = tutorialControl;
-		bool flag = (bool)(UnityEngine.Object)lidCollider;
-		int num = flag ? 1 : 0;
-		if (num != 0)
+		if (lidCollider)
 		{
-			bool flag2 = !tutorialControl;
-			int arg_34_0 = flag2 ? 1 : 0;
-			lidCollider.enabled = (arg_34_0 != 0);
+			lidCollider.enabled = !tutorialControl;
 		}
-		bool flag3 = (bool)(UnityEngine.Object)caseCollider;
-        int num2 = flag3 ? 1: 0;
-		bool flag4 = num2 != 0;
-		if (flag4)
+		if (caseCollider)
 		{
-			bool flag5 = !tutorialControl;
-			int arg_56_0 = flag5 ? 1 : 0;
-			caseCollider.enabled = (arg_56_0 != 0);
+			caseCollider.enabled = !tutorialControl;
 		}
 	}
 
 	public virtual void AddLidCollider()
 	{
 		Transform transform = base.transform.Find("Z_Case_" + typeString + "_Top/Case_" + typeString + "_Top");
-		bool flag = (bool)(UnityEngine.Object)transform;
-		if (flag)
+		if (transform)
 		{
 			lidCollider = (BoxCollider)transform.gameObject.AddComponent(typeof(BoxCollider));
-			bool flag2 = !controlledByTutorial;
-			int arg_74_0 = flag2 ? 1 : 0;
-			lidCollider.enabled = (arg_74_0 != 0);
+			lidCollider.enabled = !controlledByTutorial;
 			transform.tag = "WeaponCase";
 		}
 		else
@@ -272,8 +242,7 @@ public class CrateHandler : MonoBehaviour
 	public virtual void AddCaseCollider()
 	{
 		Transform transform = base.transform.Find("Case_" + typeString + "_Bottom");
-		bool flag = (bool)(UnityEngine.Object)transform;
-		if (flag)
+		if (transform)
 		{
 			caseCollider = (BoxCollider)transform.gameObject.AddComponent(typeof(BoxCollider));
 			transform.tag = "WeaponCase";
@@ -286,24 +255,19 @@ public class CrateHandler : MonoBehaviour
 
 	public virtual void CrateTouched()
 	{
-		bool flag = controlledByTutorial;
-		if (flag)
+		if (controlledByTutorial)
 		{
 			crateCollected = true;
 		}
 		else
 		{
-			bool flag2 = crateOpened && (bool)(UnityEngine.Object)caseCollider;
-			bool flag3 = flag2;
-			if (flag3)
+			if (crateOpened && caseCollider)
 			{
 				CollectCrate();
 			}
 			else
 			{
-				bool flag4 = !crateOpened && !crateOpening && !crateIsTransitioning;
-				bool flag5 = flag4;
-				if (flag5)
+				if (!crateOpened && !crateOpening && !crateIsTransitioning)
 				{
 					StartCoroutine(OpenCrate());
 				}
@@ -313,19 +277,14 @@ public class CrateHandler : MonoBehaviour
 
 	public virtual IEnumerator OpenCrate()
 	{
-		bool flag = crateOpened || crateOpening;
-		int num = !flag ? 1 : 0;
-
-		if (num == 0)
+		if (crateOpened || crateOpening)
 		{
 			yield break;
 		}
 		else
 		{
 			crateOpening = true;
-			bool flag2 = (bool)(UnityEngine.Object)lidCollider;
-
-			if (flag2)
+			if (lidCollider)
 			{
 				UnityEngine.Object.Destroy(lidCollider);
 			}
@@ -334,8 +293,7 @@ public class CrateHandler : MonoBehaviour
 			{
 				yield return null;
 			}
-			bool flag3 = !isCase;
-			if (flag3)
+			if (!isCase)
 			{
 				StartCoroutine(CreateFireworks());
 				AudioHandler.PlaySound(openSound);
@@ -346,8 +304,7 @@ public class CrateHandler : MonoBehaviour
 				AudioHandler.PlaySound(AudioHandler.aUIChoirSound);
 				anim["open"].speed = 2f;
 				anim.Play("open");
-				bool flag4 = (bool)(UnityEngine.Object)simCameraControl;
-				if (flag4)
+				if (simCameraControl)
 				{
 					StartCoroutine(simCameraControl.LerpCameraTilt(45f, 1.5f));
 					
@@ -358,8 +315,7 @@ public class CrateHandler : MonoBehaviour
 				}
 			}
 			yield return new WaitForSeconds(1f);
-			bool flag5 = isCase;
-			if (flag5)
+			if (isCase)
 			{
 				AddCaseCollider();
 			}
@@ -370,9 +326,7 @@ public class CrateHandler : MonoBehaviour
 			crateOpened = true;
 			crateOpening = false;
 			yield return new WaitForSeconds(5f);
-			bool flag6 = !crateCollected && !controlledByTutorial;
-
-			if (flag6)
+			if (!crateCollected && !controlledByTutorial)
 			{
 				CollectCrate();
 			}
@@ -382,12 +336,11 @@ public class CrateHandler : MonoBehaviour
 	public virtual IEnumerator CreateFireworks()
 	{
 		string qualitySuffix = string.Empty;
-		bool flag = GlobalControl.RENDERQUALITY == 1 || GlobalControl.LOWMEMORYDEVICE;
-		if (flag)
+		if (GlobalControl.RENDERQUALITY == 1 || GlobalControl.LOWMEMORYDEVICE)
 		{
 			qualitySuffix = "_LQ";
 		}
-		fireWorks = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(RuntimeServices.op_Addition("Particles/FireWorks_Crate", qualitySuffix)));
+		fireWorks = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Particles/FireWorks_Crate" + qualitySuffix));
 		AutoDestroy lifeTime = (AutoDestroy)fireWorks.AddComponent(typeof(AutoDestroy));
 		lifeTime.SetLife(5.5f);
 		yield return new WaitForSeconds(0.4f);
@@ -397,9 +350,7 @@ public class CrateHandler : MonoBehaviour
 	public virtual void CollectCrate()
 	{
 		crateCollected = true;
-		bool flag = (bool)(UnityEngine.Object)caseCollider;
-
-		if (flag)
+		if (caseCollider)
 		{
 			UnityEngine.Object.Destroy(caseCollider);
 		}
@@ -414,9 +365,7 @@ public class CrateHandler : MonoBehaviour
 	{
 		GlobalControl.CRATEACTIVE = false;
 		crateDismissed = true;
-		bool flag = !(bool)simControl;
-
-		if (flag)
+		if (!simControl)
 		{
 			StartCoroutine(InitSim());
 		}
@@ -434,9 +383,7 @@ public class CrateHandler : MonoBehaviour
 			crate.transform.localPosition = vector;
 			yield return null;
 		}
-		bool flag2 = endTutorial;
-		bool arg_11B_0 = flag2;
-		if (arg_11B_0)
+		if (endTutorial)
 		{
 			MenuInterface.selfReference.TutorialEndFromDialogue();
 		}
@@ -451,32 +398,26 @@ public class CrateHandler : MonoBehaviour
 	public virtual IEnumerator BringInCrate()
 	{
 		crateIsTransitioning = true;
-		bool flag = !simControl;
-		if (flag)
+		if (!simControl)
 		{
 			StartCoroutine(InitSim());
 		}
-		bool flag2 = !isCase;
-		if (flag2)
+		if (!isCase)
 		{
 			bundleIsReady = true;
 		}
-		bool flag3 = !GlobalControl.GetBundleOverrideSetting();
-		if (flag3)
+		if (!GlobalControl.GetBundleOverrideSetting())
 		{
 			while (!crateIsReady || !bundleIsReady)
 			{
 				yield return null;
 			}
 		}
-		bool flag4 = (bool)deliverySound;
-		if (flag4)
+		if (deliverySound)
 		{
 			AudioHandler.PlaySound(deliverySound);
 		}
-		bool flag5 = (bool)(UnityEngine.Object)simManager && !simManager.simDarkened;
-
-		if (flag5)
+		if (simManager && !simManager.simDarkened)
 		{
 			StartCoroutine(simManager.DarkenSim());
 		}
@@ -509,8 +450,7 @@ public class CrateHandler : MonoBehaviour
 		Vector3 vector5 = crate.transform.localPosition;
 		vector5.y = destPos;
 		crate.transform.localPosition = vector5;
-		bool flag6 = !isCase;
-		if (flag6)
+		if (!isCase)
 		{
 			StartCoroutine(StartAutoOpenTimer());
 		}
@@ -523,8 +463,7 @@ public class CrateHandler : MonoBehaviour
 		float autoOpenInterval = 8f;
 		while (!crateOpened && !crateOpening)
 		{
-			bool flag = Time.time - timeOfArrival > autoOpenInterval;
-			if (flag)
+			if (Time.time - timeOfArrival > autoOpenInterval)
 			{
 				StartCoroutine(OpenCrate());
 			}
@@ -536,8 +475,7 @@ public class CrateHandler : MonoBehaviour
 	{	
 		QualityHandler.GetInstance().CheckCaseMaterials();
 		GameObject original = (GameObject)Resources.Load("StoreScene/" + prefabName);
-		bool flag = (bool)(UnityEngine.Object)original;
-		if (flag)
+		if (original)
 		{
 			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(original);
 			gameObject.transform.parent = base.transform;
