@@ -27,7 +27,7 @@ public partial class GlobalControl : MonoBehaviour
     public virtual TransactionItem GetTransactionItem(string name)
     {
         if (debugDisplay)
-            MonoBehaviour.print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(" Fetching ", name), " item with converted id "), name.ToUpper()));
+            MonoBehaviour.print(" Fetching " + name + " item with converted id " + name.ToUpper());
         TransactionItem transactionItem = null;
         object storedItem = transactionTable[(object)name.ToUpper()];
         if (!(storedItem is TransactionItem))
@@ -36,15 +36,15 @@ public partial class GlobalControl : MonoBehaviour
         if (transactionItem != null)
             return transactionItem;
         if (debugDisplay)
-            Debug.LogWarning(RuntimeServices.op_Addition(" No Item found without prefix, trying again modified with ", productNameModifier));
-        object prefixedItem = transactionTable[(object)RuntimeServices.op_Addition(productNameModifier.ToUpper(), name.ToUpper())];
+            Debug.LogWarning(" No Item found without prefix, trying again modified with " + productNameModifier);
+        object prefixedItem = transactionTable[productNameModifier.ToUpper() + name.ToUpper()];
         if (!(prefixedItem is TransactionItem))
             prefixedItem = RuntimeServices.Coerce(prefixedItem, typeof(TransactionItem));
         transactionItem = (TransactionItem)prefixedItem;
         if (transactionItem != null)
             return transactionItem;
         if (debugDisplay)
-            Debug.LogWarning(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(" still no luck on id ", name), " using modified id "), productNameModifier.ToUpper()), name.ToUpper()));
+            Debug.LogWarning(" still no luck on id " + name + " using modified id " + productNameModifier.ToUpper() + name.ToUpper());
         return null;
     }
     public static  GlobalControl GetInstance()
@@ -67,7 +67,7 @@ public partial class GlobalControl : MonoBehaviour
             }
         USER_LOCALE = System.Enum.ToObject(typeof(SystemLanguage), Application.systemLanguage).ToString();
         if (debugDisplay)
-            Debug.Log(RuntimeServices.op_Addition("User Locale: ", USER_LOCALE));
+            Debug.Log("User Locale: " + USER_LOCALE);
         gameObject.AddComponent(typeof(PushNotificationsAndroid));
         DontDestroyOnLoad(((Component)((Component)transform)).gameObject);
         Application.targetFrameRate = 60;
@@ -79,7 +79,7 @@ public partial class GlobalControl : MonoBehaviour
     }
     public virtual void TestCallback(AssetBundle newBundle)
     {
-        Debug.Log(RuntimeServices.op_Addition("Does this bundle contains something? ", (object)newBundle.Contains("Case_Pistol_Foam_M1911")));
+        Debug.Log("Does this bundle contains something? " + newBundle.Contains("Case_Pistol_Foam_M1911"));
     }
     public virtual IEnumerator Start()
     {
@@ -88,11 +88,11 @@ public partial class GlobalControl : MonoBehaviour
                 yield break;
             }
         AssignAdditionalInfo();
-        STORAGEPREFIX_EDITOR = RuntimeServices.op_Addition(Application.dataPath, "/StoredData/");
-        STORAGEPREFIX_DEVICE = RuntimeServices.op_Addition(Application.persistentDataPath, "/");
+        STORAGEPREFIX_EDITOR = Application.dataPath + "/StoredData/";
+        STORAGEPREFIX_DEVICE = Application.persistentDataPath + "/";
         int systemMemory = SystemInfo.systemMemorySize;
         if (debugDisplay)
-            MonoBehaviour.print(RuntimeServices.op_Addition(" GPU device name is ", SystemInfo.graphicsDeviceName));
+            MonoBehaviour.print(" GPU device name is " + SystemInfo.graphicsDeviceName);
         if (!(PlayerPrefs.HasKey("RENDERQUALITY")))
             {
                 if ((systemMemory <= 0))
@@ -115,12 +115,12 @@ public partial class GlobalControl : MonoBehaviour
             {
                 LOWMEMORYDEVICE = true;
             }
-        MonoBehaviour.print(RuntimeServices.op_Addition("Device Hardware Detection - Processor Count: ", (object)SystemInfo.processorCount));
-        MonoBehaviour.print(RuntimeServices.op_Addition("Device Hardware Detection - Available RAM: ", (object)systemMemory));
+        MonoBehaviour.print("Device Hardware Detection - Processor Count: " + SystemInfo.processorCount);
+        MonoBehaviour.print("Device Hardware Detection - Available RAM: " + systemMemory);
         AssignPreferences();
         if (debugDisplay)
-            MonoBehaviour.print(RuntimeServices.op_Addition(StorageManager.GetSaveLocationPrefix(), "Player"));
-        if ((!(System.IO.File.Exists(RuntimeServices.op_Addition(StorageManager.GetSaveLocationPrefix(), "Player"))) && debugDisplay))
+            MonoBehaviour.print(StorageManager.GetSaveLocationPrefix() + "Player");
+        if ((!(System.IO.File.Exists(StorageManager.GetSaveLocationPrefix() + "Player")) && debugDisplay))
             {
                 MonoBehaviour.print("No player found, clearing local data. ");
             }
@@ -243,7 +243,7 @@ public partial class GlobalControl : MonoBehaviour
 
     public virtual void SetAchievementProgress(string id, float progress)
     {
-        Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(" Setting progress of ", id), ": to "), (object)progress));
+        Debug.Log(" Setting progress of " + id + ": to " + progress);
 
         switch (id)
         {
@@ -318,7 +318,7 @@ public partial class GlobalControl : MonoBehaviour
                 break;
 
             default:
-                Debug.LogWarning(RuntimeServices.op_Addition(" GameCircle Achievment id not recognised ", id));
+                Debug.LogWarning(" GameCircle Achievment id not recognised " + id);
                 break;
 
 
@@ -327,12 +327,12 @@ public partial class GlobalControl : MonoBehaviour
 
     public virtual void updateAchievementFailed(string id, string error)
     {
-        Debug.LogWarning(RuntimeServices.op_Addition(" GameCircle Achievment didn't sync :( ", error));
+        Debug.LogWarning(" GameCircle Achievment didn't sync :( " + error);
     }
 
     public virtual void RequestAchievementsFailed(string error)
     {
-        Debug.Log(RuntimeServices.op_Addition("Failed to pull achievement list. Error: ", error));
+        Debug.Log("Failed to pull achievement list. Error: " + error);
 
     }
 
@@ -354,7 +354,7 @@ public partial class GlobalControl : MonoBehaviour
         foreach (TransactionItem item_loopVariable in transactionItems)
         {
             if ((item_loopVariable.productPrice <= 0)) continue;
-            if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetBool(RuntimeServices.op_Addition("IP", item_loopVariable.productShortName)))
+            if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetBool("IP" + item_loopVariable.productShortName))
             {
                 purchases++;
             }
@@ -374,7 +374,7 @@ public partial class GlobalControl : MonoBehaviour
     public virtual void BuildNewArrayIds()
     {
         if (!RuntimeServices.EqualityOperator((object)NEWPACKWEAPONS, null) && (NEWPACKWEAPONS.Length > 0)) {
-            MonoBehaviour.print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(" Manual New weapons set, ", (object)NEWPACKWEAPONS.Length), " items"));
+            MonoBehaviour.print(" Manual New weapons set, " + NEWPACKWEAPONS.Length + " items");
             return;
         }
 
@@ -449,9 +449,9 @@ public partial class GlobalControl : MonoBehaviour
         transactionTable = new Hashtable();
         foreach (TransactionItem item_loopVariable in transactionItems)
         {
-            transactionTable.Add((object)RuntimeServices.op_Addition(productNameModifier.ToUpper(), item_loopVariable.productShortName.ToUpper()), (object)item_loopVariable);
+            transactionTable.Add(productNameModifier.ToUpper() + item_loopVariable.productShortName.ToUpper(), item_loopVariable);
             if (debugDisplay)
-                MonoBehaviour.print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(" Storing item with key ", productNameModifier.ToUpper()), item_loopVariable.productShortName.ToUpper()));
+                MonoBehaviour.print(" Storing item with key " + productNameModifier.ToUpper() + item_loopVariable.productShortName.ToUpper());
         }
     }
 
@@ -469,7 +469,7 @@ public partial class GlobalControl : MonoBehaviour
             {
                 return;
             }
-        debugGUIText.text = RuntimeServices.op_Addition(debugGUIText.text, RuntimeServices.op_Addition("\n", debugText));
+        debugGUIText.text = debugGUIText.text + "\n" + debugText;
         MonoBehaviour.print(debugText);
     }
 
@@ -686,7 +686,7 @@ public partial class GlobalControl : MonoBehaviour
         GameObject loadedGun = null;
         if (GetBundleOverrideSetting())
         {
-            loadedGun = (GameObject)EditorLoad.LoadAssetAtPath(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Assets/DevResources/", weaponToLoad.packPath), "/"), weaponToLoad.shortNameOfItem), ".fbx"), typeof(GameObject));
+            loadedGun = (GameObject)EditorLoad.LoadAssetAtPath("Assets/DevResources/" + weaponToLoad.packPath + "/" + weaponToLoad.shortNameOfItem + ".fbx", typeof(GameObject));
 
         }
         else
@@ -697,7 +697,7 @@ public partial class GlobalControl : MonoBehaviour
             }
             else
             {
-                Debug.LogWarning(RuntimeServices.op_Addition(RuntimeServices.op_Addition(" no ", weaponToLoad.shortNameOfItem), " in the bundle here"));
+                Debug.LogWarning(" no " + weaponToLoad.shortNameOfItem + " in the bundle here");
             }
         }
 		
@@ -735,7 +735,7 @@ public partial class GlobalControl : MonoBehaviour
         for (i = 0; i < animationNames.Length; i++)
         {
             newGun.GetComponent<Animation>().RemoveClip(newGun.GetComponent<Animation>()[animationNames[i]].clip);
-            newGun.GetComponent<Animation>().AddClip((AnimationClip)Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Guns/", weaponToLoad.packPath), "/"), itemName), "_Animations/"), animationNames[i]), "_copy")), RuntimeServices.op_Addition(animationNames[i], "_copy"));
+            newGun.GetComponent<Animation>().AddClip((AnimationClip)Resources.Load("Guns/" + weaponToLoad.packPath + "/" + itemName + "_Animations/" + animationNames[i] + "_copy"), animationNames[i] + "_copy");
         }
 
         newGun.AddComponent(typeof(SimWeaponEventHandler));
@@ -743,7 +743,7 @@ public partial class GlobalControl : MonoBehaviour
         if (weaponToLoad.isAlternate)
         {
 
-            string mPath = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Guns/", weaponToLoad.packPath), "/Materials/"), weaponToLoad.altMaterialname);
+            string mPath = "Guns/" + weaponToLoad.packPath + "/Materials/" + weaponToLoad.altMaterialname;
             SubstituteWeaponMaterial(newGun, mPath);
             Material altMat = ((Material)Resources.Load(mPath, typeof(Material)));
             QualityHandler.GetInstance().QualityCheck(altMat);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class SimManager : MonoBehaviour
@@ -138,7 +137,7 @@ public class SimManager : MonoBehaviour
     {
         maxPanDistance = UnityEngine.Screen.width / 7 * 2.5f;
         uiManager = (UIManager)GameObject.Find("UIManager").GetComponent(typeof(UIManager));
-        GameObject gameObject = GameObject.Find(RuntimeServices.op_Addition(this.gameObject.name, "/Triggers"));
+        GameObject gameObject = GameObject.Find(this.gameObject.name + "/Triggers");
         global::UnityScript.Lang.Array componentsInChildren = (global::UnityScript.Lang.Array)(System.Array)gameObject.GetComponentsInChildren(typeof(BoxCollider));
         triggerColliders = (BoxCollider[])(object)componentsInChildren.ToBuiltin(typeof(BoxCollider));
     }
@@ -892,7 +891,7 @@ public class SimManager : MonoBehaviour
         }
         if (result)
         {
-            Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Swipe ", directionToTest), " detected along Z"));
+            Debug.Log("Swipe " + directionToTest + " detected along Z");
         }
         return result;
     }

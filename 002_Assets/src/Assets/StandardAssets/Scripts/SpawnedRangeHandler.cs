@@ -331,7 +331,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 	{
 		if (GlobalControl.CURRENTGAMEMODE != GameMode.ShootingAlley)
 		{
-			Debug.Log((object)RuntimeServices.op_Addition(" Returning from position Camera due to GameMode: ", GlobalControl.CURRENTGAMEMODE));
+			Debug.Log(" Returning from position Camera due to GameMode: " + GlobalControl.CURRENTGAMEMODE);
 			return;
 		}
 		GameObject gameObject = GameObject.Find("Camera_Cloth");
@@ -475,11 +475,11 @@ public class SpawnedRangeHandler : MonoBehaviour
 		GameObject[] array = null;
 		int[] array2 = null;
 		int num = 0;
-		text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("RangePrefabs/Targets/", PackHandler.rangeLevels[currentLadder.ladderPack]), "/Prefab_Targets_ShootingAlley"), currentRangeEvent.eventRange);
+		text = "RangePrefabs/Targets/" + PackHandler.rangeLevels[currentLadder.ladderPack] + "/Prefab_Targets_ShootingAlley" + currentRangeEvent.eventRange;
 		targetsActive = true;
 		if (debugDisplay)
 		{
-			Debug.Log((object)RuntimeServices.op_Addition(" Trying to load: ", text));
+			Debug.Log(" Trying to load: " + text);
 		}
 		if (!string.IsNullOrEmpty(text))
 		{
@@ -541,12 +541,12 @@ public class SpawnedRangeHandler : MonoBehaviour
 			initTargetToSpawn = item2;
 			if (debugDisplay)
 			{
-				Debug.Log((object)RuntimeServices.op_Addition(" Prefab to Spawn is ", item2));
+				Debug.Log(" Prefab to Spawn is " + item2);
 			}
 			liveTargetObjects[num3] = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(item2), array[array2[num3]].transform.position, array[array2[num3]].transform.rotation);
 			if (!(item2 == "RangeTargets/Target_Clamp"))
 			{
-				liveTargetObjects[num3].name = RuntimeServices.op_Addition(liveTargetObjects[num3].name, RuntimeServices.op_Addition("_", num3));
+				liveTargetObjects[num3].name = liveTargetObjects[num3].name + "_" + num3;
 			}
 			else
 			{
@@ -582,15 +582,15 @@ public class SpawnedRangeHandler : MonoBehaviour
 			liveTargetObjects[num3].transform.parent = targetContainer.transform;
 			ref Vector3 reference = ref liveTargetPositions[num3];
 			reference = liveTargetObjects[num3].transform.position;
-			int instanceID = targetContainer.transform.Find(RuntimeServices.op_Addition(liveTargetObjects[num3].name, "/TargetStrut/Target")).GetComponent<Collider>().GetInstanceID();
+			int instanceID = targetContainer.transform.Find(liveTargetObjects[num3].name + "/TargetStrut/Target").GetComponent<Collider>().GetInstanceID();
 			liveTargetsID.Add(instanceID, num3);
 			for (int i = 1; i < 16; i++)
 			{
-				if (!(bool)targetContainer.transform.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition(liveTargetObjects[num3].name, "/TargetStrut/Target/Target_Collider_"), i)))
+				if (!(bool)targetContainer.transform.Find(liveTargetObjects[num3].name + "/TargetStrut/Target/Target_Collider_" + i))
 				{
 					break;
 				}
-				int instanceID2 = targetContainer.transform.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition(liveTargetObjects[num3].name, "/TargetStrut/Target/Target_Collider_"), i)).GetComponent<Collider>().GetInstanceID();
+				int instanceID2 = targetContainer.transform.Find(liveTargetObjects[num3].name + "/TargetStrut/Target/Target_Collider_" + i).GetComponent<Collider>().GetInstanceID();
 				liveTargetsID.Add(instanceID2, num3);
 			}
 			bool flag2 = false;
@@ -717,7 +717,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 		case TypeOfTargetHit.Destructable:
 			if (num2 > 0)
 			{
-				menuInterface.StartCoroutine(menuInterface.UpdateScoreFeed(RuntimeServices.op_Addition(text, damage.ToString()), hitPosition, feedMessage, num, num2 + num3, 0));
+				menuInterface.StartCoroutine(menuInterface.UpdateScoreFeed(text + damage.ToString(), hitPosition, feedMessage, num, num2 + num3, 0));
 			}
 			break;
 		case TypeOfTargetHit.Civilian:
@@ -771,7 +771,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 	{
 		if (debugDisplay)
 		{
-			Debug.Log((object)RuntimeServices.op_Addition("StartRange() : Current GlobalControl GameMode = ", GlobalControl.CURRENTGAMEMODE));
+			Debug.Log("StartRange() : Current GlobalControl GameMode = " + GlobalControl.CURRENTGAMEMODE);
 		}
 		RangeGunHandler.ammo = GlobalControl.CURRENTGUNHANDLER.maxMagCapacity;
 		UpdateAmmoDisplayGUI(RangeGunHandler.ammo);
@@ -815,7 +815,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 		}
 		if (debugDisplay)
 		{
-			Debug.Log((object)"StartRange() : Range Is Finished");
+			Debug.Log("StartRange() : Range Is Finished");
 		}
 		timeFinished = Time.time;
 		if (rangeIsActive)
@@ -845,7 +845,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 		float timeBonus = Mathf.Clamp((sequenceLength * timeToDestroy - totalTime) * timeBonusMultiplier, (float)0, float.PositiveInfinity);
 		if (debugDisplay)
 		{
-			Debug.Log((object)RuntimeServices.op_Addition(" Time Bonus was ", timeBonus));
+			Debug.Log(" Time Bonus was " + timeBonus);
 		}
 		MenuInterface.selfReference.ShowScore((int)(runningScore + timeBonus), totalTime);
 	}
@@ -902,7 +902,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 
 	public virtual void EndRange()
 	{
-		Debug.Log((object)" Ending Range");
+		Debug.Log(" Ending Range");
 		rangeIsEnding = true;
 		StartCoroutine("UnsightGun");
 		HideGUI();
@@ -1030,7 +1030,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 
 	public virtual void RangeTutorial()
 	{
-		Debug.Log((object)"Range Tutorial");
+		Debug.Log("Range Tutorial");
 		menuInterface.ShowRangeGrenadeButton(false);
 		UpdateAmmoDisplayGUI(RangeGunHandler.ammo);
 		SetUserControlState(false);
@@ -1186,7 +1186,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 	{
 		if (debugDisplay)
 		{
-			print(RuntimeServices.op_Addition("ShowTargetDistance() : Target distance was ", Vector3.Distance(liveTargetPositions[targetID], mainCamTrans.position)));
+			print("ShowTargetDistance() : Target distance was " + Vector3.Distance(liveTargetPositions[targetID], mainCamTrans.position));
 		}
 	}
 
@@ -1355,7 +1355,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 		GameObject[] array = GameObject.FindGameObjectsWithTag("DestructableSpawn");
 		if (debugDisplay)
 		{
-			print(RuntimeServices.op_Addition("SpawnDestructables() : destructSpawns.length = ", array.Length));
+			print("SpawnDestructables() : destructSpawns.length = " + array.Length);
 		}
 		string text = null;
 		int num = default(int);
@@ -1483,7 +1483,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 		}
 		else
 		{
-			Debug.Log((object)" we dont have a time gui");
+			Debug.Log(" we dont have a time gui");
 		}
 	}
 
@@ -1521,7 +1521,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 			{
 				if (i < 60)
 				{
-					item = RuntimeServices.op_Addition(item, "}");
+					item = item + "}";
 				}
 			}
 			ammoBackground.Text = item;
@@ -1548,11 +1548,11 @@ public class SpawnedRangeHandler : MonoBehaviour
 			{
 				if (i == 29)
 				{
-					ammoIndicatorString = RuntimeServices.op_Addition(ammoIndicatorString, "{\n");
+					ammoIndicatorString = ammoIndicatorString + "{\n";
 				}
 				else
 				{
-					ammoIndicatorString = RuntimeServices.op_Addition(ammoIndicatorString, "{");
+					ammoIndicatorString = ammoIndicatorString + "{";
 				}
 			}
 			ammoIndicatorGUI.Text = ammoIndicatorString;
@@ -1726,7 +1726,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 
 	public virtual void ShowDontShootUI(GameMode gameMode)
 	{
-		Debug.Log((object)" put dont shoot stuff here");
+		Debug.Log(" put dont shoot stuff here");
 	}
 
 	private sealed class ResumeStartRangeCallable : Boo.Lang.ICallable
