@@ -55,10 +55,10 @@ namespace UnityEngine
 		}
 		public virtual IEnumerator Init()
 		{
-			while (!(bool)(UnityEngine.Object)reticle || !(bool)(UnityEngine.Object)rangeHandler || !(bool)(UnityEngine.Object)viewCamera || !(bool)(UnityEngine.Object)hudCamera)
+			while (!reticle || !rangeHandler || !viewCamera || !hudCamera)
 			{
 				UnityEngine.GameObject retobj = UnityEngine.GameObject.Find("RangeReticle(Clone)");
-				if ((bool)(UnityEngine.Object)retobj)
+				if (retobj)
 				{
 					reticle = retobj.transform;
 				}
@@ -73,7 +73,7 @@ namespace UnityEngine
 		}
 		public virtual void Update()
 		{
-			if (!(bool)(UnityEngine.Object)reticle || !(bool)(UnityEngine.Object)rangeHandler || !(bool)(UnityEngine.Object)viewCamera || !(bool)(UnityEngine.Object)hudCamera || !(assistActive))
+			if (!reticle || !rangeHandler || !viewCamera || !hudCamera || !(assistActive))
 			{
 				return;
 			}
@@ -131,7 +131,7 @@ namespace UnityEngine
 		}
 		public virtual void OnDrawGizmos()
 		{
-			if (!(bool)(UnityEngine.Object)reticle || !(bool)(UnityEngine.Object)rangeHandler || !(bool)(UnityEngine.Object)viewCamera || !(bool)(UnityEngine.Object)hudCamera)
+			if (!reticle || !rangeHandler || !viewCamera || !hudCamera)
 			{
 				return;
 			}

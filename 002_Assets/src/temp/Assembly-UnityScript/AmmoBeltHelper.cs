@@ -17,7 +17,7 @@ namespace UnityEngine
 			UnityScript.Lang.Array newAmmoObjects = new UnityScript.Lang.Array();
 			UnityEngine.GameObject frontAmmoSpawnArea = UnityEngine.GameObject.Find("Z_BeltRoot");
 			UnityEngine.Component[] frontAmmoObjectItems;
-			if ((bool)(UnityEngine.Object)frontAmmoSpawnArea)
+			if (frontAmmoSpawnArea)
 			{
 				frontAmmoObjectItems = frontAmmoSpawnArea.GetComponentsInChildren(typeof(UnityEngine.Transform));
 				int i = 0;
@@ -39,7 +39,7 @@ namespace UnityEngine
 			if (GlobalControl.CURRENTGAMEMODE == GameMode.Simulator || GlobalControl.CURRENTGAMEMODE == GameMode.Menu)
 			{
 				SimWeaponManager thisWepManager = MenuInterface.selfReference.GetSimWeaponManager();
-				if ((bool)(UnityEngine.Object)thisWepManager)
+				if (thisWepManager)
 				{
 					thisWepManager.SetAmmoBeltHelper(this);
 				}
