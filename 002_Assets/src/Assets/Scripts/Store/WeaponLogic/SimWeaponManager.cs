@@ -98,53 +98,53 @@ public class SimWeaponManager : MonoBehaviour {
         this.StartCoroutine(this.GetWeapon());
     }
     public virtual  System.Collections.IEnumerator GetWeapon() {
-        while (!(bool)((Object)GameObject.Find("Z_Weapon")))
+        while (!GameObject.Find("Z_Weapon"))
             yield return new WaitForSeconds(0.25f);
         GameObject zWeapon = GameObject.Find("Z_Weapon");
-        if ((bool)((Object)zWeapon)) {
+        if (zWeapon) {
             SimWeaponManager.WEAPON = zWeapon.transform.parent.gameObject;
             this.defaultMagazineCapacity = (int)GlobalControl.ACTIVEWEAPON.characteristics.capacity;
             this.magazineCapacity = this.defaultMagazineCapacity;
             this.SetAmmoFromCurrentMag(false);
-            this.receiverProperties.logicController = ((GunSimReceiverLogic)(((Component)this).gameObject.AddComponent(typeof(GunSimReceiverLogic))));
-            if ((bool)((Object)GameObject.Find("Z_FMRoot")))
-                this.fireSelectProps.logicController = ((FireSelectLogic)(((Component)this).gameObject.AddComponent(typeof(FireSelectLogic))));
+            this.receiverProperties.logicController = (GunSimReceiverLogic)gameObject.AddComponent(typeof(GunSimReceiverLogic));
+            if (GameObject.Find("Z_FMRoot"))
+                this.fireSelectProps.logicController = (FireSelectLogic)gameObject.AddComponent(typeof(FireSelectLogic));
             GameObject cylinder = GameObject.Find("Z_Cylinder");
-            if ((bool)((Object)cylinder)) {
+            if (cylinder) {
                 this.cylinderProperties = new CylinderProperties(cylinder.transform, this.defaultMagazineCapacity, GlobalControl.GetShellToUse(GlobalControl.ACTIVEWEAPON.characteristics.ammunition.ammoType));
-                this.cylinderLogic = ((CylinderLogic)(((Component)this).gameObject.AddComponent(typeof(CylinderLogic))));
+                this.cylinderLogic = (CylinderLogic)gameObject.AddComponent(typeof(CylinderLogic));
             }
-            if ((bool)((Object)GameObject.Find("Z_SlidingTriggerRoot")))
-                this.controller_SlidingTrigger = ((LogicSlidingTrigger)(((Component)this).gameObject.AddComponent(typeof(LogicSlidingTrigger))));
-            if ((bool)((Object)GameObject.Find("Z_SlideRoot")))
-                this.slideClass.logicController = ((LogicSlide)(((Component)this).gameObject.AddComponent(typeof(LogicSlide))));
-            if ((bool)((Object)GameObject.Find("Z_HammerRoot"))) {
-                this.hammerClass.logicController = ((LogicHammer)(((Component)this).gameObject.AddComponent(typeof(LogicHammer))));
+            if (GameObject.Find("Z_SlidingTriggerRoot"))
+                this.controller_SlidingTrigger = (LogicSlidingTrigger)gameObject.AddComponent(typeof(LogicSlidingTrigger));
+            if (GameObject.Find("Z_SlideRoot"))
+                this.slideClass.logicController = (LogicSlide)gameObject.AddComponent(typeof(LogicSlide));
+            if (GameObject.Find("Z_HammerRoot")) {
+                this.hammerClass.logicController = (LogicHammer)gameObject.AddComponent(typeof(LogicHammer));
                 this.hammerFireSoundDelay = 0.042f;
             }
-            if ((bool)((Object)GameObject.Find("Z_MagazineRoot")))
-                this.controller_magazine = ((LogicMagazine)(((Component)this).gameObject.AddComponent(typeof(LogicMagazine))));
-            if ((bool)((Object)GameObject.Find("Z_SafetyRoot")))
-                this.safetyProperties.logicController = ((LogicSafety)(((Component)this).gameObject.AddComponent(typeof(LogicSafety))));
-            if ((bool)((Object)GameObject.Find("Z_VerticalIronSightRoot")))
-                this.controller_VerticalIronSights = ((LogicVerticalIronSights)(((Component)this).gameObject.AddComponent(typeof(LogicVerticalIronSights))));
-            if ((bool)((Object)GameObject.Find("Z_TopLidRoot")))
-                this.controller_Lid = ((LogicLidAccessMagazine)(((Component)this).gameObject.AddComponent(typeof(LogicLidAccessMagazine))));
-            if ((bool)((Object)GameObject.Find("Z_AmmoEjection")) || (bool)((Object)GameObject.Find("Z_AmmoFeed")))
-                this.shellManager = ((SimShellManager)(((Component)this).gameObject.AddComponent(typeof(SimShellManager))));
+            if (GameObject.Find("Z_MagazineRoot"))
+                this.controller_magazine = (LogicMagazine)gameObject.AddComponent(typeof(LogicMagazine));
+            if (GameObject.Find("Z_SafetyRoot"))
+                this.safetyProperties.logicController = (LogicSafety)gameObject.AddComponent(typeof(LogicSafety));
+            if (GameObject.Find("Z_VerticalIronSightRoot"))
+                this.controller_VerticalIronSights = (LogicVerticalIronSights)gameObject.AddComponent(typeof(LogicVerticalIronSights));
+            if (GameObject.Find("Z_TopLidRoot"))
+                this.controller_Lid = (LogicLidAccessMagazine)gameObject.AddComponent(typeof(LogicLidAccessMagazine));
+            if (GameObject.Find("Z_AmmoEjection") || GameObject.Find("Z_AmmoFeed"))
+                this.shellManager = (SimShellManager)gameObject.AddComponent(typeof(SimShellManager));
             GameObject movingBarrel = GameObject.Find("Z_Barrel");
-            if ((bool)((Object)movingBarrel)) {
+            if (movingBarrel) {
                 this.barrelTransform = movingBarrel.transform;
                 GameObject barrelReset = GameObject.Find("Z_BarrelResetPosition");
-                if ((bool)((Object)barrelReset)) {
+                if (barrelReset) {
                     this.barrelResetTransform = barrelReset.transform;
                     Debug.Log("Moving Barrel detected");
                     this.hasMovingBarrel = true;
                 }
             }
-            if ((bool)((Object)GameObject.Find("PS_Root")))
-                this.controllerPS = ((SimPSManager)(((Component)this).gameObject.AddComponent(typeof(SimPSManager))));
-            if ((bool)((Object)SimWeaponManager.WEAPON) && (Object)((Animation)SimWeaponManager.WEAPON.GetComponent(typeof(Animation))) != (Object)null) {
+            if (GameObject.Find("PS_Root"))
+                this.controllerPS = (SimPSManager)gameObject.AddComponent(typeof(SimPSManager));
+            if (SimWeaponManager.WEAPON && SimWeaponManager.WEAPON.GetComponent(typeof(Animation)) != null) {
                 UnityScript.Lang.Array Anims = new UnityScript.Lang.Array();
                 System.Collections.IEnumerator animationEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(SimWeaponManager.WEAPON.GetComponent<Animation>());
                 while (animationEnumerator.MoveNext()) {
@@ -225,7 +225,7 @@ public class SimWeaponManager : MonoBehaviour {
         }
         if (!GlobalControl.SIMULATOR_LIMITEDAMMO && !this.useUnlimitedAmmo)
             this.ToggleUnlimitedAmmo();
-        this.controller_simManager = ((SimManager)(((Component)this).gameObject.GetComponent(typeof(SimManager))));
+        this.controller_simManager = (SimManager)gameObject.GetComponent(typeof(SimManager));
         this.controller_simManager.GenerateAudio();
         this.weaponManagerIsSetup = true;
     }
@@ -254,7 +254,7 @@ public class SimWeaponManager : MonoBehaviour {
             if (triggerHit == "C_Magazine")
                 this.StartCoroutine(this.controller_magazine.HandleRelease());
             else if (triggerHit == "C_Trigger" || triggerHit == "C_SlidingTrigger") {
-                if (GlobalControl.USESLIDINGTRIGGERS && (bool)((Object)this.controller_SlidingTrigger))
+                if (GlobalControl.USESLIDINGTRIGGERS && this.controller_SlidingTrigger)
                     this.controller_SlidingTrigger.HandleRelease();
                 this.receiverProperties.logicController.HandleRelease();
                 if (this.hasLoopAnim && this.loopStarted)
@@ -262,7 +262,7 @@ public class SimWeaponManager : MonoBehaviour {
             }
           else if (triggerHit == "C_Slide") {
                 this.StartCoroutine(this.slideClass.logicController.HandleRelease());
-                if ((bool)((Object)this.hammerClass.logicController))
+                if (this.hammerClass.logicController)
                     this.StartCoroutine(this.hammerClass.logicController.HandleRelease());
             }
           else if (triggerHit == "C_Hammer")
@@ -284,16 +284,16 @@ public class SimWeaponManager : MonoBehaviour {
             MonoBehaviour.print("-= -= -= =- =- =- =- =- =-= - Supressor strength " + suppressionIndex);
             this.fireSounds.suppressed = ((AudioClip)(Resources.Load("Audio/Supressor_" + suppressionIndex, typeof(AudioClip))));
         }
-        if ((bool)((Object)this.controllerPS))
+        if (this.controllerPS)
             this.controllerPS.UpdateSuppressor(this.weaponIsSuppressed);
         Debug.Log("Weapon suppressed, " + this.weaponIsSuppressed);
     }
     public virtual  void MuzzleFlash() {
-        if ((bool)((Object)this.controllerPS))
+        if (this.controllerPS)
             this.controllerPS.EmitMuzzle();
     }
     public virtual  void RequestMuzzleFlash() {
-        if ((bool)((Object)this.controllerPS))
+        if (this.controllerPS)
             this.controllerPS.EmitMuzzle();
     }
     public virtual  void RequestShellEjection() {
@@ -312,9 +312,9 @@ public class SimWeaponManager : MonoBehaviour {
     }
     public virtual  void SetAmmo(int x) {
         this.ammoCurrent = x;
-        if (this.ammoCurrent <= 0 && (bool)((Object)this.shellManager))
+        if (this.ammoCurrent <= 0 && this.shellManager)
             this.shellManager.OnMagEmpty();
-        if ((bool)((Object)this.controller_AmmoBelt))
+        if (this.controller_AmmoBelt)
             this.controller_AmmoBelt.AdjustBeltAmmo(this.ammoCurrent);
     }
     public virtual  void AlterMagazineCapacity(int newCapacity) {
@@ -422,7 +422,7 @@ public class SimWeaponManager : MonoBehaviour {
     public virtual  System.Collections.IEnumerator RequestFeedFromMag(SlidePosition destination, bool animate) {
         if (!this.receiverProperties.isFeeding && this.ammoCurrent > 0) {
             if (!this.useUnlimitedAmmo)
-                this.SetAmmo((int)(this.ammoCurrent - 1));
+                this.SetAmmo(this.ammoCurrent - 1);
             this.receiverProperties.isFeeding = true;
             if (!string.IsNullOrEmpty(this.animationFeedForward) && animate) {
                 this.controller_simManager.LockInput(true);
@@ -431,7 +431,7 @@ public class SimWeaponManager : MonoBehaviour {
                 this.controller_simManager.LockInput(false);
             }
             this.shellManager.OnFeedComplete();
-            if ((int)this.ammoCurrent <= 0)
+            if (this.ammoCurrent <= 0)
                 this.shellManager.OnMagEmpty();
         }
     else
@@ -502,9 +502,9 @@ public class SimWeaponManager : MonoBehaviour {
         this.controller_magazine.SetMagazineAccess(false);
     }
     public virtual  System.Collections.IEnumerator TutorialCharge(bool fullCharge) {
-        if ((bool)((Object)this.standardSlide))
+        if (this.standardSlide)
             this.standardSlide.SetActive(false);
-        if ((bool)((Object)this.tutorialSlide))
+        if (this.tutorialSlide)
             this.tutorialSlide.SetActive(true);
         if (this.slideClass.releaseEngaged && !string.IsNullOrEmpty(this.animationChargeLocked)) {
             SimWeaponManager.WEAPON.GetComponent<Animation>().Rewind(this.animationChargeLocked);
@@ -515,20 +515,20 @@ public class SimWeaponManager : MonoBehaviour {
             SimWeaponManager.WEAPON.GetComponent<Animation>().Play(this.animationCharge);
         }
         yield return this.StartCoroutine(this.controller_simManager.AnimationWait(SimWeaponManager.WEAPON));
-        if ((bool)((Object)this.slideClass.logicController))
+        if (this.slideClass.logicController)
             this.slideClass.logicController.OnBoltExtend();
         if (fullCharge)
             this.slideClass.logicController.OnBoltReturn();
-        if ((bool)((Object)this.standardSlide))
+        if (this.standardSlide)
             this.standardSlide.SetActive(true);
         if (!fullCharge)
             this.standardSlide.transform.position = this.tutorialSlide.transform.position;
-        if ((bool)((Object)this.tutorialSlide))
+        if (this.tutorialSlide)
             this.tutorialSlide.SetActive(false);
     }
     public virtual  void TutorialReload() {
         Debug.Log(" TUTORIAL RELOAD T TUTORIAL RELOAD T TUTORIAL RELOAD TTUTORIAL RELOAD TUTORIAL TUTORIAL RELOAD T TUTORIAL RELOAD T TUTORIAL RELOAD TTUTORIAL RELOAD TUTORIAL ");
-        if ((bool)((Object)this.controller_magazine)) {
+        if (this.controller_magazine) {
             this.controller_magazine.OnMagRemove();
             this.StartCoroutine(this.controller_magazine.HandleRelease());
         }
@@ -551,12 +551,12 @@ public class SimWeaponManager : MonoBehaviour {
         }
     }
     public virtual  void PlayReloadAnimation() {
-        if ((bool)((Object)this.shellManager))
+        if (this.shellManager)
             this.shellManager.OnMagReload();
         string animationArrayEntry = this.animationReloading[Random.Range(0, this.animationReloading.Length)];
         SimWeaponManager.WEAPON.GetComponent<Animation>().Rewind(animationArrayEntry);
         SimWeaponManager.WEAPON.GetComponent<Animation>().Play(animationArrayEntry);
-        if ((bool)((Object)this.controller_AmmoBelt))
+        if (this.controller_AmmoBelt)
             this.controller_AmmoBelt.AdjustBeltAmmo(this.defaultMagazineCapacity, true);
     }
     public virtual  void RequestReloadAnimation(int index) {
@@ -604,15 +604,15 @@ public class SimWeaponManager : MonoBehaviour {
     }
     public virtual  void HandleShellEjection(ChamberState chamberState, bool chamberImmediate) {
         if (chamberState != ChamberState.Empty) {
-            if ((bool)((Object)this.shellManager)) {
+            if (this.shellManager) {
                 this.shellManager.EjectShell(chamberState);
-                if ((bool)((Object)this.controllerPS))
+                if (this.controllerPS)
                     this.controllerPS.EmitEjection();
             }
             if (chamberImmediate && this.ammoCurrent > 0) {
                 this.receiverProperties.chamberState = ChamberState.Loaded;
                 if (!this.useUnlimitedAmmo)
-                    this.SetAmmo((int)(this.ammoCurrent - 1));
+                    this.SetAmmo(this.ammoCurrent - 1);
             }
           else
                 this.receiverProperties.chamberState = ChamberState.Empty;
@@ -622,7 +622,7 @@ public class SimWeaponManager : MonoBehaviour {
         this.HandleShellEjection(ChamberState.Fired, true);
     }
     public virtual  void HideShells() {
-        if ((bool)((Object)this.shellManager))
+        if (this.shellManager)
             this.shellManager.HideAllShells();
     }
     public virtual  void ChamberRound() {
@@ -630,7 +630,7 @@ public class SimWeaponManager : MonoBehaviour {
             this.receiverProperties.chamberState = ChamberState.Loaded;
             this.shellManager.OnFeedComplete();
             if (!this.useUnlimitedAmmo)
-                this.SetAmmo((int)(this.ammoCurrent - 1));
+                this.SetAmmo(this.ammoCurrent - 1);
         }
     }
     public virtual  void ToggleShellEjection() {
@@ -665,7 +665,7 @@ public class SimWeaponManager : MonoBehaviour {
             this.hitAttachment = true;
       else if (!(tag == "WeaponCollider"))
             return;
-        if (((Object)hitObject).name.Contains("Attachment")) {
+        if (hitObject.name.Contains("Attachment")) {
             this.attachmentObject = hitObject;
             this.hitCustomController = true;
         }
@@ -692,7 +692,7 @@ public class SimWeaponManager : MonoBehaviour {
         else if (tempString == "C_VerticalIronSights")
             this.StartCoroutine(this.controller_VerticalIronSights.HandleDown());
         else if (tempString == "C_Slide" || tempString == "C_SlideRelease") {
-            if (tempString == "C_Slide" && (bool)((Object)this.hammerClass.logicController))
+            if (tempString == "C_Slide" && this.hammerClass.logicController)
                 this.hammerClass.logicController.HandleDown();
             this.slideClass.logicController.HandleDown(objectHit);
         }
