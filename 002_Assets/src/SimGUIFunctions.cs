@@ -702,7 +702,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 						attachmentPosition.z = barrelExtension.root.position.z;
 						barrelAttachmentTransform.position = attachmentPosition;
 					}
-					SimCameraControls simCameraControls = (SimCameraControls)((Component)this).gameObject.GetComponent(typeof(SimCameraControls));
+					SimCameraControls simCameraControls = (SimCameraControls)this.gameObject.GetComponent(typeof(SimCameraControls));
 					if (num >= 0)
 					{
 						simCameraControls.UpdateMarkerListing(barrelExtensions[num].endMarker, false);
@@ -762,7 +762,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 				{
 					if (useSimControls)
 					{
-						SimCameraControls component = (SimCameraControls)((Component)this).gameObject.GetComponent(typeof(SimCameraControls));
+						SimCameraControls component = (SimCameraControls)this.gameObject.GetComponent(typeof(SimCameraControls));
 						component.RecomputeBounds();
 						StartCoroutine(component.ApplyNewCentre());
 					}
@@ -1169,11 +1169,11 @@ public partial class SimGUIFunctions : MonoBehaviour
 				attachmentIndicator.attachPoint = transform;
 				if (useSimControls)
 				{
-					transform.parent = ((Component)this).transform.Find(GlobalControl.ACTIVEWEAPON.shortNameOfItem + "/Z_Weapon");
+					transform.parent = this.transform.Find(GlobalControl.ACTIVEWEAPON.shortNameOfItem + "/Z_Weapon");
 				}
 				else
 				{
-					transform.parent = ((Component)this).transform.Find("ParentPivot/Unsighted_Pivot/" + GlobalControl.ACTIVEWEAPON.shortNameOfItem + "/Z_Weapon");
+					transform.parent = this.transform.Find("ParentPivot/Unsighted_Pivot/" + GlobalControl.ACTIVEWEAPON.shortNameOfItem + "/Z_Weapon");
 				}
 				if (useSimControls)
 				{
@@ -1418,11 +1418,11 @@ public partial class SimGUIFunctions : MonoBehaviour
 	{
 		if (turnOn)
 		{
-			((Component)this).gameObject.BroadcastMessage("EnableSimTriggers", (object)true, SendMessageOptions.DontRequireReceiver);
+			this.gameObject.BroadcastMessage("EnableSimTriggers", true, SendMessageOptions.DontRequireReceiver);
 		}
 		else
 		{
-			((Component)this).gameObject.BroadcastMessage("EnableSimTriggers", (object)false, SendMessageOptions.DontRequireReceiver);
+			this.gameObject.BroadcastMessage("EnableSimTriggers", false, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -1856,7 +1856,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 		for (num = 0; num < num2; num++)
 		{
 			text2 = attachment.railNames[num] + name;
-			gameObject = ((Component)((Component)this).transform.Find(text + text2)).gameObject;
+			gameObject = this.transform.Find(text + text2).gameObject;
 			if ((bool)gameObject)
 			{
 				array[num] = text2;

@@ -9,7 +9,7 @@ namespace UnityEngine
 	{
 		public virtual void Start()
 		{
-			UnityEngine.Object.DontDestroyOnLoad(((UnityEngine.Component)this).gameObject);
+			UnityEngine.Object.DontDestroyOnLoad(this.gameObject);
 		}
 		public virtual void ClearActiveWeapon()
 		{

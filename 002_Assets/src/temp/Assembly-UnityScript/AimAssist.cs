@@ -114,7 +114,7 @@ namespace UnityEngine
 					if (!(lockOnForce <= 0) && !(shortestDistance <= 0.001f))
 					{
 						rotateToTarget = (lockedScreenPosHUD - reticleDefaultLocalPos_AspectCorrected).normalized * lockOnForce * 2f * UnityEngine.Time.deltaTime;
-						((UnityEngine.Component)this).transform.Rotate((float)0, rotateToTarget.x, (float)0, UnityEngine.Space.World);
+						this.transform.Rotate(0f, rotateToTarget.x, 0f, UnityEngine.Space.World);
 						((UnityEngine.Component)viewCamera).transform.Rotate(-rotateToTarget.y, (float)0, (float)0);
 					}
 				}

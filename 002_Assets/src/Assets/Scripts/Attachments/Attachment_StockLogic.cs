@@ -37,7 +37,7 @@ public class Attachment_StockLogic : UnityEngine.MonoBehaviour
 	{
 		if (isInitDone)
 			yield break;
-		baseLogic = ((Attachment_BaseLogic)((UnityEngine.Component)((UnityEngine.Component)this).gameObject.transform.parent).gameObject.GetComponent(typeof(Attachment_BaseLogic)));
+		baseLogic = (Attachment_BaseLogic)this.gameObject.transform.parent.gameObject.GetComponent(typeof(Attachment_BaseLogic));
 		if (!baseLogic)
 		{
 			UnityEngine.Debug.LogWarning(" Base Logic not in parent, has this already been moved?");
@@ -63,7 +63,7 @@ public class Attachment_StockLogic : UnityEngine.MonoBehaviour
 				{
 					stock = stockComponent;
 					stockResetZ = stockComponent.position.z;
-					((UnityEngine.Component)this).gameObject.transform.parent = stockComponent;
+					this.gameObject.transform.parent = stockComponent;
 				}
 				else if (text == "Z_StockMin")
 				{
@@ -78,12 +78,12 @@ public class Attachment_StockLogic : UnityEngine.MonoBehaviour
 		}
 		case StockType.Rotating:
 		{
-			UnityEngine.Debug.LogError("Hinge deprecated", ((UnityEngine.Component)this).gameObject);
+			UnityEngine.Debug.LogError("Hinge deprecated", this.gameObject);
 			break;
 		}
 		case StockType.Animated:
 		{
-			((UnityEngine.Component)this).gameObject.transform.parent = stockRoot.Find("Z_Hinge");
+			this.gameObject.transform.parent = stockRoot.Find("Z_Hinge");
 			myAnimation = ((UnityEngine.Component)stockRoot.parent).gameObject.GetComponent<UnityEngine.Animation>();
 			if (toggleAnimation == string.Empty || toggleAnimation == null)
 				toggleAnimation = myAnimation.clip.name;
@@ -92,7 +92,7 @@ public class Attachment_StockLogic : UnityEngine.MonoBehaviour
 		}
 		isInitDone = true;
 		yield return null;
-		((UnityEngine.Component)this).gameObject.name = "C_Attachment";
+		this.gameObject.name = "C_Attachment";
 		isInitDone = true;
 	}
 

@@ -145,12 +145,12 @@ public class SimManager : MonoBehaviour
     public virtual void Start()
     {
         simCamera = Camera.main;
-        controller_gui = (SimGUIFunctions)((Component)this).gameObject.GetComponent(typeof(SimGUIFunctions));
-        controller_simWeaponManager = (SimWeaponManager)((Component)this).gameObject.GetComponent(typeof(SimWeaponManager));
-        controller_receiver = (GunSimReceiverLogic)((Component)this).gameObject.GetComponent(typeof(GunSimReceiverLogic));
+        controller_gui = (SimGUIFunctions)this.gameObject.GetComponent(typeof(SimGUIFunctions));
+        controller_simWeaponManager = (SimWeaponManager)this.gameObject.GetComponent(typeof(SimWeaponManager));
+        controller_receiver = (GunSimReceiverLogic)this.gameObject.GetComponent(typeof(GunSimReceiverLogic));
         controllerShowcase = (ShowcaseHandler)GameObject.Find("SimulatorHandler(Clone)").GetComponent(typeof(ShowcaseHandler));
         controllerShowcase.LinkSimHandler(this);
-        controllerCameraControls = (SimCameraControls)((Component)this).gameObject.GetComponent(typeof(SimCameraControls));
+        controllerCameraControls = (SimCameraControls)this.gameObject.GetComponent(typeof(SimCameraControls));
         menuInterface = (MenuInterface)GameObject.Find("UI-Master").GetComponent(typeof(MenuInterface));
         if (!simTriggersTriggered && GlobalControl.CURRENTGAMEMODE == GameMode.Menu)
         {
@@ -689,7 +689,7 @@ public class SimManager : MonoBehaviour
 
     public virtual UnityEngine.Vector2 GetTriggerHitLocalPoint()
     {
-        return (UnityEngine.Vector2)((Component)this).transform.InverseTransformPoint(triggerHitPoint);
+        return (UnityEngine.Vector2)this.transform.InverseTransformPoint(triggerHitPoint);
     }
 
     public virtual float GetTriggerHitPointZ()
