@@ -187,12 +187,12 @@ public partial class SimGUIFunctions : MonoBehaviour
 					Array array8 = new Array();
 					foreach (Transform item2 in gameObject2.transform)
 					{
-						if (((Component)item2).gameObject.name.Contains("A_Barrel"))
+						if (item2.gameObject.name.Contains("A_Barrel"))
 						{
 							BarrelExtension barrelExtension = new BarrelExtension(item2, num3);
 							item2.gameObject.tag = "PRail";
 							array8.Add(barrelExtension);
-							((Component)item2).gameObject.SetActive(false);
+							item2.gameObject.SetActive(false);
 						}
 					}
 					barrelExtensions = (BarrelExtension[])array8.ToBuiltin(typeof(BarrelExtension));
@@ -214,8 +214,8 @@ public partial class SimGUIFunctions : MonoBehaviour
 				{
 					if (item3.name.Contains("M_Magazine"))
 					{
-						array9.Add(((Component)item3).gameObject);
-						((Component)item3).gameObject.GetComponent<Renderer>().enabled = false;
+						array9.Add(item3.gameObject);
+						item3.gameObject.GetComponent<Renderer>().enabled = false;
 					}
 				}
 				nativeMagazineLevels = (GameObject[])array9.ToBuiltin(typeof(GameObject));
@@ -252,10 +252,10 @@ public partial class SimGUIFunctions : MonoBehaviour
 					Transform transform5 = (attachmentIndicator.attachPoint = (Transform)array3[num]);
 					if (useSimControls)
 					{
-						attachmentIndicator.indCollider = (SphereCollider)((Component)attachmentIndicator.attachPoint).gameObject.AddComponent(typeof(SphereCollider));
+						attachmentIndicator.indCollider = (SphereCollider)attachmentIndicator.attachPoint.gameObject.AddComponent(typeof(SphereCollider));
 						attachmentIndicator.indCollider.radius = colliderRadius;
 						((Collider)attachmentIndicator.indCollider).enabled = false;
-						string value2 = ((UnityEngine.Object)transform5).name.ToLower();
+						string value2 = transform5.name.ToLower();
 						string text2 = "Rail";
 						Vector3 vector = colliderOffset;
 						bool flag = true;
@@ -315,7 +315,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 						string[] array11 = text3.Split("/"[0]);
 						text3 = array11[array11.Length - 1];
 					}
-					if (text3 == ((UnityEngine.Object)attachIndicators[num6].attachPoint).name)
+					if (text3 == attachIndicators[num6].attachPoint.name)
 					{
 						array10.Add(attachIndicators[num6]);
 						break;
@@ -334,7 +334,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 				upgradeIndicator.attachPoint = (Transform)array4[num];
 				if (useSimControls)
 				{
-					upgradeIndicator.indCollider = (SphereCollider)((Component)upgradeIndicator.attachPoint).gameObject.AddComponent(typeof(SphereCollider));
+					upgradeIndicator.indCollider = (SphereCollider)upgradeIndicator.attachPoint.gameObject.AddComponent(typeof(SphereCollider));
 					upgradeIndicator.indCollider.radius = colliderRadius / upgradeIndicator.attachPoint.localScale.x;
 					upgradeIndicator.indCollider.center = colliderOffset;
 					upgradeIndicator.indRoot = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI-Prefabs/Simulator/AttachmentPoints/Sim_Attachment_Indicator_Mount"));
@@ -349,7 +349,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 				}
 				Array array12 = new Array();
 				Array array13 = new Array();
-				if (((UnityEngine.Object)upgradeIndicator.attachPoint).name.Contains("Warsaw"))
+				if (upgradeIndicator.attachPoint.name.Contains("Warsaw"))
 				{
 					warsawRailPoint = upgradeIndicator;
 					hasWarsawRail = true;
@@ -387,7 +387,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 					}
 					else if (flag2 == transform6.name.Contains("M_"))
 					{
-						upgradeIndicator.attachedMesh = ((Component)transform6).gameObject;
+						upgradeIndicator.attachedMesh = transform6.gameObject;
 					}
 				}
 				upgradeIndicator.meshSwapUpgrades = (UpgradeAttachment[])array13.ToBuiltin(typeof(UpgradeAttachment));
@@ -402,10 +402,10 @@ public partial class SimGUIFunctions : MonoBehaviour
 			AttachmentIndicator attachmentIndicator3 = attachIndicators[num7];
 			if (attachmentIndicator3 != null)
 			{
-				attachPointNames[num7] = ((UnityEngine.Object)attachmentIndicator3.attachPoint).name;
+				attachPointNames[num7] = attachmentIndicator3.attachPoint.name;
 				if ((bool)attachmentIndicator3.attachedObject)
 				{
-					attachmentNames[num7] = ((UnityEngine.Object)attachmentIndicator3.attachedObject).name;
+					attachmentNames[num7] = attachmentIndicator3.attachedObject.name;
 				}
 			}
 		}
@@ -419,7 +419,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 		nativeStockRoot = nativeStock;
 		if (GlobalControl.debugDisplay)
 		{
-			Debug.Log((object)"Native stock registered");
+			Debug.Log("Native stock registered");
 		}
 	}
 
@@ -513,10 +513,10 @@ public partial class SimGUIFunctions : MonoBehaviour
 
 	public virtual void ToggleDetachableItem(GameObject parentObject)
 	{
-		Transform transform = parentObject.transform.Find("Z_" + ((UnityEngine.Object)parentObject).name);
+		Transform transform = parentObject.transform.Find("Z_" + parentObject.name);
 		if ((bool)transform)
 		{
-			bool flag = !((Component)transform).gameObject.activeInHierarchy;
+			bool flag = !transform.gameObject.activeInHierarchy;
 			SetDetachableItem(parentObject, flag);
 		}
 	}
@@ -525,7 +525,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 	{
 		bool flag = true;
 		AudioHandler.PlayUISound(AudioHandler.aUIButton);
-		Transform transform = parentObject.transform.Find("Z_" + ((UnityEngine.Object)parentObject).name);
+		Transform transform = parentObject.transform.Find("Z_" + parentObject.name);
 		if ((bool)transform)
 		{
 			int num = 0;
@@ -533,9 +533,9 @@ public partial class SimGUIFunctions : MonoBehaviour
 			int i = 0;
 			for (int num2 = railNames.Length; i < num2; i++)
 			{
-				if (railNames[i] == ((UnityEngine.Object)parentObject).name)
+				if (railNames[i] == parentObject.name)
 				{
-					Debug.Log((object)(" found the index " + num));
+					Debug.Log(" found the index " + num);
 					storageManager.weaponConfig.railAttachmentNames[num] = intendedState.ToString();
 					break;
 				}
@@ -547,7 +547,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 			case GameMode.Menu:
 				if (intendedState == flag)
 				{
-					attachIndicators[num].attachedObject = ((Component)transform).gameObject;
+					attachIndicators[num].attachedObject = transform.gameObject;
 				}
 				else
 				{
@@ -557,7 +557,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 				((Indicator)attachIndicators[num]).ShowUnselected();
 				break;
 			}
-			((Component)transform).gameObject.SetActive(intendedState);
+			transform.gameObject.SetActive(intendedState);
 		}
 	}
 
@@ -576,7 +576,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 				{
 					if (GlobalControl.debugDisplay)
 					{
-						Debug.Log((object)" Swapping Attachments");
+						Debug.Log(" Swapping Attachments");
 					}
 					attachmentRemoved = true;
 					RemoveAttachment();
@@ -586,7 +586,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 		}
 		else if (GlobalControl.debugDisplay)
 		{
-			Debug.Log((object)"Tell Alex what you did!");
+			Debug.Log("Tell Alex what you did!");
 		}
 	}
 
@@ -686,11 +686,11 @@ public partial class SimGUIFunctions : MonoBehaviour
 				Vector3 position = transform.position;
 				position.z = barrelExtension.endMarker.position.z;
 				transform.position = position;
-				((Component)barrelExtension.root).gameObject.SetActive(true);
+				barrelExtension.root.gameObject.SetActive(true);
 				AttachmentIndicator attachmentIndicator = attachIndicators[1];
 				if (num >= 0)
 				{
-					((Component)barrelExtensions[num].root).gameObject.SetActive(false);
+					barrelExtensions[num].root.gameObject.SetActive(false);
 				}
 				if (useSimControls)
 				{
@@ -735,7 +735,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 	{
 		if (GlobalControl.debugDisplay)
 		{
-			Debug.Log((object)("Attaching : " + requestedAttachment.shortNameOfItem + " to " + attachIndicators[activeAttachPointIndex].attachPoint));
+			Debug.Log("Attaching : " + requestedAttachment.shortNameOfItem + " to " + attachIndicators[activeAttachPointIndex].attachPoint);
 		}
 		if (activeAttachPointIndex == -1)
 		{
@@ -813,10 +813,10 @@ public partial class SimGUIFunctions : MonoBehaviour
 		{
 			transform.localRotation = Quaternion.identity;
 		}
-		Attachment_BaseLogic obj = (Attachment_BaseLogic)((Component)transform).GetComponent(typeof(Attachment_BaseLogic));
+		Attachment_BaseLogic obj = (Attachment_BaseLogic)transform.GetComponent(typeof(Attachment_BaseLogic));
 		obj.previewOnly = previewAttachment;
 		obj.attachedItem = requestedAttachment;
-		((Attachment_BaseLogic)((Component)obj).GetComponent(typeof(Attachment_BaseLogic))).Init();
+		((Attachment_BaseLogic)obj.GetComponent(typeof(Attachment_BaseLogic))).Init();
 		if (!previewAttachment)
 		{
 			SetIndicatorDisplay(true);
@@ -830,7 +830,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 		case AttachmentType.IronSights:
 			if (!previewAttachment && GetRailDirection(attachIndicators[activeAttachPointIndex].attachPoint) == Direction.Up)
 			{
-				SetupScopeAttachment(requestedAttachment, ((UnityEngine.Object)((Component)attachIndicators[activeAttachPointIndex].attachPoint).gameObject).name.Contains("Scope"));
+				SetupScopeAttachment(requestedAttachment, attachIndicators[activeAttachPointIndex].attachPoint.gameObject.name.Contains("Scope"));
 			}
 			InitialiseScopeLens(transform, requestedAttachment.shortNameOfItem);
 			break;
@@ -867,7 +867,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 			return;
 		}
 		QualityHandler.GetInstance().UpdateSpecificCubemap(gameObject2);
-		HandleAttachmentShaderPreference(((Component)transform).gameObject);
+		HandleAttachmentShaderPreference(transform.gameObject);
 		if (GlobalControl.DoesAttachmentContainType(requestedAttachment, AttachmentType.Launcher))
 		{
 			GlobalControl.ACTIVELAUNCHER = requestedAttachment;
@@ -892,7 +892,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 		if (activeAttachmentConnectionType == AttachmentConnectionType.Stock && hasNativeStock && nativeStockActive)
 		{
 			flag = true;
-			text = ((UnityEngine.Object)nativeStockRoot).name;
+			text = nativeStockRoot.name;
 		}
 		else
 		{
@@ -968,7 +968,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 				Material material = obj.material;
 				if (material.shader == shader || material.shader == shader2)
 				{
-					string value = ((UnityEngine.Object)obj).name.ToLower();
+					string value = obj.name.ToLower();
 					if (!value.Contains("lens"))
 					{
 						array3.Add(material);
@@ -1088,7 +1088,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 			transform.localRotation = transform2.localRotation;
 		}
 		transform.localPosition = transform2.localPosition;
-		Attachment_BaseLogic attachment_BaseLogic = (Attachment_BaseLogic)((Component)transform).GetComponent(typeof(Attachment_BaseLogic));
+		Attachment_BaseLogic attachment_BaseLogic = (Attachment_BaseLogic)transform.GetComponent(typeof(Attachment_BaseLogic));
 		attachment_BaseLogic.attachedItem = @object;
 		attachment_BaseLogic.Init();
 		if (previewAttachment)
@@ -1124,7 +1124,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 			AddNewIndicators(@object.railNames, gameObject2);
 		}
 		QualityHandler.GetInstance().UpdateSpecificCubemap(gameObject2);
-		HandleAttachmentShaderPreference(((Component)transform).gameObject);
+		HandleAttachmentShaderPreference(transform.gameObject);
 		storageManager.weaponConfig.railNames = attachPointNames;
 		storageManager.weaponConfig.upgradeNames[activeUpgradePointIndex] = @object.shortNameOfItem;
 		SetIndicatorDisplay(true);
@@ -1159,13 +1159,13 @@ public partial class SimGUIFunctions : MonoBehaviour
 			{
 				if (GlobalControl.debugDisplay)
 				{
-					Debug.Log((object)("adding " + array3[i]), (UnityEngine.Object)GameObject.Find(array3[i]).transform);
+					Debug.Log("adding " + array3[i], GameObject.Find(array3[i]).transform);
 				}
 				AttachmentIndicator attachmentIndicator = new AttachmentIndicator();
 				string attachmentToLoad = ((Attachment_BaseLogic)UpgradeObject.GetComponent(typeof(Attachment_BaseLogic))).attachmentToLoad;
-				Transform transform = ((Component)UpgradeObject.transform.Find(attachmentToLoad + "/" + array3[i])).transform;
-				((Component)transform).gameObject.tag = "PRail";
-				transform.name = array3[i] + ((UnityEngine.Object)UpgradeObject.transform.parent).name;
+				Transform transform = UpgradeObject.transform.Find(attachmentToLoad + "/" + array3[i]).transform;
+				transform.gameObject.tag = "PRail";
+				transform.name = array3[i] + UpgradeObject.transform.parent.name;
 				attachmentIndicator.attachPoint = transform;
 				if (useSimControls)
 				{
@@ -1177,7 +1177,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 				}
 				if (useSimControls)
 				{
-					attachmentIndicator.indCollider = (SphereCollider)((Component)attachmentIndicator.attachPoint).gameObject.AddComponent(typeof(SphereCollider));
+					attachmentIndicator.indCollider = (SphereCollider)attachmentIndicator.attachPoint.gameObject.AddComponent(typeof(SphereCollider));
 					attachmentIndicator.indCollider.radius = Mathf.Clamp(colliderRadius * (initialColliderObjectScale / attachmentIndicator.attachPoint.localScale.x), 0.13f, float.PositiveInfinity);
 					attachmentIndicator.indCollider.center = colliderOffset;
 					attachmentIndicator.indRoot = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI-Prefabs/Simulator/AttachmentPoints/Sim_Attachment_Indicator_Rail"));
@@ -1201,7 +1201,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 			{
 				if (attachIndicators[num2] != null)
 				{
-					attachPointNames[num2] = ((UnityEngine.Object)attachIndicators[num2].attachPoint).name;
+					attachPointNames[num2] = attachIndicators[num2].attachPoint.name;
 				}
 				num2++;
 			}
@@ -1240,7 +1240,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 				int num5 = attachIndicators.Length - 1;
 				while (num5 >= 0)
 				{
-					if (((UnityEngine.Object)attachIndicators[num5].attachPoint).name == array5[num3])
+					if (attachIndicators[num5].attachPoint.name == array5[num3])
 					{
 						array.Add(num5);
 						break;
@@ -1280,7 +1280,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 					}
 					KillAttachment(attachIndicators[num6]);
 				}
-				UnityEngine.Object.Destroy((UnityEngine.Object)attachIndicators[num6].indRoot);
+				UnityEngine.Object.Destroy(attachIndicators[num6].indRoot);
 				((CollectionBase)array3).RemoveAt(num6);
 				((CollectionBase)array4).RemoveAt(num6);
 				((CollectionBase)array2).RemoveAt(num6);
@@ -1295,7 +1295,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 			int num8 = array6.Length;
 			while (num7 < num8)
 			{
-				UnityEngine.Object.Destroy((UnityEngine.Object)GameObject.Find(array6[num7]));
+				UnityEngine.Object.Destroy(GameObject.Find(array6[num7]));
 				num7++;
 			}
 		}
@@ -1303,25 +1303,25 @@ public partial class SimGUIFunctions : MonoBehaviour
 
 	public virtual void HandleAttachmentShaderPreference(GameObject attachment)
 	{
-		Debug.LogWarning((object)" Handling the Shaders for the attachments");
+		Debug.LogWarning(" Handling the Shaders for the attachments");
 		Renderer[] componentsInChildren = attachment.GetComponentsInChildren<Renderer>();
 		Renderer[] array = componentsInChildren;
 		for (int i = 0; i < array.Length; i++)
 		{
-			Debug.Log((object)(" thisRenderer on Object " + ((UnityEngine.Object)((Component)array[i]).gameObject).name + " has shader" + ((UnityEngine.Object)array[i].sharedMaterial.shader).name));
+			Debug.Log(" thisRenderer on Object " + array[i].gameObject.name + " has shader" + array[i].sharedMaterial.shader.name);
 			if (GlobalControl.USEREFLECTIONSHADERS)
 			{
-				if (((UnityEngine.Object)array[i].sharedMaterial.shader).name == "Custom/WeaponShader_Normal_IntSpec" || ((UnityEngine.Object)array[i].sharedMaterial.shader).name == "Custom/WeaponShader_Normal_ExtSpec" || ((UnityEngine.Object)array[i].sharedMaterial.shader).name == "Custom/WeaponShader_Camo_ExtSpec")
+				if (array[i].sharedMaterial.shader.name == "Custom/WeaponShader_Normal_IntSpec" || array[i].sharedMaterial.shader.name == "Custom/WeaponShader_Normal_ExtSpec" || array[i].sharedMaterial.shader.name == "Custom/WeaponShader_Camo_ExtSpec")
 				{
-					Debug.LogWarning((object)" Setting the Shader to GunShader");
+					Debug.LogWarning(" Setting the Shader to GunShader");
 					array[i].sharedMaterial.shader = Shader.Find("Custom/GunShader");
 				}
 			}
-			else if (((UnityEngine.Object)array[i].material.shader).name == "Custom/GunShader")
+			else if (array[i].material.shader.name == "Custom/GunShader")
 			{
-				Debug.LogWarning((object)" Setting the Shader to IntSpec");
+				Debug.LogWarning(" Setting the Shader to IntSpec");
 				array[i].sharedMaterial.shader = Shader.Find("Custom/WeaponShader_Normal_IntSpec");
-				Debug.LogWarning((object)" We need to check for Camo and if the spec is unique");
+				Debug.LogWarning(" We need to check for Camo and if the spec is unique");
 			}
 		}
 	}
@@ -1459,7 +1459,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 	{
 		for (int i = 0; i < attachIndicators.Length; i++)
 		{
-			if (attachIndicators[i] != null && (UnityEngine.Object)((Component)attachIndicators[i].attachPoint).gameObject == (UnityEngine.Object)indicatorHit)
+			if (attachIndicators[i] != null && attachIndicators[i].attachPoint.gameObject == indicatorHit)
 			{
 				activeAttachPointIndex = i;
 				break;
@@ -1486,7 +1486,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 	{
 		for (int i = 0; i < upgradeIndicators.Length; i++)
 		{
-			if (upgradeIndicators[i] != null && (UnityEngine.Object)((Component)upgradeIndicators[i].attachPoint).gameObject == (UnityEngine.Object)indicatorHit)
+			if (upgradeIndicators[i] != null && upgradeIndicators[i].attachPoint.gameObject == indicatorHit)
 			{
 				activeUpgradePointIndex = i;
 				activeAttachmentConnectionType = AttachmentConnectionType.Upgrade;
@@ -1675,7 +1675,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 		RemoveAttachmentPreview();
 		if (GlobalControl.debugDisplay)
 		{
-			Debug.Log((object)"Cleaning up attachment preview!");
+			Debug.Log("Cleaning up attachment preview!");
 		}
 		if (previewAttachment || previewUpgrade != null)
 		{
@@ -1684,7 +1684,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 			{
 				if (GlobalControl.debugDisplay)
 				{
-					Debug.Log((object)"Resetting attachment visibility");
+					Debug.Log("Resetting attachment visibility");
 				}
 				SetActiveAttachmentVisibility(true);
 				previewResetItem = null;
@@ -1703,7 +1703,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 		if ((bool)previewItem)
 		{
 			((Attachment_BaseLogic)previewItem.GetComponent(typeof(Attachment_BaseLogic))).KillAttachment();
-			UnityEngine.Object.Destroy((UnityEngine.Object)previewItem);
+			UnityEngine.Object.Destroy(previewItem);
 		}
 	}
 
@@ -1792,9 +1792,9 @@ public partial class SimGUIFunctions : MonoBehaviour
 	public virtual void KillAttachment(AttachmentIndicator attachmentToKill)
 	{
 		GlobalControl.SELFREFERENCE.RemoveAttachmentBonus(attachmentToKill.attachment, GlobalControl.ACTIVEWEAPON.weaponID);
-		attachmentToKill.attachedObject.BroadcastMessage("KillAttachment", (object)false, SendMessageOptions.DontRequireReceiver);
+		attachmentToKill.attachedObject.BroadcastMessage("KillAttachment", false, SendMessageOptions.DontRequireReceiver);
 		RemoveCamoItem(attachmentToKill.attachedObject);
-		UnityEngine.Object.Destroy((UnityEngine.Object)attachmentToKill.attachedObject);
+		UnityEngine.Object.Destroy(attachmentToKill.attachedObject);
 		attachmentToKill.attachedObject = null;
 		if (useSimControls)
 		{
@@ -1821,7 +1821,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 		UpgradeAttachment attachment = upgradeIndicator.attachment;
 		int num2 = attachment.railNames.Length;
 		GameObject gameObject = null;
-		string name = ((UnityEngine.Object)upgradeIndicator.attachPoint).name;
+		string name = upgradeIndicator.attachPoint.name;
 		string shortNameOfItem = GlobalControl.ACTIVEWEAPON.shortNameOfItem;
 		if (!RuntimeServices.EqualityOperator(attachment.embeddedAttachment, GlobalControl.attachment_None))
 		{
@@ -1845,7 +1845,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 			GlobalControl.SELFREFERENCE.RemoveAttachmentBonus(attachment.embeddedAttachment, GlobalControl.ACTIVEWEAPON.weaponID);
 		}
 		((Attachment_BaseLogic)upgradeIndicator.attachedObject.GetComponent(typeof(Attachment_BaseLogic))).KillAttachment();
-		UnityEngine.Object.Destroy((UnityEngine.Object)upgradeIndicator.attachedObject);
+		UnityEngine.Object.Destroy(upgradeIndicator.attachedObject);
 		upgradeIndicator.attachedObject = null;
 		upgradeIndicator.attachment = null;
 		SetIndicatorDisplay(true);
@@ -1962,15 +1962,15 @@ public partial class SimGUIFunctions : MonoBehaviour
 		Transform transform = null;
 		if (useSimControls)
 		{
-			transform = ((Component)scopeObject).transform.Find("P_" + nameOfItem + "/M_Lens_Range");
+			transform = scopeObject.transform.Find("P_" + nameOfItem + "/M_Lens_Range");
 		}
 		else
 		{
-			transform = ((Component)scopeObject).transform.Find("P_" + nameOfItem + "/M_Lens");
+			transform = scopeObject.transform.Find("P_" + nameOfItem + "/M_Lens");
 		}
 		if ((bool)transform)
 		{
-			((Component)transform).gameObject.SetActive(false);
+			transform.gameObject.SetActive(false);
 		}
 	}
 
@@ -2007,7 +2007,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 			{
 				continue;
 			}
-			string text = ((UnityEngine.Object)indicator.attachPoint).name.ToLower();
+			string text = indicator.attachPoint.name.ToLower();
 			AttachmentConnectionType attachmentConnectionType = default(AttachmentConnectionType);
 			bool flag = true;
 			bool flag2 = true;
@@ -2115,7 +2115,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 		{
 			for (int i = 0; i < attachIndicators.Length; i++)
 			{
-				if (attachIndicators[i] != null && ((UnityEngine.Object)attachIndicators[i].attachPoint).name.ToLower().Contains("rail") && GetRailDirection(attachIndicators[i].attachPoint) == dir)
+				if (attachIndicators[i] != null && attachIndicators[i].attachPoint.name.ToLower().Contains("rail") && GetRailDirection(attachIndicators[i].attachPoint) == dir)
 				{
 					num = i;
 					break;
@@ -2129,7 +2129,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 			result = true;
 			if (setOnFind)
 			{
-				SetAttachmentIndex(((Component)attachIndicators[num].attachPoint).gameObject);
+				SetAttachmentIndex(attachIndicators[num].attachPoint.gameObject);
 			}
 		}
 		return result;
@@ -2140,7 +2140,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 		int num = -1;
 		for (int i = 0; i < attachIndicators.Length; i++)
 		{
-			if (attachIndicators[i] != null && ((UnityEngine.Object)attachIndicators[i].attachPoint).name.ToLower().Contains("rail"))
+			if (attachIndicators[i] != null && attachIndicators[i].attachPoint.name.ToLower().Contains("rail"))
 			{
 				if (GetRailDirection(attachIndicators[i].attachPoint) == Direction.Up)
 				{
@@ -2172,12 +2172,12 @@ public partial class SimGUIFunctions : MonoBehaviour
 			}
 			if (num > -1)
 			{
-				SetUpgradeAttachmentIndex(((Component)upgradeIndicators[num].attachPoint).gameObject);
+				SetUpgradeAttachmentIndex(upgradeIndicators[num].attachPoint.gameObject);
 			}
 		}
 		else
 		{
-			SetAttachmentIndex(((Component)attachIndicators[num].attachPoint).gameObject);
+			SetAttachmentIndex(attachIndicators[num].attachPoint.gameObject);
 		}
 	}
 
@@ -2187,9 +2187,9 @@ public partial class SimGUIFunctions : MonoBehaviour
 		for (int i = 3; i < attachIndicators.Length; i++)
 		{
 			AttachmentIndicator attachmentIndicator = attachIndicators[i];
-			if (attachmentIndicator != null && (UnityEngine.Object)attachmentIndicator.attachedObject == (UnityEngine.Object)null)
+			if (attachmentIndicator != null && attachmentIndicator.attachedObject == null)
 			{
-				SetAttachmentIndex(((Component)attachmentIndicator.attachPoint).gameObject);
+				SetAttachmentIndex(attachmentIndicator.attachPoint.gameObject);
 				result = true;
 				break;
 			}
@@ -2199,7 +2199,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 
 	public virtual void ForceSelectWarsawPoint()
 	{
-		SetUpgradeAttachmentIndex(((Component)warsawRailPoint.attachPoint).gameObject);
+		SetUpgradeAttachmentIndex(warsawRailPoint.attachPoint.gameObject);
 	}
 
 	public virtual void SetFirstRailOfType(AttachmentConnectionType connectionType)
@@ -2217,7 +2217,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 				{
 					num = activeUpgradePointIndex;
 				}
-				SetUpgradeAttachmentIndex(((Component)upgradeIndicators[num].attachPoint).gameObject);
+				SetUpgradeAttachmentIndex(upgradeIndicators[num].attachPoint.gameObject);
 			}
 			return;
 		}
@@ -2238,11 +2238,11 @@ public partial class SimGUIFunctions : MonoBehaviour
 		}
 		if (num < attachIndicators.Length)
 		{
-			SetAttachmentIndex(((Component)attachIndicators[num].attachPoint).gameObject);
+			SetAttachmentIndex(attachIndicators[num].attachPoint.gameObject);
 		}
 		else if (GlobalControl.debugDisplay)
 		{
-			Debug.Log((object)"No attach points available!");
+			Debug.Log("No attach points available!");
 		}
 	}
 
@@ -2386,7 +2386,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 			indicator = (Indicator)current;
 			if (indicator != null)
 			{
-				UnityEngine.Object.Destroy((UnityEngine.Object)indicator.indRoot);
+				UnityEngine.Object.Destroy(indicator.indRoot);
 			}
 		}
 		if (!weaponHasUpgrades)
@@ -2404,7 +2404,7 @@ public partial class SimGUIFunctions : MonoBehaviour
 			indicator = (Indicator)current2;
 			if (indicator != null)
 			{
-				UnityEngine.Object.Destroy((UnityEngine.Object)indicator.indRoot);
+				UnityEngine.Object.Destroy(indicator.indRoot);
 			}
 		}
 	}
@@ -2436,9 +2436,9 @@ public partial class SimGUIFunctions : MonoBehaviour
 		{
 			for (int i = 0; i < upgradeIndicators.Length; i++)
 			{
-				if (upgradeIndicators[i] != null && ((UnityEngine.Object)upgradeIndicators[i].attachPoint).name.ToLower().Contains(value))
+				if (upgradeIndicators[i] != null && upgradeIndicators[i].attachPoint.name.ToLower().Contains(value))
 				{
-					SetUpgradeAttachmentIndex(((Component)upgradeIndicators[i].attachPoint).gameObject);
+					SetUpgradeAttachmentIndex(upgradeIndicators[i].attachPoint.gameObject);
 					flag = true;
 					break;
 				}
