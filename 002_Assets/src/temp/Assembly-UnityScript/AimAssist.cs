@@ -63,7 +63,7 @@ namespace UnityEngine
 					reticle = retobj.transform;
 				}
 				rangeHandler = GlobalControl.CURRENTRANGEHANDLER;
-				viewCamera = (UnityEngine.Camera)((UnityEngine.Component)UnityEngine.Camera.main).gameObject.GetComponent(typeof(UnityEngine.Camera));
+				viewCamera = (UnityEngine.Camera)UnityEngine.Camera.main.gameObject.GetComponent(typeof(UnityEngine.Camera));
 				hudCamera = (UnityEngine.Camera)UnityEngine.GameObject.Find("UI-Master").GetComponent(typeof(UnityEngine.Camera));
 				yield return new UnityEngine.WaitForSeconds(0.5f);
 			}
@@ -80,7 +80,7 @@ namespace UnityEngine
 			else
 			{
 				reticle.localPosition = ScreenToEZGUI(reticleDefaultLocalPos);
-				correctedAimVector = ((UnityEngine.Component)viewCamera).transform.forward;
+				correctedAimVector = viewCamera.transform.forward;
 				float shortestDistance = 100f;
 				UnityEngine.Vector3 lockedScreenPosHUD = UnityEngine.Vector3.zero;
 				int i = 0;
@@ -98,7 +98,7 @@ namespace UnityEngine
 							shortestDistance = screenDistance;
 							if (reticleSnapToTarget)
 							{
-								correctedAimVector = (rangeHandler.liveTargets[i].targetCentre.position - ((UnityEngine.Component)viewCamera).transform.position).normalized;
+								correctedAimVector = (rangeHandler.liveTargets[i].targetCentre.position - viewCamera.transform.position).normalized;
 							}
 						}
 					}
@@ -115,12 +115,12 @@ namespace UnityEngine
 					{
 						rotateToTarget = (lockedScreenPosHUD - reticleDefaultLocalPos_AspectCorrected).normalized * lockOnForce * 2f * UnityEngine.Time.deltaTime;
 						this.transform.Rotate(0f, rotateToTarget.x, 0f, UnityEngine.Space.World);
-						((UnityEngine.Component)viewCamera).transform.Rotate(-rotateToTarget.y, (float)0, (float)0);
+						viewCamera.transform.Rotate(-rotateToTarget.y, (float)0, (float)0);
 					}
 				}
 				else
 				{
-					correctedAimVector = ((UnityEngine.Component)viewCamera).transform.forward;
+					correctedAimVector = viewCamera.transform.forward;
 				}
 				return;
 			}
@@ -141,7 +141,7 @@ namespace UnityEngine
 				if (rangeHandler.liveTargets[i].isReady)
 				{
 					UnityEngine.Vector3 screenPos = viewCamera.WorldToViewportPoint(rangeHandler.liveTargets[i].targetCentre.position);
-					UnityEngine.Vector3 centreOfScreenHUD = ((UnityEngine.Component)hudCamera).transform.position + ((UnityEngine.Component)hudCamera).transform.forward * 0.5f - new UnityEngine.Vector3(hudCamera.aspect * hudCamera.orthographicSize, hudCamera.orthographicSize, (float)0);
+					UnityEngine.Vector3 centreOfScreenHUD = hudCamera.transform.position + hudCamera.transform.forward * 0.5f - new UnityEngine.Vector3(hudCamera.aspect * hudCamera.orthographicSize, hudCamera.orthographicSize, (float)0);
 					UnityEngine.Vector3 liveTargetScreenPosHUD = centreOfScreenHUD;
 					liveTargetScreenPosHUD.x += screenPos.x * hudCamera.aspect * hudCamera.orthographicSize * 2f;
 					liveTargetScreenPosHUD.y += screenPos.y * hudCamera.orthographicSize * 2f;
@@ -149,7 +149,7 @@ namespace UnityEngine
 				}
 			}
 			UnityEngine.Gizmos.color = UnityEngine.Color.green;
-			UnityEngine.Gizmos.DrawLine(((UnityEngine.Component)viewCamera).transform.position, ((UnityEngine.Component)viewCamera).transform.position + correctedAimVector * 10f);
+			UnityEngine.Gizmos.DrawLine(viewCamera.transform.position, viewCamera.transform.position + correctedAimVector * 10f);
 		}
 		public virtual void DrawGizmoCircle(UnityEngine.Vector3 centrePos, float radius)
 		{

@@ -49,16 +49,16 @@ public class Attachment_StockLogic : UnityEngine.MonoBehaviour
 			weaponManager = (SimWeaponManager)localControl.GetComponent(typeof(SimWeaponManager));
 			simManager = (SimManager)localControl.GetComponent(typeof(SimManager));
 		}
-		UnityEngine.Transform stockRoot = ((UnityEngine.Component)baseLogic).gameObject.transform.Find(baseLogic.attachmentToLoad);
+		UnityEngine.Transform stockRoot = baseLogic.gameObject.transform.Find(baseLogic.attachmentToLoad);
 		if (stockRoot.Find("Z_StockRoot"))
 			stockRoot = stockRoot.Find("Z_StockRoot");
 		switch (stockType)
 		{
 		case StockType.Sliding:
 		{
-			foreach (UnityEngine.Transform stockComponent in ((UnityEngine.Component)stockRoot).transform)
+			foreach (UnityEngine.Transform stockComponent in stockRoot.transform)
 			{
-				string text = ((UnityEngine.Component)stockComponent).gameObject.name;
+				string text = stockComponent.gameObject.name;
 				if (text == "Z_Stock")
 				{
 					stock = stockComponent;
@@ -84,7 +84,7 @@ public class Attachment_StockLogic : UnityEngine.MonoBehaviour
 		case StockType.Animated:
 		{
 			this.gameObject.transform.parent = stockRoot.Find("Z_Hinge");
-			myAnimation = ((UnityEngine.Component)stockRoot.parent).gameObject.GetComponent<UnityEngine.Animation>();
+			myAnimation = stockRoot.parent.gameObject.GetComponent<UnityEngine.Animation>();
 			if (toggleAnimation == string.Empty || toggleAnimation == null)
 				toggleAnimation = myAnimation.clip.name;
 			break;
@@ -246,7 +246,7 @@ public class Attachment_StockLogic : UnityEngine.MonoBehaviour
 				myAnimation[toggleAnimation].time = 0f;
 			myAnimation[toggleAnimation].enabled = true;
 			myAnimation.Sample();
-			((UnityEngine.Component)myAnimation).GetComponent<UnityEngine.Animation>()[toggleAnimation].enabled = false;
+			myAnimation.GetComponent<UnityEngine.Animation>()[toggleAnimation].enabled = false;
 			break;
 		}
 		}
@@ -281,7 +281,7 @@ public class Attachment_StockLogic : UnityEngine.MonoBehaviour
 		baseLogic.OnDeploy();
 		simManager.PlaySound(toggleSound);
 		myAnimation.Play(toggleAnimation);
-		yield return StartCoroutine(simManager.AnimationWait(((UnityEngine.Component)myAnimation).gameObject));
+		yield return StartCoroutine(simManager.AnimationWait(myAnimation.gameObject));
 		baseLogic.OnPositionChange();
 		simManager.LockInput(false);
 	}

@@ -117,7 +117,7 @@ public class Attachment_Stock_ExtendingFolding : UnityEngine.MonoBehaviour
 			myAnimation[foldAnimation].speed = -1f;
 		}
 		myAnimation.Play(foldAnimation);
-		yield return this.StartCoroutine(simManager.AnimationWait(((UnityEngine.Component)myAnimation).gameObject));
+		yield return this.StartCoroutine(simManager.AnimationWait(myAnimation.gameObject));
 		baseLogic.OnPositionChange();
 		simManager.LockInput(false);
 		simManager.RecacheInitialHitPoint();
@@ -141,7 +141,7 @@ public class Attachment_Stock_ExtendingFolding : UnityEngine.MonoBehaviour
 			myAnimation[extendAnimation].speed = -1f;
 		}
 		myAnimation.Play(extendAnimation);
-		yield return this.StartCoroutine(simManager.AnimationWait(((UnityEngine.Component)myAnimation).gameObject));
+		yield return this.StartCoroutine(simManager.AnimationWait(myAnimation.gameObject));
 		baseLogic.OnPositionChange();
 		simManager.LockInput(false);
 		simManager.RecacheInitialHitPoint();

@@ -69,7 +69,7 @@ public partial class GlobalControl : MonoBehaviour
         if (debugDisplay)
             Debug.Log("User Locale: " + USER_LOCALE);
         gameObject.AddComponent(typeof(PushNotificationsAndroid));
-        DontDestroyOnLoad(((Component)((Component)transform)).gameObject);
+        DontDestroyOnLoad(transform.gameObject);
         Application.targetFrameRate = 60;
         CURRENTGAMEMODE = GameMode.Init;
         InitLoadingGUI();

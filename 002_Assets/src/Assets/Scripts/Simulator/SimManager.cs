@@ -457,7 +457,7 @@ public class SimManager : MonoBehaviour
         RaycastHit raycastHit = default(RaycastHit);
         if (UnityEngine.Physics.Raycast(simCamera.ScreenPointToRay(touchPos), out raycastHit, 200f, ~(1 << weaponBoundsLayer)))
         {
-            GameObject gameObject = ((Component)raycastHit.collider).gameObject;
+            GameObject gameObject = raycastHit.collider.gameObject;
             string tag = gameObject.tag;
             if (tag == "WeaponCollider" || tag == "AttachmentCollider" || tag == "UpgradePoint" || tag == "PRail" || tag == "WeaponCase")
             {
@@ -491,7 +491,7 @@ public class SimManager : MonoBehaviour
             if (!hitColliderCached)
             {
                 hitColliderCached = true;
-                triggerHit = ((Component)raycastHit.collider).gameObject;
+                triggerHit = raycastHit.collider.gameObject;
                 string tag = triggerHit.tag;
                 if (tag == "WeaponCollider" || tag == "AttachmentCollider")
                 {
@@ -508,7 +508,7 @@ public class SimManager : MonoBehaviour
             }
             if ((bool)triggerHit)
             {
-                if (triggerHit.name != ((Component)raycastHit.collider).gameObject.name)
+                if (triggerHit.name != raycastHit.collider.gameObject.name)
                 {
                     HandleMismatch();
                 }

@@ -312,14 +312,14 @@ public class Attachment_GrenadeLauncher : MonoBehaviour
 		if (useSimControls)
 		{
 			((BoxCollider)gameObject.GetComponent(typeof(BoxCollider))).enabled = false;
-			rigidbody = ((Component)UnityEngine.Object.Instantiate(grenadeSlugProjectile, projectileLaunchPoint.position, grenadeAnimation.transform.rotation)).GetComponent<Rigidbody>();
+			rigidbody = UnityEngine.Object.Instantiate(grenadeSlugProjectile, projectileLaunchPoint.position, grenadeAnimation.transform.rotation).GetComponent<Rigidbody>();
 			transform = rigidbody.transform;
 			transform.localScale = Vector3.one;
 			launchForce = transform.forward * ejectForce;
 		}
 		else
 		{
-			rigidbody = ((Component)UnityEngine.Object.Instantiate(grenadeSlugProjectile, Camera.main.transform.position, Camera.main.transform.rotation)).GetComponent<Rigidbody>();
+			rigidbody = UnityEngine.Object.Instantiate(grenadeSlugProjectile, Camera.main.transform.position, Camera.main.transform.rotation).GetComponent<Rigidbody>();
 			transform = rigidbody.transform;
 		}
 		rigidbody.gameObject.SetActive(true);

@@ -317,7 +317,7 @@ public class SimCameraControls : MonoBehaviour
     public virtual void AddMarker(Transform marker)
     {
 
-        if (((UnityEngine.Object)marker).name.Contains("Start"))
+        if (marker.name.Contains("Start"))
         {
 
             this.markersStart.Add(marker);
@@ -428,7 +428,7 @@ public class SimCameraControls : MonoBehaviour
 
         int removeIndex = -1;
 
-        if (((UnityEngine.Object)marker).name.Contains("Start"))
+        if (marker.name.Contains("Start"))
         {
 
             isStart = true;
@@ -883,7 +883,7 @@ public class SimCameraControls : MonoBehaviour
 
                 this.initialTouchPos = touchPos;
 
-                this.initialPivotPos = new Vector2(((UnityEngine.Component)this.pivotRotation).transform.position.z, ((UnityEngine.Component)this.pivotRotation).transform.position.y);
+                this.initialPivotPos = new Vector2(this.pivotRotation.transform.position.z, this.pivotRotation.transform.position.y);
 
             }
             else
@@ -902,7 +902,7 @@ public class SimCameraControls : MonoBehaviour
 
                 float calculatedDepth = this.initialPivotPos.x + this.panDist.x;
 
-                this.pivotRotation.transform.position = new Vector3(((UnityEngine.Component)this.pivotRotation).transform.position.x, ((UnityEngine.Component)this.pivotRotation).transform.position.y, calculatedDepth);
+                this.pivotRotation.transform.position = new Vector3(this.pivotRotation.transform.position.x, this.pivotRotation.transform.position.y, calculatedDepth);
 
                 bool updateY = false;
 
@@ -913,7 +913,7 @@ public class SimCameraControls : MonoBehaviour
 
                     float calculatedHeight = this.initialPivotPos.y + this.panDist.y;
 
-                    this.pivotRotation.transform.position = new Vector3(((UnityEngine.Component)this.pivotRotation).transform.position.x, calculatedHeight, ((UnityEngine.Component)this.pivotRotation).transform.position.z);
+                    this.pivotRotation.transform.position = new Vector3(this.pivotRotation.transform.position.x, calculatedHeight, this.pivotRotation.transform.position.z);
 
                 }
 
@@ -953,16 +953,16 @@ public class SimCameraControls : MonoBehaviour
 
         this.ratio = (this.mainCamera.fieldOfView - this.zoomMax) / (this.hyperZoomMin - this.zoomMax);
 
-        float clampedDepth = Mathf.Clamp(((UnityEngine.Component)this.pivotRotation).transform.position.z, currentEnd * this.ratio, currentStart * this.ratio);
+        float clampedDepth = Mathf.Clamp(this.pivotRotation.transform.position.z, currentEnd * this.ratio, currentStart * this.ratio);
 
-        this.pivotRotation.transform.position = new Vector3(((UnityEngine.Component)this.pivotRotation).transform.position.x, ((UnityEngine.Component)this.pivotRotation).transform.position.y, clampedDepth);
+        this.pivotRotation.transform.position = new Vector3(this.pivotRotation.transform.position.x, this.pivotRotation.transform.position.y, clampedDepth);
 
         if (updateYPos)
         {
 
-            float clampedHeight = Mathf.Clamp(((UnityEngine.Component)this.pivotRotation).transform.position.y, -1 * this.ratio, 1 * this.ratio);
+            float clampedHeight = Mathf.Clamp(this.pivotRotation.transform.position.y, -1 * this.ratio, 1 * this.ratio);
 
-            this.pivotRotation.transform.position = new Vector3(((UnityEngine.Component)this.pivotRotation).transform.position.x, clampedHeight, ((UnityEngine.Component)this.pivotRotation).transform.position.z);
+            this.pivotRotation.transform.position = new Vector3(this.pivotRotation.transform.position.x, clampedHeight, this.pivotRotation.transform.position.z);
 
         }
 
@@ -1287,7 +1287,7 @@ public class SimCameraControls : MonoBehaviour
     public virtual void CacheReturnValues()
     {
 
-        this.cachedReturnValues = new Vector4(this.pivotRotation.localEulerAngles.y, this.pivotTilt.localEulerAngles.z, ((UnityEngine.Component)this.pivotRotation).transform.position.z, this.cameraTransform.localPosition.y);
+        this.cachedReturnValues = new Vector4(this.pivotRotation.localEulerAngles.y, this.pivotTilt.localEulerAngles.z, this.pivotRotation.transform.position.z, this.cameraTransform.localPosition.y);
 
         return;
 
@@ -1311,7 +1311,7 @@ public class SimCameraControls : MonoBehaviour
 
         yield return this.StartCoroutine(this.StartNewCameraLerp());
 
-        while (Mathf.Abs(this.pivotTilt.localEulerAngles.z - destinationTilt) >= this.precision || Mathf.Abs(this.pivotRotation.localEulerAngles.y - destinationRoatation) >= this.precision || Mathf.Abs(((UnityEngine.Component)this.pivotRotation).transform.position.z - offset) >= this.precision || Mathf.Abs(this.cameraTransform.localPosition.y - depth) >= this.precision)
+        while (Mathf.Abs(this.pivotTilt.localEulerAngles.z - destinationTilt) >= this.precision || Mathf.Abs(this.pivotRotation.localEulerAngles.y - destinationRoatation) >= this.precision || Mathf.Abs(this.pivotRotation.transform.position.z - offset) >= this.precision || Mathf.Abs(this.cameraTransform.localPosition.y - depth) >= this.precision)
         {
 
             float rotation = Mathf.LerpAngle(this.pivotRotation.localEulerAngles.y, destinationRoatation, Time.deltaTime * this.lerpAngleSpeed);
@@ -1322,9 +1322,9 @@ public class SimCameraControls : MonoBehaviour
 
             this.pivotTilt.localEulerAngles = new Vector3(this.pivotTilt.localEulerAngles.x, this.pivotTilt.localEulerAngles.y, tilt);
 
-            float centre = Mathf.LerpAngle(((UnityEngine.Component)this.pivotRotation).transform.position.z, offset, Time.deltaTime * this.lerpAngleSpeed);
+            float centre = Mathf.LerpAngle(this.pivotRotation.transform.position.z, offset, Time.deltaTime * this.lerpAngleSpeed);
 
-            ((UnityEngine.Component)this.pivotRotation).transform.position = new Vector3(((UnityEngine.Component)this.pivotRotation).transform.position.x, ((UnityEngine.Component)this.pivotRotation).transform.position.y, centre);
+            this.pivotRotation.transform.position = new Vector3(this.pivotRotation.transform.position.x, this.pivotRotation.transform.position.y, centre);
 
             float cameraDepth = Mathf.Lerp(this.cameraTransform.localPosition.y, depth, Time.deltaTime * this.lerpDepthSpeed);
 
@@ -1350,7 +1350,7 @@ public class SimCameraControls : MonoBehaviour
 
             this.pivotTilt.localEulerAngles = new Vector3(this.pivotTilt.localEulerAngles.x, this.pivotTilt.localEulerAngles.y, destinationTilt);
 
-            ((UnityEngine.Component)this.pivotRotation).transform.position = new Vector3(((UnityEngine.Component)this.pivotRotation).transform.position.x, ((UnityEngine.Component)this.pivotRotation).transform.position.y, offset);
+            this.pivotRotation.transform.position = new Vector3(this.pivotRotation.transform.position.x, this.pivotRotation.transform.position.y, offset);
 
         }
 
@@ -2213,11 +2213,11 @@ public class SimCameraControls : MonoBehaviour
 
         int center = 0;
 
-        ((UnityEngine.Component)this.pivotRotation).transform.position = new Vector3(((UnityEngine.Component)this.pivotRotation).transform.position.x, center, ((UnityEngine.Component)this.pivotRotation).transform.position.z);
+        this.pivotRotation.transform.position = new Vector3(this.pivotRotation.transform.position.x, center, this.pivotRotation.transform.position.z);
 
         float depth = this.RecomputePivotCentre();
 
-        ((UnityEngine.Component)this.pivotRotation).transform.position = new Vector3(((UnityEngine.Component)this.pivotRotation).transform.position.x, ((UnityEngine.Component)this.pivotRotation).transform.position.y, depth);
+        this.pivotRotation.transform.position = new Vector3(this.pivotRotation.transform.position.x, this.pivotRotation.transform.position.y, depth);
 
         this.mainCamera.fieldOfView = (float)this.zoomMax;
 
@@ -2303,7 +2303,7 @@ public class SimCameraControls : MonoBehaviour
         if (defValue != (modMode == ModMode.Attach) && defValue != (modMode == ModMode.None ? this.prevMode == ModMode.Attach : modMode == ModMode.None))
         {
 
-            if (defValue == !(this.pivotRotation.eulerAngles.y == 0) || defValue == !(this.pivotTilt.localEulerAngles.z == 90) || defValue == !(((UnityEngine.Component)this.pivotRotation).transform.position.y == 0) || defValue == !(((UnityEngine.Component)this.pivotRotation).transform.position.z == 0) || defValue == !((float)this.mainCamera.fieldOfView == this.zoomMax))
+            if (defValue == !(this.pivotRotation.eulerAngles.y == 0) || defValue == !(this.pivotTilt.localEulerAngles.z == 90) || defValue == !(this.pivotRotation.transform.position.y == 0) || defValue == !(this.pivotRotation.transform.position.z == 0) || defValue == !((float)this.mainCamera.fieldOfView == this.zoomMax))
             {
 
                 if (modMode == ModMode.Gun)
@@ -2319,11 +2319,11 @@ public class SimCameraControls : MonoBehaviour
 
                     int yHeight = 0;
 
-                    ((UnityEngine.Component)this.pivotRotation).transform.position = new Vector3(((UnityEngine.Component)this.pivotRotation).transform.position.x, yHeight, ((UnityEngine.Component)this.pivotRotation).transform.position.z);
+                    this.pivotRotation.transform.position = new Vector3(this.pivotRotation.transform.position.x, yHeight, this.pivotRotation.transform.position.z);
 
                     float depth = this.RecomputePivotCentre();
 
-                    ((UnityEngine.Component)this.pivotRotation).transform.position = new Vector3(((UnityEngine.Component)this.pivotRotation).transform.position.x, ((UnityEngine.Component)this.pivotRotation).transform.position.y, depth);
+                    this.pivotRotation.transform.position = new Vector3(this.pivotRotation.transform.position.x, this.pivotRotation.transform.position.y, depth);
 
                     this.mainCamera.fieldOfView = (float)this.zoomMax;
 
