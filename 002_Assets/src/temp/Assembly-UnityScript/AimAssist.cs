@@ -26,7 +26,7 @@ namespace UnityEngine
 			lockOnThreshold = 0.025f;
 			lockOnForce = 1f;
 			assistActive = true;
-			reticleDefaultLocalPos = new UnityEngine.Vector3(0.5f, 0.5f, (float)0);
+			reticleDefaultLocalPos = new UnityEngine.Vector3(0.5f, 0.5f, 0f);
 		}
 		public virtual void Awake()
 		{
@@ -67,7 +67,7 @@ namespace UnityEngine
 				hudCamera = (UnityEngine.Camera)UnityEngine.GameObject.Find("UI-Master").GetComponent(typeof(UnityEngine.Camera));
 				yield return new UnityEngine.WaitForSeconds(0.5f);
 			}
-			reticleDefaultLocalPos = new UnityEngine.Vector3(0.5f, 0.5f, (float)0);
+			reticleDefaultLocalPos = new UnityEngine.Vector3(0.5f, 0.5f, 0f);
 			reticleDefaultLocalPos_AspectCorrected = new UnityEngine.Vector3(reticleDefaultLocalPos.x * hudCamera.aspect, reticleDefaultLocalPos.y, reticleDefaultLocalPos.z);
 			yield break;
 		}
@@ -89,7 +89,7 @@ namespace UnityEngine
 					if (rangeHandler.liveTargets[i].isReady)
 					{
 						UnityEngine.Vector3 screenPos = viewCamera.WorldToViewportPoint(rangeHandler.liveTargets[i].targetCentre.position);
-						UnityEngine.Vector3 screenPosHUD = new UnityEngine.Vector3(screenPos.x * hudCamera.aspect, screenPos.y, (float)0);
+						UnityEngine.Vector3 screenPosHUD = new UnityEngine.Vector3(screenPos.x * hudCamera.aspect, screenPos.y, 0f);
 						float screenDistance = (screenPosHUD - reticleDefaultLocalPos_AspectCorrected).magnitude;
 						if (!(screenDistance >= lockOnThreshold) && !(screenDistance >= shortestDistance))
 						{
@@ -115,7 +115,7 @@ namespace UnityEngine
 					{
 						rotateToTarget = (lockedScreenPosHUD - reticleDefaultLocalPos_AspectCorrected).normalized * lockOnForce * 2f * UnityEngine.Time.deltaTime;
 						this.transform.Rotate(0f, rotateToTarget.x, 0f, UnityEngine.Space.World);
-						viewCamera.transform.Rotate(-rotateToTarget.y, (float)0, (float)0);
+						viewCamera.transform.Rotate(-rotateToTarget.y, 0f, 0f);
 					}
 				}
 				else
@@ -127,7 +127,7 @@ namespace UnityEngine
 		}
 		public virtual UnityEngine.Vector3 ScreenToEZGUI(UnityEngine.Vector3 inputVec)
 		{
-			return inputVec + new UnityEngine.Vector3(499.5f, -0.5f, (float)0);
+			return inputVec + new UnityEngine.Vector3(499.5f, -0.5f, 0f);
 		}
 		public virtual void OnDrawGizmos()
 		{
@@ -141,7 +141,7 @@ namespace UnityEngine
 				if (rangeHandler.liveTargets[i].isReady)
 				{
 					UnityEngine.Vector3 screenPos = viewCamera.WorldToViewportPoint(rangeHandler.liveTargets[i].targetCentre.position);
-					UnityEngine.Vector3 centreOfScreenHUD = hudCamera.transform.position + hudCamera.transform.forward * 0.5f - new UnityEngine.Vector3(hudCamera.aspect * hudCamera.orthographicSize, hudCamera.orthographicSize, (float)0);
+					UnityEngine.Vector3 centreOfScreenHUD = hudCamera.transform.position + hudCamera.transform.forward * 0.5f - new UnityEngine.Vector3(hudCamera.aspect * hudCamera.orthographicSize, hudCamera.orthographicSize, 0f);
 					UnityEngine.Vector3 liveTargetScreenPosHUD = centreOfScreenHUD;
 					liveTargetScreenPosHUD.x += screenPos.x * hudCamera.aspect * hudCamera.orthographicSize * 2f;
 					liveTargetScreenPosHUD.y += screenPos.y * hudCamera.orthographicSize * 2f;
@@ -157,7 +157,7 @@ namespace UnityEngine
 			UnityEngine.Vector3 lastPos = centrePos + radius * -UnityEngine.Vector3.right;
 			for (int i = 1; i <= circleSegments; i++)
 			{
-				UnityEngine.Vector3 newPos = centrePos + radius * (UnityEngine.Quaternion.Euler((float)0, (float)0, i * 360f / circleSegments) * -UnityEngine.Vector3.right);
+				UnityEngine.Vector3 newPos = centrePos + radius * (UnityEngine.Quaternion.Euler(0f, 0f, i * 360f / circleSegments) * -UnityEngine.Vector3.right);
 				UnityEngine.Gizmos.DrawLine(lastPos, newPos);
 				lastPos = newPos;
 			}

@@ -275,10 +275,10 @@ public class SpawnedRangeHandler : MonoBehaviour
 	public SpawnedRangeHandler()
 	{
 		debugDisplay = GlobalControl.debugDisplay;
-		timeBonusModifier = (float)100;
+		timeBonusModifier = 100f;
 		announceHeadshots = true;
 		needsInitTarget = true;
-		initTargetOffset = new Vector3((float)0, (float)(-20), (float)125);
+		initTargetOffset = new Vector3(0f, -20f, 125f);
 		targetHealthDefault = 100;
 		targetMoveSpeed = 2f;
 		zombieHealth = new int[3]
@@ -291,11 +291,11 @@ public class SpawnedRangeHandler : MonoBehaviour
 		amountOfRandomVariations = 8;
 		headShotBonus = 1;
 		timeToDestroy = 1.5f;
-		timeBonusMultiplier = (float)125;
-		restPosition = new Vector3((float)0, (float)0, (float)(-1));
+		timeBonusMultiplier = 125f;
+		restPosition = new Vector3(0f, 0f, -1f);
 		clampBorderSizeX = 0.036f;
 		clampBorderSizeY = 0.049f;
-		worldGUIOffset = new Vector3((float)0, (float)0, (float)0);
+		worldGUIOffset = new Vector3(0f, 0f, 0f);
 		lastTimerBeep = 6;
 		lerpRate = 4f;
 		currentTargetLevel = 1;
@@ -323,7 +323,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 		}
 		else
 		{
-			Debug.LogWarning((object)" Light Not Found, can be a problem for legacy lighting preference");
+			Debug.LogWarning(" Light Not Found, can be a problem for legacy lighting preference");
 		}
 	}
 
@@ -351,17 +351,17 @@ public class SpawnedRangeHandler : MonoBehaviour
 				}
 				else
 				{
-					Debug.LogWarning((object)" Didn't find Camera");
+					Debug.LogWarning(" Didn't find Camera");
 				}
 			}
 			else
 			{
-				Debug.LogWarning((object)"Didn't Find Clamp target");
+				Debug.LogWarning("Didn't Find Clamp target");
 			}
 		}
 		else
 		{
-			Debug.LogWarning((object)"Didn't Find Cloth Camera Object");
+			Debug.LogWarning("Didn't Find Cloth Camera Object");
 		}
 	}
 
@@ -447,15 +447,15 @@ public class SpawnedRangeHandler : MonoBehaviour
 		switch (GlobalControl.CURRENTGAMEMODE)
 		{
 		case GameMode.ShootingAlleyRandom:
-			mainCam.farClipPlane = (float)100;
+			mainCam.farClipPlane = 100f;
 			mainCam.nearClipPlane = 0.3f;
 			break;
 		case GameMode.ShootingAlley:
-			mainCam.farClipPlane = (float)100;
+			mainCam.farClipPlane = 100f;
 			mainCam.nearClipPlane = 0.3f;
 			break;
 		default:
-			mainCam.farClipPlane = (float)150;
+			mainCam.farClipPlane = 150f;
 			mainCam.nearClipPlane = 0.3f;
 			break;
 		}
@@ -652,7 +652,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 
 	public virtual void HitTarget(int targetID, int damage, string FeedMessage, TypeOfTargetHit targetType)
 	{
-		HitTarget(targetID, new Vector3((float)0, (float)0, (float)0), damage, FeedMessage, targetType);
+		HitTarget(targetID, new Vector3(0f, 0f, 0f), damage, FeedMessage, targetType);
 	}
 
 	public virtual void HitTarget(int targetID, Vector3 hitPosition, int damage)
@@ -842,7 +842,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 		timeFinished = Time.time;
 		yield return (object)new WaitForSeconds(1f);
 		float totalTime = timeFinished - rangeStartTime;
-		float timeBonus = Mathf.Clamp((sequenceLength * timeToDestroy - totalTime) * timeBonusMultiplier, (float)0, float.PositiveInfinity);
+		float timeBonus = Mathf.Clamp((sequenceLength * timeToDestroy - totalTime) * timeBonusMultiplier, 0f, float.PositiveInfinity);
 		if (debugDisplay)
 		{
 			Debug.Log(" Time Bonus was " + timeBonus);
@@ -1045,7 +1045,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 		else if (GlobalControl.AIMINGTUTORIALON && GlobalControl.SHOOTTUTORIALON)
 		{
 			HideTutorialGUI(true, true);
-			menuInterface.ShowRangeTutorialPopupThin("This is your ammo gauge.", new Vector3(GameObject.Find("RSUI_RIGHT_INNER").transform.position.x, 0.7f, (float)0), false, true, true, new ResumeStartRangeCallable(menuInterface));
+			menuInterface.ShowRangeTutorialPopupThin("This is your ammo gauge.", new Vector3(GameObject.Find("RSUI_RIGHT_INNER").transform.position.x, 0.7f, 0f), false, true, true, new ResumeStartRangeCallable(menuInterface));
 		}
 		else
 		{
@@ -1095,7 +1095,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 		Vector3 popupPosition = new Vector3(498.6575f, 0.1003729f, -0.1398225f);
 		if ((bool)paperButton)
 		{
-			popupPosition = paperButton.transform.position - new Vector3((float)0, 0.155f, (float)0);
+			popupPosition = paperButton.transform.position - new Vector3(0f, 0.155f, 0f);
 		}
 		menuInterface.ShowRangeTutorialPopup("You can control the paper target here", popupPosition, false, true, false, true);
 		GlobalControl.AIMINGTUTORIALNEWRANGE = true;
@@ -1117,7 +1117,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 		Vector3 popupPosition = new Vector3(501.224f, 0.204613f, -0.1398225f);
 		if ((bool)gameObject)
 		{
-			popupPosition = gameObject.transform.position - new Vector3((float)0, 0.12f, (float)0);
+			popupPosition = gameObject.transform.position - new Vector3(0f, 0.12f, 0f);
 			gameObject.AddComponent(typeof(HighlightButton));
 		}
 		menuInterface.TutorialEndFromDialogue();
@@ -1130,7 +1130,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 		Vector3 posBegin = aPos.position;
 		float timeTar = Mathf.Clamp(aTimeTarget, 0.01f, 1f);
 		float timeDiv = aTime * timeTar;
-		if (timeDiv == (float)0)
+		if (timeDiv == 0f)
 		{
 			yield break;
 		}
@@ -1194,7 +1194,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 	{
 		if (isNominatedIndicatorActive)
 		{
-			Debug.LogWarning((object)"Attempted to create nominated indicator, but it is already created. Destroy it first!", nominatedIndicator);
+			Debug.LogWarning("Attempted to create nominated indicator, but it is already created. Destroy it first!", nominatedIndicator);
 			return;
 		}
 		nominatedIndicator = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI-Prefabs/Range/Range_Nominated_Indicator"), spawnPos, Quaternion.identity);
@@ -1211,7 +1211,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 	{
 		if (!isNominatedIndicatorActive)
 		{
-			Debug.LogWarning((object)"Attempted to set a nominated icon, but the indicator has not been made yet.");
+			Debug.LogWarning("Attempted to set a nominated icon, but the indicator has not been made yet.");
 			return;
 		}
 		HideNominatedIndicator();
@@ -1269,7 +1269,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 		}
 		for (int i = 0; i < GlobalControl.DECAL_MAXIMUM; i++)
 		{
-			decals[i] = UnityEngine.Object.Instantiate<GameObject>(gameObject, new Vector3((float)0, (float)0, (float)0), Quaternion.identity);
+			decals[i] = UnityEngine.Object.Instantiate<GameObject>(gameObject, new Vector3(0f, 0f, 0f), Quaternion.identity);
 			decals[i].transform.parent = decalParentTransform;
 			decalsPos[i] = decals[i].transform;
 		}
@@ -1608,7 +1608,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 	{
 		alleyAudioSource = (AudioSource)playerTarget.gameObject.AddComponent(typeof(AudioSource));
 		alleyAudioSource.rolloffMode = AudioRolloffMode.Linear;
-		alleyAudioSource.maxDistance = (float)25;
+		alleyAudioSource.maxDistance = 25f;
 		alleyAudioSource.clip = (AudioClip)Resources.Load("RangeAudio/Conveyor_Loop", typeof(AudioClip));
 		alleyAudioSource.loop = true;
 		alleyAudioSource.Stop();
@@ -1634,7 +1634,7 @@ public class SpawnedRangeHandler : MonoBehaviour
 		{
 			if (!playerTarget)
 			{
-				Debug.LogWarning((object)" Player target is destroyed, stop movement");
+				Debug.LogWarning(" Player target is destroyed, stop movement");
 				yield break;
 			}
 			float z = Mathf.MoveTowards(playerTarget.position.z, destination, Time.deltaTime * lerpRate);

@@ -192,13 +192,13 @@ public class SimCameraControls : MonoBehaviour
 
         this.colliderLayer = 14;
 
-        this.smgCrateCameraValues = new Vector4((float)0, 65f, (float)0, 4f);
+        this.smgCrateCameraValues = new Vector4(0f, 65f, 0f, 4f);
 
-        this.pistolCrateCameraValues = new Vector4((float)0, 65f, (float)0, 3.4f);
+        this.pistolCrateCameraValues = new Vector4(0f, 65f, 0f, 3.4f);
 
-        this.rifleCrateCameraValues = new Vector4((float)0, 65f, (float)0, 4.65f);
+        this.rifleCrateCameraValues = new Vector4(0f, 65f, 0f, 4.65f);
 
-        this.sniperCrateCameraValues = new Vector4((float)0, 65f, (float)0, 5.4f);
+        this.sniperCrateCameraValues = new Vector4(0f, 65f, 0f, 5.4f);
 
         this.lerpAngleSpeed = 6f;
 
@@ -568,7 +568,7 @@ public class SimCameraControls : MonoBehaviour
         if (num == 0)
         {
 
-            this.pivotInertia = Mathf.Lerp(this.pivotInertia, (float)0, Time.deltaTime * this.simCoastDimish);
+            this.pivotInertia = Mathf.Lerp(this.pivotInertia, 0f, Time.deltaTime * this.simCoastDimish);
 
         }
         else
@@ -577,19 +577,19 @@ public class SimCameraControls : MonoBehaviour
             if (num == 1)
             {
 
-                this.pivotInertia = Mathf.MoveTowards(this.pivotInertia, (float)0, Time.deltaTime * this.simCoastDimish);
+                this.pivotInertia = Mathf.MoveTowards(this.pivotInertia, 0f, Time.deltaTime * this.simCoastDimish);
 
             }
             else
             {
 
-                this.pivotInertia = Mathf.SmoothStep(this.pivotInertia, (float)0, Time.deltaTime * this.simCoastDimish);
+                this.pivotInertia = Mathf.SmoothStep(this.pivotInertia, 0f, Time.deltaTime * this.simCoastDimish);
 
             }
 
         }
 
-        this.pivotInertia = Mathf.Clamp(this.pivotInertia, (float)(-15), (float)15);
+        this.pivotInertia = Mathf.Clamp(this.pivotInertia, -15f, 15f);
 
         return;
 
@@ -999,7 +999,7 @@ public class SimCameraControls : MonoBehaviour
 
         float nextDepth = this.cameraTransform.localPosition.y + (Time.deltaTime * this.cameraSmoothTime);
 
-        float checkedDepth = Mathf.Clamp(nextDepth, (float)0, this.GetNewDepth());
+        float checkedDepth = Mathf.Clamp(nextDepth, 0f, this.GetNewDepth());
 
         this.cameraTransform.localPosition = new Vector3(this.cameraTransform.localPosition.x, checkedDepth, this.cameraTransform.localPosition.z);
 
@@ -1029,13 +1029,13 @@ public class SimCameraControls : MonoBehaviour
 
         float clipDepth = 0;
 
-        frustrumPoints[0] = originCamera.ViewportToWorldPoint(new Vector3((float)0, (float)0, originCamera.nearClipPlane));
+        frustrumPoints[0] = originCamera.ViewportToWorldPoint(new Vector3(0f, 0f, originCamera.nearClipPlane));
 
-        frustrumPoints[1] = originCamera.ViewportToWorldPoint(new Vector3((float)1, (float)0, originCamera.nearClipPlane));
+        frustrumPoints[1] = originCamera.ViewportToWorldPoint(new Vector3(1f, 0f, originCamera.nearClipPlane));
 
-        frustrumPoints[2] = originCamera.ViewportToWorldPoint(new Vector3((float)1, (float)1, originCamera.nearClipPlane));
+        frustrumPoints[2] = originCamera.ViewportToWorldPoint(new Vector3(1f, 1f, originCamera.nearClipPlane));
 
-        frustrumPoints[3] = originCamera.ViewportToWorldPoint(new Vector3((float)0, (float)1, originCamera.nearClipPlane));
+        frustrumPoints[3] = originCamera.ViewportToWorldPoint(new Vector3(0f, 1f, originCamera.nearClipPlane));
 
         float fullDepth = Vector3.Distance(targetPos, currentPos);
 
@@ -1113,7 +1113,7 @@ public class SimCameraControls : MonoBehaviour
 
         float currentThreshold = GlobalControl.CAMERATOUCHRATIO * this.touchScreenMultiplier;
 
-        float clampedTime = Mathf.Clamp(Time.deltaTime / Time.timeScale, (float)0, 0.033f);
+        float clampedTime = Mathf.Clamp(Time.deltaTime / Time.timeScale, 0f, 0.033f);
 
         this.pivotInertia = touchDelta.x * currentThreshold * clampedTime;
 
@@ -1225,7 +1225,7 @@ public class SimCameraControls : MonoBehaviour
 
             this.pivotRotation.eulerAngles = new Vector3(this.pivotRotation.eulerAngles.x, rotation, this.pivotRotation.eulerAngles.z);
 
-            float tilt = Mathf.Lerp(startAngles.y, (float)90, progress);
+            float tilt = Mathf.Lerp(startAngles.y, 90f, progress);
 
             this.pivotTilt.localEulerAngles = new Vector3(this.pivotTilt.localEulerAngles.x, this.pivotTilt.localEulerAngles.y, tilt);
 
@@ -1635,7 +1635,7 @@ public class SimCameraControls : MonoBehaviour
         if (switchArg == "PP2000")
         {
 
-            gunOffset = new Vector3((float)3, 1.3f, 2.8f);
+            gunOffset = new Vector3(3f, 1.3f, 2.8f);
 
         }
         else
@@ -1644,7 +1644,7 @@ public class SimCameraControls : MonoBehaviour
             if (switchArg == "460XVR")
             {
 
-                gunOffset = new Vector3((float)2, (float)1, 1.5f);
+                gunOffset = new Vector3(2f, 1f, 1.5f);
 
             }
             else
@@ -1653,7 +1653,7 @@ public class SimCameraControls : MonoBehaviour
                 if (switchArg == "Vector")
                 {
 
-                    gunOffset = new Vector3((float)4, (float)2, (float)3);
+                    gunOffset = new Vector3(4f, 2f, 3f);
 
                 }
                 else
@@ -1671,7 +1671,7 @@ public class SimCameraControls : MonoBehaviour
                         if (switchArg == "Vintorez")
                         {
 
-                            gunOffset = new Vector3((float)5, 2.5f, 4.05f);
+                            gunOffset = new Vector3(5f, 2.5f, 4.05f);
 
                         }
                         else
@@ -1680,7 +1680,7 @@ public class SimCameraControls : MonoBehaviour
                             if (switchArg == "AWSM")
                             {
 
-                                gunOffset = new Vector3((float)8, 3.5f, 6.5f);
+                                gunOffset = new Vector3(8f, 3.5f, 6.5f);
 
                             }
                             else
@@ -1698,7 +1698,7 @@ public class SimCameraControls : MonoBehaviour
                                     if (switchArg == "MP5A3")
                                     {
 
-                                        gunOffset = new Vector3((float)5, (float)2, 3.2f);
+                                        gunOffset = new Vector3(5f, 2f, 3.2f);
 
                                     }
                                     else
@@ -1707,7 +1707,7 @@ public class SimCameraControls : MonoBehaviour
                                         if (switchArg == "TMP")
                                         {
 
-                                            gunOffset = new Vector3((float)4, 1.75f, (float)3);
+                                            gunOffset = new Vector3(4f, 1.75f, 3f);
 
                                         }
                                         else
@@ -1716,7 +1716,7 @@ public class SimCameraControls : MonoBehaviour
                                             if (switchArg == "M870")
                                             {
 
-                                                gunOffset = new Vector3(6.5f, 2.7f, (float)5);
+                                                gunOffset = new Vector3(6.5f, 2.7f, 5f);
 
                                             }
                                             else
@@ -1725,7 +1725,7 @@ public class SimCameraControls : MonoBehaviour
                                                 if (switchArg == "P90")
                                                 {
 
-                                                    gunOffset = new Vector3((float)4, 1.75f, 2.9f);
+                                                    gunOffset = new Vector3(4f, 1.75f, 2.9f);
 
                                                 }
                                                 else
@@ -1734,7 +1734,7 @@ public class SimCameraControls : MonoBehaviour
                                                     if (switchArg == "DESERTEAGLE")
                                                     {
 
-                                                        gunOffset = new Vector3((float)2, (float)1, 1.75f);
+                                                        gunOffset = new Vector3(2f, 1f, 1.75f);
 
                                                     }
                                                     else
@@ -1743,7 +1743,7 @@ public class SimCameraControls : MonoBehaviour
                                                         if (switchArg == "Striker")
                                                         {
 
-                                                            gunOffset = new Vector3((float)5, (float)2, 3.1f);
+                                                            gunOffset = new Vector3(5f, 2f, 3.1f);
 
                                                         }
                                                         else
@@ -1752,7 +1752,7 @@ public class SimCameraControls : MonoBehaviour
                                                             if (switchArg == "MP7A1")
                                                             {
 
-                                                                gunOffset = new Vector3((float)3, 1.5f, 2.5f);
+                                                                gunOffset = new Vector3(3f, 1.5f, 2.5f);
 
                                                             }
                                                             else
@@ -1968,7 +1968,7 @@ public class SimCameraControls : MonoBehaviour
                                                                                                                                                             if (switchArg == "G36K" || switchArg == "AK47")
                                                                                                                                                             {
 
-                                                                                                                                                                gunOffset = new Vector3((float)6, 2.8f, 4.5f);
+                                                                                                                                                                gunOffset = new Vector3(6f, 2.8f, 4.5f);
 
                                                                                                                                                             }
                                                                                                                                                             else
@@ -1977,7 +1977,7 @@ public class SimCameraControls : MonoBehaviour
                                                                                                                                                                 if (switchArg == "M9" || switchArg == "G17" || switchArg == "G18" || switchArg == "M1911")
                                                                                                                                                                 {
 
-                                                                                                                                                                    gunOffset = new Vector3((float)2, (float)1, 1.7f);
+                                                                                                                                                                    gunOffset = new Vector3(2f, 1f, 1.7f);
 
                                                                                                                                                                 }
                                                                                                                                                                 else
@@ -1986,7 +1986,7 @@ public class SimCameraControls : MonoBehaviour
                                                                                                                                                                     if (switchArg == "M4A1")
                                                                                                                                                                     {
 
-                                                                                                                                                                        gunOffset = new Vector3((float)6, 2.8f, 4.5f);
+                                                                                                                                                                        gunOffset = new Vector3(6f, 2.8f, 4.5f);
 
                                                                                                                                                                     }
                                                                                                                                                                     else
@@ -2013,7 +2013,7 @@ public class SimCameraControls : MonoBehaviour
                                                                                                                                                                                 if (switchArg == "USP45")
                                                                                                                                                                                 {
 
-                                                                                                                                                                                    gunOffset = new Vector3((float)5, 2.5f, 4.05f);
+                                                                                                                                                                                    gunOffset = new Vector3(5f, 2.5f, 4.05f);
 
                                                                                                                                                                                 }
                                                                                                                                                                                 else
@@ -2022,7 +2022,7 @@ public class SimCameraControls : MonoBehaviour
                                                                                                                                                                                     if (switchArg == "UMP45")
                                                                                                                                                                                     {
 
-                                                                                                                                                                                        gunOffset = new Vector3((float)5, 2.5f, 4.05f);
+                                                                                                                                                                                        gunOffset = new Vector3(5f, 2.5f, 4.05f);
 
                                                                                                                                                                                     }
                                                                                                                                                                                     else
@@ -2150,7 +2150,7 @@ public class SimCameraControls : MonoBehaviour
 
         }
 
-        this.StartCoroutine(this.LerpGunPosition(new Vector3((float)0, gunOffset, (float)0)));
+        this.StartCoroutine(this.LerpGunPosition(new Vector3(0f, gunOffset, 0f)));
 
         return;
 
@@ -2342,7 +2342,7 @@ public class SimCameraControls : MonoBehaviour
 
             float offsetDepth = this.GetGunOffset();
 
-            this.StartCoroutine(this.LerpGunPosition(new Vector3((float)0, offsetDepth, (float)0)));
+            this.StartCoroutine(this.LerpGunPosition(new Vector3(0f, offsetDepth, 0f)));
 
         }
         else
