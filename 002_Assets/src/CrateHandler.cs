@@ -120,7 +120,7 @@ public class CrateHandler : MonoBehaviour
 					".prefab"
 				});
 				Debug.Log(" Trying to find the prefab " + path);
-				newObject = (GameObject)EditorLoad.LoadAssetAtPath(path, typeof(GameObject));
+				newObject = (GameObject)Resources.LoadAssetAtPath(path, typeof(GameObject));
 			}
 			else
 			{

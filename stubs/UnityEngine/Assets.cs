@@ -51,6 +51,15 @@ namespace UnityEngine
             return loaded[key] = asset;
         }
 
+        /// <summary>The editor's loading of an asset by its project path: outside the editor it gives the blank placeholder
+        /// of the asked type.</summary>
+        public static Object LoadAssetAtPath(string assetPath, Type type)
+        {
+            Object asset = Placeholder(type);
+            asset.name = Path.GetFileNameWithoutExtension(assetPath);
+            return asset;
+        }
+
         internal static Object Placeholder(Type type)
         {
             if (type == typeof(GameObject) || type == typeof(Object)) return GameObject.Asset("Placeholder");
@@ -223,16 +232,5 @@ namespace UnityEngine
         public float progress { get { return isDone ? 1f : 0f; } }
 
         internal void Finish() { isDone = true; }
-    }
-
-    /// <summary>The Unity editor's asset loading: outside the editor it gives the blank placeholder of the asked type.</summary>
-    public static class EditorLoad
-    {
-        public static Object LoadAssetAtPath(string assetPath, Type type)
-        {
-            Object asset = Resources.Placeholder(type);
-            asset.name = Path.GetFileNameWithoutExtension(assetPath);
-            return asset;
-        }
     }
 }

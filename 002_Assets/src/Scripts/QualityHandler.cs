@@ -62,7 +62,7 @@ public class QualityHandler : MonoBehaviour
 		if (GlobalControl.GetBundleOverrideSetting())
 		{
 			string matPath = "Assets/DevResources/" + weapon.packPath + "/Materials/" + GlobalControl.CAMOUFLAGESETTINGS[weapon.weaponID].camoMaterial + ".mat";
-			materialToLowRes = (Material)EditorLoad.LoadAssetAtPath(matPath, typeof(Material));
+			materialToLowRes = (Material)Resources.LoadAssetAtPath(matPath, typeof(Material));
 		}
 		if ( (materialToLowRes == null) )
 		{
@@ -264,7 +264,7 @@ public class QualityHandler : MonoBehaviour
 					if (bundleOverride)
 					{
 						texDiffPath = "Assets/DevResources/LowQualityGunTextures/" + camosetting.diffuseName + lowQualitySuffix + ".png";
-						newDiffuseTex = (Texture2D)EditorLoad.LoadAssetAtPath(texDiffPath, typeof(Texture2D));
+						newDiffuseTex = (Texture2D)Resources.LoadAssetAtPath(texDiffPath, typeof(Texture2D));
 					}
 					else
 					{
@@ -292,7 +292,7 @@ public class QualityHandler : MonoBehaviour
 					if (bundleOverride)
 					{
 						texSpecPath = "Assets/DevResources/LowQualityGunTextures/" + camosetting.specularName + lowQualitySuffix + ".png";
-						newSpecTex = (Texture2D)EditorLoad.LoadAssetAtPath(texSpecPath, typeof(Texture2D));
+						newSpecTex = (Texture2D)Resources.LoadAssetAtPath(texSpecPath, typeof(Texture2D));
 					}
 					else
 					{
@@ -377,7 +377,7 @@ public class QualityHandler : MonoBehaviour
 				texPath = ((Texture2D)materialToCheck.GetTexture("_MainTex")).name + lowQualitySuffix;
 				if ( isOverriding )
 				{
-					materialToCheck.SetTexture("_MainTex", (Texture2D)EditorLoad.LoadAssetAtPath("Assets/DevResources/LowQualityGunTextures/" + texPath + ".png", typeof(Texture2D)));
+					materialToCheck.SetTexture("_MainTex", (Texture2D)Resources.LoadAssetAtPath("Assets/DevResources/LowQualityGunTextures/" + texPath + ".png", typeof(Texture2D)));
 				}
 				else
 				{
@@ -388,7 +388,7 @@ public class QualityHandler : MonoBehaviour
 					texPath = ((Texture2D)materialToCheck.GetTexture("_SpecTex")).name + lowQualitySuffix;
 					if ( isOverriding )
 					{				
-						materialToCheck.SetTexture("_MainTex", (Texture2D)EditorLoad.LoadAssetAtPath("Assets/DevResources/LowQualityGunTextures/" + texPath + ".png", typeof(Texture2D)));
+						materialToCheck.SetTexture("_MainTex", (Texture2D)Resources.LoadAssetAtPath("Assets/DevResources/LowQualityGunTextures/" + texPath + ".png", typeof(Texture2D)));
 					}
 					else
 					{
@@ -408,7 +408,7 @@ public class QualityHandler : MonoBehaviour
 				mTexture = (((Texture2D)materialToCheck.GetTexture("_MainTex")).name).Substring(0, ((Texture2D)materialToCheck.GetTexture("_MainTex")).name.Length - lowQualitySuffix.Length);
 				
 				if (isOverriding) {
-					materialToCheck.SetTexture("_MainTex", (Texture2D)EditorLoad.LoadAssetAtPath("Assets/DevResources/" + currentWeapon.packPath + "/_Texture/" + mTexture + ".png", typeof(Texture2D)));
+					materialToCheck.SetTexture("_MainTex", (Texture2D)Resources.LoadAssetAtPath("Assets/DevResources/" + currentWeapon.packPath + "/_Texture/" + mTexture + ".png", typeof(Texture2D)));
 				}
 				else {
 					materialToCheck.SetTexture("_MainTex", (Texture2D)GlobalControl.textureBundle.LoadAsset<Texture2D>(mTexture));
@@ -417,7 +417,7 @@ public class QualityHandler : MonoBehaviour
 				{
 					oTexture = (((Texture2D)materialToCheck.GetTexture("_SpecTex")).name).Substring(0, ((Texture2D)materialToCheck.GetTexture("_SpecTex")).name.Length - lowQualitySuffix.Length);
 					if (isOverriding) {
-						materialToCheck.SetTexture("_SpecTex", (Texture2D)EditorLoad.LoadAssetAtPath("Assets/DevResources/" + currentWeapon.packPath + "/_Texture/" + oTexture + ".png", typeof(Texture2D)));
+						materialToCheck.SetTexture("_SpecTex", (Texture2D)Resources.LoadAssetAtPath("Assets/DevResources/" + currentWeapon.packPath + "/_Texture/" + oTexture + ".png", typeof(Texture2D)));
 					}
 					else {
 						materialToCheck.SetTexture("_SpecTex", (Texture2D)GlobalControl.textureBundle.LoadAsset<Texture2D>(oTexture));

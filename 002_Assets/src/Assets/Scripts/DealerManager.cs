@@ -647,7 +647,7 @@ public class DealerManager : MonoBehaviour
 		{
 			if(usingEditorBundles)
 			{
-				foamPiece = EditorLoad.LoadAssetAtPath("Assets/DevResources/StoreScene/Foam/" + weaponCase.myWeapon.packPath +
+				foamPiece = Resources.LoadAssetAtPath("Assets/DevResources/StoreScene/Foam/" + weaponCase.myWeapon.packPath +
 				"/Case_" + weaponCase.myWeapon.caseType.ToString() + "_Foam_" + weaponCase.myWeapon.shortNameOfItem + ".prefab", typeof(GameObject)) as GameObject;
 			}
 			else

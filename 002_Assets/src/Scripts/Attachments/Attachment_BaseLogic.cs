@@ -115,7 +115,7 @@ public class Attachment_BaseLogic : MonoBehaviour
 		{
 			if (loadAsResource == true && requiresResourceLoading == false) //i.e. simulator mode only.
 			{
-				if (shouldOverride) instantiatedAttachment = (GameObject)Instantiate(EditorLoad.LoadAssetAtPath("Assets/DevResources/" + GlobalControl.ACTIVEWEAPON.packPath + "/" + attachmentToLoad + ".fbx", typeof(GameObject)));
+				if (shouldOverride) instantiatedAttachment = (GameObject)Instantiate(Resources.LoadAssetAtPath("Assets/DevResources/" + GlobalControl.ACTIVEWEAPON.packPath + "/" + attachmentToLoad + ".fbx", typeof(GameObject)));
 				else instantiatedAttachment = Instantiate(GlobalControl.weaponBundle.LoadAsset<GameObject>(attachmentToLoad));
 			}
 			else instantiatedAttachment = (GameObject)Instantiate(Resources.Load(myPath));

@@ -686,7 +686,7 @@ public partial class GlobalControl : MonoBehaviour
         GameObject loadedGun = null;
         if (GetBundleOverrideSetting())
         {
-            loadedGun = (GameObject)EditorLoad.LoadAssetAtPath("Assets/DevResources/" + weaponToLoad.packPath + "/" + weaponToLoad.shortNameOfItem + ".fbx", typeof(GameObject));
+            loadedGun = (GameObject)Resources.LoadAssetAtPath("Assets/DevResources/" + weaponToLoad.packPath + "/" + weaponToLoad.shortNameOfItem + ".fbx", typeof(GameObject));
 
         }
         else

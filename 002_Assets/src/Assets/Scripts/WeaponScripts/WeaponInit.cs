@@ -964,7 +964,7 @@ public class WeaponInit : MonoBehaviour
                 //If we're in the editor we load the material from the asset path.
                 if (shouldLoadWithEditor)
                 {
-                    weaponMaterial = (Material)EditorLoad.LoadAssetAtPath("Assets/DevResources/" + GlobalControl.ACTIVEWEAPON.packPath + "/Materials/" + camouflageSetting.camoMaterial + ".mat", typeof(Material));
+                    weaponMaterial = (Material)Resources.LoadAssetAtPath("Assets/DevResources/" + GlobalControl.ACTIVEWEAPON.packPath + "/Materials/" + camouflageSetting.camoMaterial + ".mat", typeof(Material));
                 }
                 else
                 {
