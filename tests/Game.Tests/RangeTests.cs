@@ -147,7 +147,6 @@ RangeWeapon_M9/ParentPivot/Sighted_Pivot");
             Assert.False(range.liveTargets[0].isReady);
             PlayerLoop.Step(100);
             Assert.Equal(100 - RangeEvent.enemyDamage, RangeEvent.playerHealth);
-            RangeEvent.playerHealth = 100;
         }
 
         [Fact]
