@@ -245,19 +245,14 @@ public class DealerManager : MonoBehaviour
 
 			Weapon giftWeapon = GlobalControl.FREEWEAPON;
 
+			casesToCreate = new Weapon[1];
+			casesToCreate[0] = giftWeapon;
+
 			if(giftWeapon.priceOfItem == 0 && giftWeapon.coinPriceOfItem == 0)
 			{
 				isGiftMode = true;
 
-				casesToCreate = new Weapon[1];
-				casesToCreate[0] = giftWeapon;
-
 				arrowRight.enabled = false;
-			}
-			else
-			{
-				casesToCreate = new Weapon[1];
-				casesToCreate[0] = giftWeapon;
 			}
 		}
 		else if(GlobalControl.SALEWEAPON != null)
