@@ -535,9 +535,8 @@ public class LogicSlide : MonoBehaviour
         else if (_slide.position == SlidePosition.Moving && _slide.leverState != HingeState.Up)
         {
             float zPos = Mathf.Clamp(touchOffset.x + touchPos.x, slideReset - detachedOffsetFromSlide, slideMax - detachedOffsetFromSlide);
-            float zMoved = zPos;
             Vector3 tempPos = detachedHandle.position;
-            tempPos.z = zMoved;
+            tempPos.z = zPos;
             detachedHandle.position = tempPos;
         }
         else
@@ -545,9 +544,8 @@ public class LogicSlide : MonoBehaviour
             float zPos = 0;
 
             zPos = Mathf.Clamp(touchOffset.x + touchPos.x, slideReset - detachedOffsetFromSlide, slideMax - detachedOffsetFromSlide);
-            float zMoved = zPos;
             Vector3 tempPos = detachedHandle.position;
-            tempPos.z = zMoved;
+            tempPos.z = zPos;
             detachedHandle.position = tempPos;
         }
 
