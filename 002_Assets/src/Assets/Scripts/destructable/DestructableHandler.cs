@@ -115,6 +115,10 @@ public class DestructableHandler : MonoBehaviour
 			minMaxChildVelocity.x = minMaxChildVelocity.x * damageMultiplier;
 			minMaxChildVelocity.y = minMaxChildVelocity.y * damageMultiplier;
 		}
+
+		// A TARGET PIECE WITHOUT GIBS STILL NEEDS ITS CONTAINER TO FLY OFF INTO
+		if (targetPiece && !destructableObjContainer)
+			PutIntoContainers();
 		
 		if (useSubDamage)
 		{
@@ -176,9 +180,6 @@ public class DestructableHandler : MonoBehaviour
 	{
 		if (GetComponent<Rigidbody>().isKinematic)
 		{
-			if (targetPiece && !destructableObjContainer)
-				PutIntoContainers();
-
 			GetComponent<Rigidbody>().isKinematic = false;
 			transform.parent = destructableObjContainer.transform;
 			GetComponent<Rigidbody>().AddExplosionForce(Random.Range(1.0f, 3.0f), target.transform.position + new Vector3(0.0f, 1, 0.0f), 100.0f, 0.0f, ForceMode.VelocityChange);
@@ -335,9 +336,6 @@ public class DestructableHandler : MonoBehaviour
 			// DETERMINE HOW FAR ALL THE GIBS WILL FLY APART
 			float explosiveForce = Random.Range(minMaxChildVelocity.x, minMaxChildVelocity.y);
 			
-			if (targetPiece && !destructableObjContainer)
-				PutIntoContainers();
-
 			// TARGET PIECES THAT NEVER BREAK FLY OFF WHOLE
 			if (targetPiece && breakFreq == BreakFrequency.Never)
 			{
