@@ -102,6 +102,17 @@ A_PP2000_Stock/C_Stock (0, 0, -0.5) @AttachmentCollider : BoxCollider, Attachmen
             Assert.Equal("BarrelLevel3", config.customComponents[0]);
         }
 
+        [Fact]
+        public void ANativePartThatNeedsResourceLoadingComesFromItsGunsFolder()
+        {
+            string folder = "Guns/" + GlobalControl.weapon_MP7A1.packPath + "/";
+            AddResource(folder + "A_MP7A1_Foregrip.prefab", "A_MP7A1_Foregrip : Attachment_BaseLogic{attachmentConnectionType=Native; requiresResourceLoading=True; attachmentToLoad=P_MP7A1_Foregrip}");
+            AddResource(folder + "P_MP7A1_Foregrip.prefab", "P_MP7A1_Foregrip");
+            AddResource("pRail/A_MP7A1_STOCK.prefab", "A_MP7A1_STOCK : Attachment_BaseLogic{attachmentConnectionType=Stock; loadMesh=False}");
+            Load(GlobalControl.weapon_MP7A1, PP2000.Replace("DetachableItem_Light", "A_PRail_Left"), PistolClips);
+            Assert.NotNull(GameObject.Find("A_MP7A1_Foregrip(Clone)/P_MP7A1_Foregrip"));
+        }
+
         /// <summary>A swipe along the barrel on the collider named, by the distance given (toward the muzzle if positive).</summary>
         void Swipe(string collider, float along, float up = 0f)
         {

@@ -98,6 +98,7 @@ public class Attachment_BaseLogic : MonoBehaviour
 		{
 			case AttachmentConnectionType.Native:
 				loadAsResource = true;
+				myPath = ("Guns/" + GlobalControl.ACTIVEWEAPON.packPath + "/" + attachmentToLoad);
 			break;
 			
 			case AttachmentConnectionType.Picatinny:
